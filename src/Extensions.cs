@@ -1,0 +1,63 @@
+using System.Linq;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Extensions
+{
+    /// <summary>
+    /// Hides the group and stops it taking clicks or raycasts.
+    /// </summary>
+    public static void Close(this CanvasGroup canvasGroup)
+    {
+        canvasGroup.alpha = 0;
+        canvasGroup.interactable = false;
+        canvasGroup.blocksRaycasts = false;
+    }
+
+    public static void Open(this CanvasGroup canvasGroup)
+    {
+        canvasGroup.alpha = 1;
+        canvasGroup.interactable = true;
+        canvasGroup.blocksRaycasts = true;
+    }
+
+    /// <summary>
+    /// Start value is the array maximum, so on an empty array Max throws. If no element beats that
+    /// first difference, 0 is returned.
+    /// </summary>
+    public static float ClosestValue(this float[] array, float value)
+    {
+        float returnValue = array.Max();
+        float diff;
+        float refValue = 0;
+        for (int i = 0; i < array.Length; i++)
+        {
+            var j = array[i];
+            diff = value - j;
+            if (System.Math.Abs(diff) < System.Math.Abs(returnValue))
+            {
+                returnValue = diff;
+                refValue = j;
+            }
+        }
+
+        return refValue;
+    }
+    /// <summary>
+    /// Rerolls until the result differs from both old values; if min..max-1 holds only those
+    /// values, this never ends. The value parameter is not used.
+    /// </summary>
+    public static int GetRandomValue(this int value,int oldvalue,int anotherOld, int min, int max)
+    {
+        int random;
+        do
+        {
+            random = Random.Range(min,max);
+        }
+        while (oldvalue == random || random == anotherOld);
+        return random;
+      
+    }
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShotCardProperty
+{
+    public Sprite Background;
+}
