@@ -1,4 +1,3 @@
-using Football;
 
 /// <summary>
 /// Pairs a chest type with how many of that chest were gained.

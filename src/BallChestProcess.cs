@@ -1,4 +1,3 @@
-using Football;
 using System;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Characters;
-using Stores;
 
 /// <summary>
 /// Per-character card sets, one property for each character type, as read from JSON configuration.

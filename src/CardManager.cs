@@ -1,4 +1,3 @@
-using Football;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using Football;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

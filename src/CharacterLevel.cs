@@ -1,4 +1,3 @@
-using Football;
 using UnityEngine;
 
 public class CharacterLevel : FootballBehaviour

@@ -1,9 +1,6 @@
-using Football;
-using Football.Enemi;
-using Football.Player;
 using System;
 using UnityEngine;
-using static Characters;
+using Characters;
 
 public class CharacterManager : FootballBehaviour
 {
@@ -92,7 +89,7 @@ public class CharacterManager : FootballBehaviour
     {
         int playerId = PlayerPrefs.GetInt("SelectedCharIndex", 0);
         PlayerMovement = Players[playerId];
-        foreach (PlayerMovement player in Players)
+        foreach (Player.PlayerMovement player in Players)
         {
             player.Hide();
         }

@@ -3,7 +3,8 @@ using UnityEngine;
 public enum LogLevel
 {
     None,
-    Always
+    Always,
+    Editor
 }
 /// <summary>
 /// Writes only messages tagged Always; calls made with the default None level print nothing.

@@ -38,15 +38,16 @@ public class WebConnection : FootballBehaviour
 
     #region Json Data
 
-    // Offical JSONs
-    private const string mCharJsonPath = "http://203.0.113.10/Characters.json";
-    private const string mCardsJsonPath = "http://203.0.113.10/Cards.json";
-    private const string mTimeMissionJsonPath = "http://203.0.113.10/TimeMissions.json";
-    private const string mFormaPriceJsonPath = "http://203.0.113.10/FormaPrice.json";
-    private const string mTeamsJsonPath = "http://203.0.113.10/Teams.json";
-    private const string mShopJsonPath = "http://203.0.113.10/ShopItems.json";
-    private const string mGameDataJsonPath = "http://203.0.113.10/GameData.json";
-    private const string mRunMissionJsonPath = "http://203.0.113.10/RunMissions.json";
+    // Offical JSONs, downloaded from the game server set in ServerUrl
+    public static string ServerUrl = "http://203.0.113.10";
+    private static string mCharJsonPath { get { return ServerUrl + "/Characters.json"; } }
+    private static string mCardsJsonPath { get { return ServerUrl + "/Cards.json"; } }
+    private static string mTimeMissionJsonPath { get { return ServerUrl + "/TimeMissions.json"; } }
+    private static string mFormaPriceJsonPath { get { return ServerUrl + "/FormaPrice.json"; } }
+    private static string mTeamsJsonPath { get { return ServerUrl + "/Teams.json"; } }
+    private static string mShopJsonPath { get { return ServerUrl + "/ShopItems.json"; } }
+    private static string mGameDataJsonPath { get { return ServerUrl + "/GameData.json"; } }
+    private static string mRunMissionJsonPath { get { return ServerUrl + "/RunMissions.json"; } }
 
     public bool DownloadResources;
     

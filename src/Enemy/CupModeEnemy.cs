@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Data;
 using Dreamteck.Splines;
 using UnityEngine;
 using Random = UnityEngine.Random;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Enemy;
-using Tests;
 using TMPro;
 
 namespace Player

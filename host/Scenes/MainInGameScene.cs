@@ -1,0 +1,9 @@
+/// <summary>
+/// scnMainInGame.
+/// </summary>
+public static class MainInGameScene
+{
+    public static void Build()
+    {
+    }
+}

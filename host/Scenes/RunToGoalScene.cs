@@ -1,0 +1,9 @@
+/// <summary>
+/// scnRunToGoal.
+/// </summary>
+public static class RunToGoalScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// scnTimeAttack.
+/// </summary>
+public static class TimeAttackScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// scnTraining.
+/// </summary>
+public static class TrainingScene
+{
+    public static void Build()
+    {
+    }
+}

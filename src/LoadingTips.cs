@@ -1,0 +1,13 @@
+/// <summary>
+/// The loading screen.
+/// </summary>
+public class LoadingTips : FootballBehaviour
+{
+    public void Open()
+    {
+    }
+
+    public void Close()
+    {
+    }
+}

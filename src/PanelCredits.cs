@@ -1,0 +1,17 @@
+/// <summary>
+/// The credits popup.
+/// </summary>
+public class PanelCredits : FootballBehaviour
+{
+    public void Initialize(MenuUIManager menuUIManager)
+    {
+    }
+
+    public void Open()
+    {
+    }
+
+    public void Close()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The main menu panel.
+/// </summary>
+public class PanelMain : FootballBehaviour
+{
+}

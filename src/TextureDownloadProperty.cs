@@ -1,0 +1,6 @@
+/// <summary>
+/// A texture download (type of WebConnection.Texture1).
+/// </summary>
+public class TextureDownloadProperty
+{
+}

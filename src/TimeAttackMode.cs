@@ -1,0 +1,6 @@
+/// <summary>
+/// The Time Attack game mode.
+/// </summary>
+public class TimeAttackMode : GameMode
+{
+}

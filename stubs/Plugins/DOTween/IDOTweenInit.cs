@@ -1,0 +1,7 @@
+// Stand-in for DOTween (Demigiant, DG.Tweening): the value DOTween.Init returns.
+namespace DG.Tweening
+{
+    public interface IDOTweenInit
+    {
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the Facebook SDK for Unity (Facebook.Unity): the callback delegates and HttpMethod.
+namespace Facebook.Unity
+{
+    public delegate void InitDelegate();
+
+    public delegate void HideUnityDelegate(bool isUnityShown);
+
+    public delegate void FacebookDelegate<T>(T result) where T : IResult;
+
+    public enum HttpMethod
+    {
+        GET,
+        POST
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for the push-notification service behind the game's OnesignalSoccer: registration is accepted
+// locally and printed; no notification is ever sent.
+using System;
+using UnityEngine;
+
+namespace Push
+{
+    public static class PushService
+    {
+        public static bool IsRegistered { get; private set; }
+
+        /// <summary>
+        /// The local device id handed out on registration (null before).
+        /// </summary>
+        public static string DeviceId { get; private set; }
+
+        public static void Register(string appId, Action<string> onRegistered)
+        {
+            if (DeviceId == null)
+            {
+                DeviceId = Guid.NewGuid().ToString("N");
+            }
+            IsRegistered = true;
+            Debug.Log("Push: registered app " + appId + " as device " + DeviceId);
+            if (onRegistered != null)
+            {
+                onRegistered(DeviceId);
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Unity's UnityEngine.SocialPlatforms.IUserProfile: a player's name and id.
+namespace UnityEngine.SocialPlatforms
+{
+    public interface IUserProfile
+    {
+        string userName { get; }
+
+        string id { get; }
+    }
+}

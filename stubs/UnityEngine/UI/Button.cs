@@ -1,0 +1,31 @@
+// Stand-in for Unity's UnityEngine.UI.Button: a click (delivered by the host through OnPointerClick)
+// invokes onClick when the button is active and interactable.
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Button : Selectable, IPointerClickHandler
+    {
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        private ButtonClickedEvent mOnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return mOnClick; }
+            set { mOnClick = value; }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (!IsActive() || !IsInteractable())
+            {
+                return;
+            }
+            mOnClick.Invoke();
+        }
+    }
+}

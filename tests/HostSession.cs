@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A run of the game as the host does it: a fresh engine, a new data folder, the game's scenes,
+/// scene 0 loaded; commands as a player gives them, and the game's log.
+/// </summary>
+public sealed class HostSession : IDisposable
+{
+    public readonly string DataPath;
+    public readonly List<string> Log = new List<string>();
+    public readonly StringWriter Output = new StringWriter();
+    private readonly Commands mCommands;
+
+    public HostSession(string dataPath = null, int warmUpFrames = 30)
+    {
+        DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(DataPath);
+        EngineHost.Reset();
+        ResetGameStatics();
+        EngineHost.PersistentDataPath = DataPath;
+        EngineHost.InternetReachability = NetworkReachability.NotReachable;
+        EngineHost.LogSink = Log.Add;
+        WebConnection.ServerUrl = "http://127.0.0.1:9";
+        mCommands = new Commands(Output);
+        Scenes.RegisterAll();
+        EngineHost.LoadScene(0);
+        EngineHost.Frames(warmUpFrames);
+    }
+
+    /// <summary>The game's static state as a new process has it (singletons, flags, static events).</summary>
+    private static void ResetGameStatics()
+    {
+        foreach (Type type in typeof(WebConnection).Assembly.GetTypes())
+        {
+            if (type.IsGenericTypeDefinition)
+                continue;
+            foreach (var field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+            {
+                if (!field.IsInitOnly && !field.IsLiteral)
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+            }
+        }
+    }
+
+    /// <summary>Runs command lines; returns what they printed.</summary>
+    public string Run(params string[] lines)
+    {
+        var start = Output.GetStringBuilder().Length;
+        foreach (string line in lines)
+            mCommands.Execute(line);
+        return Output.ToString().Substring(start).Trim();
+    }
+
+    public string Get(string path)
+    {
+        return Commands.Format(mCommands.Get(path));
+    }
+
+    public T Find<T>(int index = 0) where T : Component
+    {
+        return (T)EngineHost.FindAll(typeof(T), true)[index];
+    }
+
+    public void Dispose()
+    {
+        EngineHost.Reset();
+    }
+}
