@@ -18,6 +18,9 @@ public class Commands
         mOut = output;
     }
 
+    /// <summary>Frames take their real time (the host sets it with --server: downloads then take real time too).</summary>
+    public bool RealTime { get; set; }
+
     /// <summary>Runs one command line; errors are printed, not thrown.</summary>
     public void Execute(string line)
     {
@@ -29,7 +32,7 @@ public class Commands
             switch (words[0])
             {
                 case "frames":
-                    EngineHost.Frames(words.Length > 1 ? int.Parse(words[1]) : 1);
+                    RunFrames(words.Length > 1 ? int.Parse(words[1]) : 1);
                     break;
                 case "key":
                     Input.SetKeyDown(Enum.Parse<KeyCode>(words[1], true));
@@ -43,6 +46,30 @@ public class Commands
                 case "quit":
                     EngineHost.QuitRequested = true;
                     break;
+                case "add":
+                    mOut.WriteLine(Add(words[1], words.Skip(2).ToArray()).name);
+                    break;
+                case "set":
+                    Set(words[1], words[2]);
+                    break;
+                case "click":
+                    Click(words[1]);
+                    break;
+                case "type":
+                    TypeText(words[1], words.Length > 2 ? words[2] : "");
+                    break;
+                case "mouse":
+                    Input.SetMouse(new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0f), words[3] == "down");
+                    break;
+                case "touch":
+                    Input.SetTouches(words.Skip(1).Select(ToTouch).ToArray());
+                    break;
+                case "axis":
+                    Input.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
+                    break;
+                case "button":
+                    Input.SetButtonDown(words[1]);
+                    break;
                 default:
                     mOut.WriteLine("unknown command: " + words[0]);
                     break;
@@ -53,6 +80,16 @@ public class Commands
             if (e is TargetInvocationException && e.InnerException != null)
                 e = e.InnerException;
             mOut.WriteLine(e.GetType().Name + ": " + e.Message);
+        }
+    }
+
+    private void RunFrames(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            EngineHost.Frame();
+            if (RealTime)
+                System.Threading.Thread.Sleep((int)(EngineHost.FixedStep * 1000));
         }
     }
 
@@ -107,6 +144,69 @@ public class Commands
         return value;
     }
 
+    /// <summary>
+    /// A component added to the running scene: to the active object of that name, else to a new one
+    /// (kept inactive until its fields are set: "member=value" words, then the generic pass).
+    /// </summary>
+    private Component Add(string typeName, string[] args)
+    {
+        Type type = FindType(typeName);
+        string name = args.Length > 0 && !args[0].Contains('=') ? args[0] : type.Name;
+        GameObject owner = GameObject.Find(name);
+        if (owner == null)
+        {
+            owner = new GameObject(name);
+            owner.SetActive(false);
+        }
+        Component component = owner.AddComponent(type);
+        string reference = type.Name + "#" + EngineHost.FindAll(type, true).ToList().IndexOf(component) + ".";
+        foreach (string assignment in args.Where(a => a.Contains('=')))
+            Set(reference + assignment.Substring(0, assignment.IndexOf('=')), assignment.Substring(assignment.IndexOf('=') + 1));
+        SceneWiring.Fill(owner);
+        owner.SetActive(true);
+        return component;
+    }
+
+    /// <summary>Sets the field or property at the end of a path ("Type#i.member.member"), as the editor would.</summary>
+    private void Set(string path, string text)
+    {
+        int dot = path.LastIndexOf('.');
+        object target = Get(path.Substring(0, dot));
+        MemberInfo member = target.GetType().GetMember(path.Substring(dot + 1), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)[0];
+        if (member is FieldInfo field)
+            field.SetValue(target, Convert(text, field.FieldType));
+        else
+            ((PropertyInfo)member).SetValue(target, Convert(text, ((PropertyInfo)member).PropertyType));
+    }
+
+    /// <summary>A tap on a pointer-click handler (the i-th live instance of Type, or a path to one as for get).</summary>
+    private void Click(string reference)
+    {
+        Type type;
+        object target = reference.Contains('.') ? Get(reference) : Resolve(reference, out type);
+        ((UnityEngine.EventSystems.IPointerClickHandler)target).OnPointerClick(new UnityEngine.EventSystems.PointerEventData());
+    }
+
+    /// <summary>Text typed into an input field (a path as for get); the field reports the end of the edit.</summary>
+    private void TypeText(string path, string text)
+    {
+        var field = (UnityEngine.UI.InputField)Get(path);
+        field.text = (string)Convert(text, typeof(string));
+        field.onEndEdit.Invoke(field.text);
+    }
+
+    /// <summary>"x,y,dx,dy": a finger at (x, y) pixels that moved by (dx, dy) since the last frame.</summary>
+    private static Touch ToTouch(string text)
+    {
+        float[] v = Floats(text);
+        return new Touch { position = new Vector2(v[0], v[1]), deltaPosition = new Vector2(v[2], v[3]) };
+    }
+
+    private static float[] Floats(string text)
+    {
+        return text.Split(',').Select(p => float.Parse(p, CultureInfo.InvariantCulture)).ToArray();
+    }
+
     /// <summary>"Type" or "Type#i": the i-th live instance of a component type; the type itself when none is live.</summary>
     private static object Resolve(string reference, out Type type)
     {
@@ -140,6 +240,25 @@ public class Commands
             return Enum.Parse(type, text, true);
         if (type == typeof(string))
             return text.Replace("\\s", " ");
+        if (text == "null" && !type.IsValueType)
+            return null;
+        if (type == typeof(Vector3) || type == typeof(Vector2))
+        {
+            float[] v = Floats(text);
+            return type == typeof(Vector2) ? (object)new Vector2(v[0], v[1]) : new Vector3(v[0], v[1], v[2]);
+        }
+        if (type.IsArray)
+        {
+            string[] items = text.Split(',');
+            Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+            for (int i = 0; i < items.Length; i++)
+                array.SetValue(Convert(items[i], type.GetElementType()), i);
+            return array;
+        }
+        if (type == typeof(GameObject))
+            return GameObject.Find(text);
+        if (typeof(Component).IsAssignableFrom(type))
+            return GameObject.Find(text).GetComponent(type);
         return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 

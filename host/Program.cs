@@ -29,7 +29,7 @@ public static class Program
         Scenes.RegisterAll();
         EngineHost.LoadScene(0);
 
-        var commands = new Commands(Console.Out);
+        var commands = new Commands(Console.Out) { RealTime = EngineHost.InternetReachability != NetworkReachability.NotReachable };
         string line;
         while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
         {

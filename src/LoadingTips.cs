@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// The loading screen.
 /// </summary>
@@ -5,9 +7,12 @@ public class LoadingTips : FootballBehaviour
 {
     public void Open()
     {
+        CanvasGroup.Open();
+        GetComponent<Animation>().Play();
     }
 
     public void Close()
     {
+        CanvasGroup.Close();
     }
 }

@@ -7,4 +7,9 @@ public class LobbyManager : MonoBehaviour
 {
     public SocialManager SocialManager;
     public SoundManager SoundManager;
+
+    void Start()
+    {
+        WebConnection.Instance.Initialize(this);
+    }
 }

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// Settings: control type, sound and music, Facebook.
@@ -9,14 +10,21 @@ public class PanelSettings : FootballBehaviour
 
     public void Open()
     {
+        CanvasGroup.Open();
     }
 
     public void Close()
     {
+        CanvasGroup.Close();
     }
 
+    /// <summary>
+    /// Saves the control type (read by PlayerMovement.Start) and tells a running match.
+    /// </summary>
     public void SelectInputType(InputTypes inputType)
     {
+        PlayerPrefs.SetInt("InputType", (int)inputType);
+        if (OnChangeInput != null) OnChangeInput((int)inputType);
     }
 
     public void ChangeFBText()

@@ -11,9 +11,11 @@ public class SkillCardShop : FootballBehaviour
 
     public void Open(Action onClose)
     {
+        CanvasGroup.Open();
     }
 
     public void Close()
     {
+        CanvasGroup.Close();
     }
 }

@@ -558,6 +558,7 @@ public class WebConnection : FootballBehaviour
 
     private void SetChars()
     {
+        CharacterItem.Clear();
         CharacterItem.Add(CharacterData.Standard);
         CharacterItem.Add(CharacterData.Speedy);
         CharacterItem.Add(CharacterData.Girl);
