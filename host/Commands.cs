@@ -223,11 +223,12 @@ public class Commands
         return type;
     }
 
+    /// <summary>A type of the game, the engine or the plug-ins; the store's is left out, so no command can make it pay.</summary>
     public static Type FindType(string name)
     {
         foreach (Assembly assembly in new[] { typeof(WebConnection).Assembly, typeof(Component).Assembly, typeof(Store.AppStore).Assembly })
         {
-            Type type = assembly.GetTypes().FirstOrDefault(t => t.FullName == name || t.Name == name);
+            Type type = assembly.GetTypes().FirstOrDefault(t => (t.FullName == name || t.Name == name) && t.Namespace != "Store");
             if (type != null)
                 return type;
         }
