@@ -67,6 +67,12 @@ public class Commands
                 case "axis":
                     Input.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
                     break;
+                case "tilt":
+                    Input.SetAcceleration(new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), 0f, 0f));
+                    break;
+                case "hit":
+                    Hit(words[1], words[2]);
+                    break;
                 case "button":
                     Input.SetButtonDown(words[1]);
                     break;
@@ -185,6 +191,27 @@ public class Commands
         Type type;
         object target = reference.Contains('.') ? Get(reference) : Resolve(reference, out type);
         ((UnityEngine.EventSystems.IPointerClickHandler)target).OnPointerClick(new UnityEngine.EventSystems.PointerEventData());
+    }
+
+    /// <summary>
+    /// The contact physics would report between two objects (the i-th live instance of Type, or a path
+    /// as for get): OnTriggerEnter when the second is a trigger, else OnControllerColliderHit.
+    /// </summary>
+    private void Hit(string mover, string other)
+    {
+        GameObject a = Target(mover);
+        Collider b = Target(other).GetComponent<Collider>();
+        if (b.isTrigger)
+            a.SendMessage("OnTriggerEnter", b);
+        else
+            a.SendMessage("OnControllerColliderHit", new ControllerColliderHit(a.GetComponent<CharacterController>(), b));
+    }
+
+    private GameObject Target(string reference)
+    {
+        Type type;
+        object target = reference.Contains('.') ? Get(reference) : Resolve(reference, out type);
+        return target as GameObject ?? ((Component)target).gameObject;
     }
 
     /// <summary>Text typed into an input field (a path as for get); the field reports the end of the edit.</summary>

@@ -29,6 +29,28 @@ public static class SceneWiring
         return Create(name, parent, typeof(T)).GetComponent<T>();
     }
 
+    /// <summary>count new objects under parent named name0, name1... each carrying T.</summary>
+    public static T[] Children<T>(Transform parent, string name, int count) where T : Component
+    {
+        return Enumerable.Range(0, count).Select(i => Add<T>(name + i, parent)).ToArray();
+    }
+
+    /// <summary>count blank assets of type T (materials, clips... that an array indexes).</summary>
+    public static T[] Assets<T>(int count) where T : UnityEngine.Object
+    {
+        return Enumerable.Range(0, count).Select(i => (T)Placeholder(typeof(T), typeof(T).Name + i)).ToArray();
+    }
+
+    /// <summary>Adds a legacy Animation with the named clips (the first is the default clip).</summary>
+    public static GameObject Animated(GameObject gameObject, params string[] clips)
+    {
+        var animation = gameObject.AddComponent<Animation>();
+        foreach (string name in clips)
+            animation.AddClip(new AnimationClip { name = name, length = 0.5f }, name);
+        animation.clip = animation.GetClip(clips[0]);
+        return gameObject;
+    }
+
     /// <summary>
     /// The generic pass: every null serialized field of the components under the roots gets the
     /// scene's instance of a game type (or a new child carrying it), a new child for an engine

@@ -78,7 +78,6 @@ public class GameMode : MonoBehaviour
 
     public virtual void AfterCollisionWithEnemy()
     {
-        this.IngameManager.CurrentGameMode.AfterCollisionWithEnemy();
     }
 
     void StartGame()
@@ -102,7 +101,6 @@ public class GameMode : MonoBehaviour
 
     public virtual void OnClickCard(CardProperty card)
     {
-        this.IngameManager.CurrentGameMode.OnClickCard(card);
     }
 
     void OnDestroy()

@@ -185,6 +185,7 @@ public class PanelBallChests : FootballBehaviour
     public void CloseGainInfoPanel()
     {
         GainInfoPanel.Close();
+        mMainGameManager.currentState = MenuStates.BallChests;
     }
 
     private void GainRandomSkillCard(ChestTypes type)

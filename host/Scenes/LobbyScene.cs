@@ -26,15 +26,19 @@ public static class LobbyScene
 
         var lobby = SceneWiring.Add<LobbyManager>("LobbyManager");
         lobby.SoundManager = soundManager;
+        SceneWiring.Add<FacebookManager>("FacebookManager");
 
         var menu = SceneWiring.Create("Menu", null, typeof(MainGameManager), typeof(MenuUIManager), typeof(MenuButtonEvents),
-            typeof(SocialManager), typeof(AnimationMethods));
+            typeof(SocialManager), typeof(AnimationMethods), typeof(NativeImageSharer));
         var ui = menu.GetComponent<MenuUIManager>();
         Transform canvas = SceneWiring.Create("Canvas", menu.transform).transform;
 
         ui.PanelSettings = Panel<PanelSettings>(canvas);
         ui.PanelNotEnoughCard = Panel<PanelNotEnoughCard>(canvas);
         ui.PanelSkillCardShop = Panel<SkillCardShop>(canvas);
+        ui.PanelSkillCardShop.ShopItemPrefab = SceneWiring.Add<ShopItemProperty>("ShopItem");
+        SceneWiring.Fill(ui.PanelSkillCardShop.ShopItemPrefab.gameObject);
+        EngineHost.MakePrefab(ui.PanelSkillCardShop.ShopItemPrefab.gameObject);
         ui.PanelMenuUnlock = Panel<PanelMenuUnlock>(canvas);
         ui.PanelMenuUnlock.CancelButtons = new[] { SceneWiring.Add<Button>("CancelButton", ui.PanelMenuUnlock.transform) };
         ui.PanelExitGame = Panel<PanelExitGame>(canvas);
@@ -100,6 +104,10 @@ public static class LobbyScene
         {
             character.Id = Array.IndexOf(select.CharPrefabs, character);
             character.FormaMaterials = Assets<Material>(mFormaCount);
+            character.BodyMesh = SceneWiring.Add<SkinnedMeshRenderer>("Body", character.transform);
+            character.BodyMesh.material = character.FormaMaterials[0];
+            character.Anim = character.gameObject.AddComponent<Animator>();
+            character.Anim.AddState("ShowName", 2f, new MenuShowNameState());
         }
         select.CharMarkets = Children<CharacterMarketProperty>(select.transform, "CharMarket", mCharacterCount);
 

@@ -1,9 +1,178 @@
+using System.Linq;
+using Enemy;
+using Player;
+using UnityEngine;
+using UnityEngine.UI;
+
 /// <summary>
-/// scnMainInGame.
+/// scnMainInGame: the match root and clock; under "Match" (switched on by IngameManager once the
+/// mode scene is in) the camera, the four players, the defenders, the pickups, the keeper and the UI.
 /// </summary>
 public static class MainInGameScene
 {
+    private const int mCharacterCount = 4;
+    private const int mFormaCount = 5;
+    private const int mEnemyCount = 10;
+    private const int mSpawnPointCount = 33;
+
     public static void Build()
     {
+        var root = SceneWiring.Create("IngameManager", null, typeof(IngameManager), typeof(PlayGame),
+            typeof(RunMissionController), typeof(EffectManager), typeof(CameraController));
+        var ingame = root.GetComponent<IngameManager>();
+        ingame.Stadium = 140f;
+        ingame.MatchObjects = SceneWiring.Create("Match", null);
+        ingame.MatchObjects.SetActive(false);
+        Transform match = ingame.MatchObjects.transform;
+
+        var markedGoal = SceneWiring.Create("MarkedGoal", null, typeof(BoxCollider));
+        markedGoal.tag = "MarkedGoal";
+        markedGoal.GetComponent<BoxCollider>().isTrigger = true;
+        EngineHost.MakePrefab(markedGoal);
+        root.GetComponent<RunMissionController>().MarkedGoalPrefab = markedGoal;
+        root.GetComponent<EffectManager>().BallParticles = SceneWiring.Children<ParticleSystem>(root.transform, "BallParticle", mCharacterCount);
+
+        var camera = SceneWiring.Create("Main Camera", match, typeof(Camera), typeof(AmplifyMotionEffect), typeof(FollowCamera));
+        camera.tag = "MainCamera";
+        camera.GetComponent<FollowCamera>().CameraYAngles = new[] { 0f, 0.3f };
+        root.GetComponent<CameraController>().FollowCamera = camera.GetComponent<Camera>();
+
+        SceneWiring.Add<ForverPlayer>("ForverPlayer", match);
+        var characters = SceneWiring.Add<CharacterManager>("CharacterManager", match);
+        characters.StartPosition = SceneWiring.Create("StartPosition", match).transform;
+        characters.Players = Enumerable.Range(0, mCharacterCount).Select(i => Player(i, match)).ToArray();
+
+        var spawn = SceneWiring.Add<RunGoalEnemy>("RunGoalEnemy", match);
+        spawn.Enemies = Enumerable.Range(0, mEnemyCount).Select(i => Enemy("Enemy" + i, spawn.transform)).ToList();
+        spawn.BossPlayer = Enemy("Boss", spawn.transform);
+        var enemyGraphics = SceneWiring.Add<RunGoalEnemyGraphics>("RunGoalEnemyGraphics", match);
+        enemyGraphics.FormaMaterials = new[] { new Formas { FormaFaceMaterials = SceneWiring.Assets<Material>(2) } };
+        ingame.EnemySpawns = new EnemySpawn[] { spawn };
+        ingame.EnemyGraphicSettings = new EnemyGraphicSettings[] { enemyGraphics };
+
+        var pickups = SceneWiring.Add<RunToGoalPickup>("RunToGoalPickup", match);
+        pickups.EffortGainValue = 15;
+        pickups.PickupPrefabs = Enumerable.Range(0, 3).Select(i => Pickup("Pickup" + i, pickups.transform)).ToList();
+
+        SceneWiring.Add<GoalKeeper>("GoalKeeper", match).transform.position = new Vector3(138f, 0f, 0f);
+        BuildUI(match, root.GetComponent<PlayGame>());
+        SceneWiring.Fill(root, ingame.MatchObjects);
+    }
+
+    private static PlayerMovement Player(int id, Transform parent)
+    {
+        var player = SceneWiring.Create("Player" + id, parent, typeof(CharacterController), typeof(GraphicSelection),
+            typeof(ShotSystem), typeof(PlayerMovement));
+        player.tag = "Player";
+        var movement = player.GetComponent<PlayerMovement>();
+        movement.Id = id;
+        movement.ShotSystem = player.GetComponent<ShotSystem>();
+        movement.ShotThreshold = new Vector2(-15f, 15f);
+        movement.Targets = Enumerable.Range(0, 3).Select(i => Point("Target" + i, player.transform, new Vector3(0f, 0f, (i - 1) * 2f))).ToArray();
+        movement.EnemySpawnTransform = SceneWiring.Create("EnemySpawn", player.transform).transform;
+        for (int i = 0; i < mSpawnPointCount; i++)
+        {
+            Point("SpawnPoint" + i, movement.EnemySpawnTransform, new Vector3(20f + 4f * i, 0f, (i % 5 - 2) * 12f));
+        }
+        var graphics = player.GetComponent<GraphicSelection>();
+        graphics.BallMaterials = SceneWiring.Assets<Material>(2);
+        graphics.FormaMaterials = SceneWiring.Assets<Material>(mFormaCount);
+        return movement;
+    }
+
+    private static Transform Point(string name, Transform parent, Vector3 localPosition)
+    {
+        Transform point = SceneWiring.Create(name, parent).transform;
+        point.localPosition = localPosition;
+        return point;
+    }
+
+    private static EnemyMovement Enemy(string name, Transform parent)
+    {
+        var enemy = SceneWiring.Create(name, parent, typeof(CharacterController), typeof(Animator), typeof(EnemyMovement));
+        enemy.tag = "Enemy";
+        var movement = enemy.GetComponent<EnemyMovement>();
+        movement.moveSpeed = 3f;
+        movement.runSpeed = 6f;
+        return movement;
+    }
+
+    private static GameObject Pickup(string name, Transform parent)
+    {
+        var pickup = SceneWiring.Create(name, parent, typeof(BoxCollider), typeof(Animator), typeof(PickupProperties));
+        pickup.tag = "Pickup";
+        return pickup;
+    }
+
+    /// <summary>The in-game canvas: HUD, cards, finish and not-enough-card panels, mission lists, fade.</summary>
+    private static void BuildUI(Transform match, PlayGame playGame)
+    {
+        var ui = SceneWiring.Add<IngameUIManager>("Canvas", match);
+        ui.MissionSuccessColor = Color.green;
+        ui.MissionFailColor = Color.red;
+        var hud = SceneWiring.Create("HUD", ui.transform);
+        var cards = SceneWiring.Create("Cards", ui.transform, typeof(CardManager));
+        cards.GetComponent<CardManager>().CardContentParent = SceneWiring.Create("Content", cards.transform, typeof(RectTransform)).transform;
+        var finish = SceneWiring.Animated(SceneWiring.Create("FinishPanel", ui.transform, typeof(FinishGame)),
+            "animFinishRtgSuccess", "animFinishRtgFail", "animFinishCupMode");
+        ui.Panels = new[] { hud, cards, finish, SceneWiring.Create("NotEnoughCard", ui.transform) };
+        ui.FinishPanel = finish;
+        ui.FlashBack = SceneWiring.Create("FlashBack", ui.transform, typeof(CanvasGroup), typeof(FlashBack)).GetComponent<FlashBack>();
+        ui.FlashBack.GetComponent<CanvasGroup>().alpha = 0f;
+
+        playGame.TimeText = SceneWiring.Add<Text>("TimeText", hud.transform);
+        playGame.CountdownText = SceneWiring.Add<Text>("CountdownText", hud.transform);
+        ui.MiniMap = SceneWiring.Add<MiniMap>("MiniMap", hud.transform);
+        ui.MiniMap.PickupTransforms = SceneWiring.Children<RectTransform>(ui.MiniMap.transform, "PickupMark", 3);
+        ui.MiniMap.MarkedTransforms = SceneWiring.Children<RectTransform>(ui.MiniMap.transform, "MarkedGoalMark", 1);
+        ui.BoostSignImage = SceneWiring.Create("BoostSign", hud.transform);
+        ui.BoostSignImage.SetActive(false);
+        ui.BoostEffect = SceneWiring.Create("BoostEffect", hud.transform, typeof(CanvasGroup), typeof(BoostEffect)).GetComponent<BoostEffect>();
+        ui.PanelRedAlert = SceneWiring.Create("PanelRedAlert", hud.transform, typeof(CanvasGroup), typeof(PanelRedAlert)).GetComponent<PanelRedAlert>();
+        ui.PanelRedAlert.CanvasGroup.alpha = 0f;
+
+        var effort = SceneWiring.Add<EffortController>("Effort", hud.transform);
+        effort.FillImages = SceneWiring.Children<Image>(effort.transform, "Fill", 1);
+        effort.EffortFeedbackText = SceneWiring.Animated(SceneWiring.Create("EffortFeedback", effort.transform, typeof(Text)), "Feedback").GetComponent<Text>();
+        effort.FullColor = Color.green;
+        effort.HalfColor = new Color(1f, 0.6f, 0f);
+        effort.MinColor = Color.red;
+        ui.EffortButton = SceneWiring.Add<Button>("EffortButton", hud.transform);
+        ui.EffortButton.onClick.AddListener(effort.OnButtonRefilled);
+        ui.EffortButton.gameObject.SetActive(false);
+
+        ui.StartMissions = Missions("StartMissions", ui.transform);
+        ui.PauseMissions = Missions("PauseMissions", ui.transform);
+        ui.PauseMissions.gameObject.SetActive(false);
+        var finishGame = finish.GetComponent<FinishGame>();
+        finishGame.RunMissionUI = Missions("FinishMissions", finish.transform);
+        finishGame.NewGameButton = LabelledButton("NewGameButton", finish.transform);
+        ui.MenuButton = LabelledButton("MenuButton", finish.transform);
+
+        var card = SceneWiring.Create("CardProperty", null, typeof(RectTransform), typeof(CanvasGroup), typeof(CardProperty));
+        card.GetComponent<CardProperty>().CardIconImage = SceneWiring.Create("Icon", card.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+        SceneWiring.Fill(card);
+        EngineHost.MakePrefab(card);
+        cards.GetComponent<CardManager>().CardProperty = card.GetComponent<CardProperty>();
+    }
+
+    /// <summary>A mission list with its five rows (goal, effort, marked goal, trophy, dribble).</summary>
+    private static RunMissionUI Missions(string name, Transform parent)
+    {
+        var missions = SceneWiring.Add<RunMissionUI>(name, parent);
+        MissionUIItem[] rows = SceneWiring.Children<MissionUIItem>(missions.transform, "Mission", 5);
+        missions.MissionGoal = rows[0];
+        missions.MissionEffort = rows[1];
+        missions.MissionMarkedGoal = rows[2];
+        missions.MissionTrophy = rows[3];
+        missions.MissionDribble = rows[4];
+        return missions;
+    }
+
+    private static IngameButton LabelledButton(string name, Transform parent)
+    {
+        var button = SceneWiring.Add<IngameButton>(name, parent);
+        SceneWiring.Add<Text>("Label", button.transform);
+        return button;
     }
 }

@@ -1,9 +1,20 @@
+using UnityEngine;
+
 /// <summary>
-/// scnRunToGoal.
+/// scnRunToGoal (added on top of scnMainInGame): the mode's settings (border, fog, camera start) and
+/// the level-up particle.
 /// </summary>
 public static class RunToGoalScene
 {
     public static void Build()
     {
+        var mode = SceneWiring.Add<RunToGoalMode>("RunToGoalMode");
+        mode.BorderLimit = 45f;
+        mode.CameraStartPosition = new Vector3(-6f, 3f, 0f);
+        mode.FogType = FogMode.Linear;
+        mode.FogThreshold = new Vector2(40f, 160f);
+        mode.LevelUpParticle = SceneWiring.Create("LevelUpParticle", mode.transform, typeof(ParticleSystem));
+        mode.LevelUpParticle.SetActive(false);
+        SceneWiring.Fill(mode.gameObject);
     }
 }

@@ -68,7 +68,7 @@ namespace Enemy
             {
                 // Training is not handled here, so on reuse a Training opponent stays in whatever
                 // state it was in.
-                if (EnemySpawn.CharacterManager.IngameManager.CurrentGameType == GameType.MainGame || EnemySpawn.CharacterManager.IngameManager.CurrentGameType == GameType.CupMode)
+                if (EnemySpawn.CharacterManager.IngameManager.CurrentGameType == GameType.MainGame || EnemySpawn.CharacterManager.IngameManager.CurrentGameType == GameType.RunToGoal || EnemySpawn.CharacterManager.IngameManager.CurrentGameType == GameType.CupMode)
                 {
                     EnemyStateMachine.ChangeState(EnemyState.Idle);
                 }

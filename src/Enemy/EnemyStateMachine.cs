@@ -49,7 +49,7 @@ namespace Enemy
                 mCurrentState = mState[(int)EnemyState.BossRun];
             else
             {
-                if (EnemyMovement.EnemySpawn.CharacterManager.IngameManager.CurrentGameType == GameType.MainGame || EnemyMovement.EnemySpawn.CharacterManager.IngameManager.CurrentGameType == GameType.CupMode || EnemyMovement.EnemySpawn.CharacterManager.IngameManager.CurrentGameType == GameType.Training)
+                if (EnemyMovement.EnemySpawn.CharacterManager.IngameManager.CurrentGameType == GameType.MainGame || EnemyMovement.EnemySpawn.CharacterManager.IngameManager.CurrentGameType == GameType.RunToGoal || EnemyMovement.EnemySpawn.CharacterManager.IngameManager.CurrentGameType == GameType.CupMode || EnemyMovement.EnemySpawn.CharacterManager.IngameManager.CurrentGameType == GameType.Training)
                 {
                     mCurrentState = mState[(int)EnemyState.Idle];
                 }

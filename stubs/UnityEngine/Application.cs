@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.Application: the data folder and network state the host set
 // (EngineHost.PersistentDataPath / InternetReachability), OpenURL printed through the log sink, Quit
-// (sets EngineHost.QuitRequested and sends OnApplicationQuit), and the old scene-loading calls.
+// (sets EngineHost.QuitRequested and sends OnApplicationQuit), CaptureScreenshot (a blank PNG) and
+// the old scene-loading calls.
 using System.IO;
 
 namespace UnityEngine
@@ -32,6 +33,12 @@ namespace UnityEngine
         public static void OpenURL(string url)
         {
             EngineHost.Log("OpenURL: " + url);
+        }
+
+        /// <summary>Writes a blank PNG at once, as a phone does: a relative name goes to persistentDataPath.</summary>
+        public static void CaptureScreenshot(string filename)
+        {
+            File.WriteAllBytes(Path.Combine(persistentDataPath, filename), new Texture2D(Screen.width, Screen.height).EncodeToPNG());
         }
 
         /// <summary>Sets EngineHost.QuitRequested and sends OnApplicationQuit (once); the host ends its run.</summary>

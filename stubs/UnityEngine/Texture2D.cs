@@ -1,8 +1,14 @@
-// Stand-in for Unity's UnityEngine.Texture2D: a blank image placeholder of a size.
+// Stand-in for Unity's UnityEngine.Texture2D: a blank image placeholder of a size. Its PNG is always a
+// 1 x 1 blank image (no pixels are kept).
+using System;
+using System.Linq;
+
 namespace UnityEngine
 {
     public sealed class Texture2D : Texture
     {
+        private static readonly byte[] mBlankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGNgAAIAAAUAAXpeqz8AAAAASUVORK5CYII=");
+
         public Texture2D() : this(1, 1)
         {
         }
@@ -11,6 +17,18 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
+        }
+
+        /// <summary>A 1 x 1 blank PNG.</summary>
+        public byte[] EncodeToPNG()
+        {
+            return (byte[])mBlankPng.Clone();
+        }
+
+        /// <summary>True for PNG data (the size is kept).</summary>
+        public bool LoadImage(byte[] data)
+        {
+            return data != null && data.Length > 8 && data.Take(8).SequenceEqual(mBlankPng.Take(8));
         }
     }
 }

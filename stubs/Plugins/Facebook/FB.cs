@@ -1,7 +1,7 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity.FB): a local sign-in with no network. One local user
 // gets the asked permissions; FB.API keeps the scores posted to "/me/scores" and answers GET ".../scores" in
 // the Graph API's JSON form ({"data":[{"score":N,"user":{"name":..,"id":..}}]}, highest first).
-// State lives in memory for the process; ResetLocal() starts clean.
+// State lives in memory for the process; ResetLocal() starts clean; AddFriendScore (tests) adds friends' scores.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +18,7 @@ namespace Facebook.Unity
         private const string LocalUserName = "Local Player";
 
         private static readonly Dictionary<string, int> mScores = new Dictionary<string, int>();
+        private static readonly Dictionary<string, string> mFriendNames = new Dictionary<string, string>();
 
         #endregion
 
@@ -79,7 +80,7 @@ namespace Facebook.Unity
             else if (method == HttpMethod.GET)
             {
                 var data = mScores.OrderByDescending(s => s.Value)
-                    .Select(s => new { score = s.Value, user = new { name = LocalUserName, id = s.Key } });
+                    .Select(s => new { score = s.Value, user = new { name = mFriendNames.GetValueOrDefault(s.Key, LocalUserName), id = s.Key } });
                 result = new LocalResult(JsonSerializer.Serialize(new { data }));
             }
             else if (!IsLoggedIn)
@@ -126,6 +127,16 @@ namespace Facebook.Unity
             IsInitialized = false;
             AccessToken.CurrentAccessToken = null;
             mScores.Clear();
+            mFriendNames.Clear();
+        }
+
+        /// <summary>
+        /// For tests: keeps a friend's score, listed with the local user's.
+        /// </summary>
+        public static void AddFriendScore(string userId, string name, int score)
+        {
+            mScores[userId] = score;
+            mFriendNames[userId] = name;
         }
 
         #region Helpers

@@ -1,0 +1,212 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Facebook.Unity;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Facebook login, rankings and post, Google Play sign-in and leaderboard, push, downloaded textures.</summary>
+public class SocialTests
+{
+    private static readonly string[] mConnect = { "call MenuButtonEvents.ButtonSettings", "frames 5", "call MenuButtonEvents.ButtonSettingsFBConnect" };
+
+    [Fact]
+    public void FacebookConnectSignsInAndTheSavedFlagSignsInAtTheNextStart()
+    {
+        string dataPath;
+        using (var s = NewSession())
+        {
+            dataPath = s.DataPath;
+            Assert.False(FB.IsInitialized);
+            s.Run(mConnect);
+            Assert.Equal(new[] { "public_profile", "email", "user_friends", "publish_actions" }, AccessToken.CurrentAccessToken.Permissions);
+            Assert.Equal(AccessToken.CurrentAccessToken.UserId, s.Get("FacebookManager.UserId"));
+            Assert.Equal("Connected", s.Get("PanelSettings.FBText.text"));
+            AssertNoExceptions(s);
+        }
+        using (var s = NewSession(dataPath))
+        {
+            Assert.True(FB.IsLoggedIn);
+            Assert.Contains("publish_actions", AccessToken.CurrentAccessToken.Permissions);
+            Assert.Equal(AccessToken.CurrentAccessToken.UserId, s.Get("FacebookManager.UserId"));
+            AssertNoExceptions(s);
+        }
+    }
+
+    [Fact]
+    public void RankingsSignInFirstThenListTheScoresOrderedWithThePlayersRowMarked()
+    {
+        using (var s = NewSession())
+        {
+            FB.AddFriendScore("2001", "Ann", 900);
+            FB.AddFriendScore("2002", "Bob", 300);
+            s.Run("call MenuButtonEvents.ButtonFBRanking", "frames 3");
+            Assert.True(FB.IsLoggedIn);
+            Assert.Equal("1", s.Get("PanelRankings.CanvasGroup.alpha"));
+            Assert.Equal("1 Ann 900, 2 Bob 300", Rows());
+            s.Run("call WebConnection.SetTimeAttackHighScore 500", "call SceneManager.LoadScene scnLobby", "frames 5",
+                "call MenuButtonEvents.ButtonFBRanking", "frames 3");
+            Assert.Equal("1 Ann 900, 2 Local Player 500 (me), 3 Bob 300", Rows());
+            AssertNoExceptions(s);
+        }
+    }
+
+    [Fact]
+    public void TimeAttackHighScoreGoesToGooglePlayAndToFacebookWhenSignedIn()
+    {
+        using (var s = NewSession())
+        {
+            s.Run("call WebConnection.SetTimeAttackHighScore 700");
+            Assert.DoesNotContain(s.Log, l => l.StartsWith("Facebook result"));
+            s.Run(mConnect);
+            s.Run("call WebConnection.SetTimeAttackHighScore 1234", "key Escape", "frames 2", "call MenuButtonEvents.ButtonLeaderboard");
+            Assert.Equal("1234", s.Run("call WebConnection.GetTimeAttackHighScore"));
+            Assert.Contains("Facebook result: Error=, Cancelled=False, RawResult={\"success\":true}", s.Log);
+            Assert.Contains("Leaderboard GOOGLE_LEADERBOARD_ID: LocalPlayer 1234", s.Log);
+            AssertNoExceptions(s);
+        }
+    }
+
+    [Fact]
+    public void GooglePlaySignInAtTheStartIsLogged()
+    {
+        using (var s = NewSession())
+        {
+            Assert.IsType<GooglePlayGames.PlayGamesPlatform>(Social.Active);
+            Assert.True(Social.localUser.authenticated);
+            Assert.Contains("Login : True", s.Log);
+        }
+    }
+
+    [Fact]
+    public void ChallengePostLinksThePlayersId()
+    {
+        using (var s = NewSession())
+        {
+            s.Run(mConnect);
+            s.Run("call FacebookManager.SharePost");
+            Assert.Contains(s.Log, l => l.Contains("link=http://apps.facebook.com/local-app/?challenge_brag=" + AccessToken.CurrentAccessToken.UserId + " "));
+            Assert.Contains(s.Log, l => l.EndsWith("RawResult={\"posted\":true}"));
+            AssertNoExceptions(s);
+        }
+    }
+
+    [Fact]
+    public void PushRegistersAtTheFirstStartOnly()
+    {
+        using (var s = NewSession())
+        {
+            s.Run("call SceneManager.LoadScene scnLobby", "frames 5");
+            Assert.Equal(new[] { "Push: registered app ONESIGNAL_APP_ID as device " + Push.PushService.DeviceId },
+                s.Log.Where(l => l.StartsWith("Push:")));
+        }
+    }
+
+    [Fact]
+    public void DownloadedTextureIsCachedOnDiskAndInMemoryAndAFailedOneFallsBackToTheResource()
+    {
+        string dataPath, url;
+        string resource = Path.Combine(AppContext.BaseDirectory, "Resources", "TestAvatar.png");
+        File.WriteAllBytes(resource, new byte[0]);
+        try
+        {
+            using (var server = new HttpListener())
+            {
+                int port = FreePort();
+                url = "http://127.0.0.1:" + port + "/avatar.png";
+                server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                server.Start();
+                ThreadPool.QueueUserWorkItem(_ => Serve(server));
+                using (var s = NewSession())
+                {
+                    dataPath = s.DataPath;
+                    var web = s.Find<WebConnection>();
+                    Texture2D first = Download(web, url), again = null;
+                    string hash = web.CalculateMD5Hash(url);
+                    Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(dataPath, hash + ".dat")));
+                    Assert.Equal("1", PlayerPrefs.GetString(hash));
+                    web.DownloadTexture(url, t => again = t, true, "TestAvatar");
+                    Assert.Same(first, again);
+                    Assert.Equal("TestAvatar", Download(web, url.Replace("avatar", "missing")).name);
+                    AssertNoExceptions(s);
+                }
+            }
+            using (var s = NewSession(dataPath))
+            {
+                Assert.StartsWith("file:", Download(s.Find<WebConnection>(), url).name);
+            }
+        }
+        finally
+        {
+            File.Delete(resource);
+        }
+    }
+
+    /// <summary>A start as a new process has it: no Facebook or Play Games state kept in memory.</summary>
+    private static HostSession NewSession(string dataPath = null)
+    {
+        FB.ResetLocal();
+        Social.Active = null;
+        return new HostSession(dataPath);
+    }
+
+    private static string Rows()
+    {
+        var marked = new Color(0.6f, 0.86f, 0.4f, 1f);
+        return string.Join(", ", EngineHost.FindAll(typeof(RankingElement)).Cast<RankingElement>().OrderBy(r => int.Parse(r.Order.text))
+            .Select(r => r.Order.text + " " + r.Name.text + " " + r.Score.text + (r.BackgroundImage.color.Equals(marked) ? " (me)" : "")));
+    }
+
+    private static Texture2D Download(WebConnection web, string url)
+    {
+        Texture2D texture = null;
+        bool done = false;
+        web.DownloadTexture(url, t => { texture = t; done = true; }, true, "TestAvatar");
+        for (int i = 0; i < 200 && !done; i++)
+        {
+            EngineHost.Frame();
+            Thread.Sleep(10);
+        }
+        Assert.True(done);
+        return texture;
+    }
+
+    private static void AssertNoExceptions(HostSession s)
+    {
+        Assert.DoesNotContain(s.Log, l => l.Contains("Exception"));
+    }
+
+    private static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    /// <summary>Serves /avatar.png (three bytes); anything else is not found.</summary>
+    private static void Serve(HttpListener server)
+    {
+        while (server.IsListening)
+        {
+            HttpListenerContext context;
+            try
+            {
+                context = server.GetContext();
+            }
+            catch (Exception)
+            {
+                return;
+            }
+            if (context.Request.Url.AbsolutePath == "/avatar.png")
+                context.Response.OutputStream.Write(new byte[] { 1, 2, 3 }, 0, 3);
+            else
+                context.Response.StatusCode = 404;
+            context.Response.Close();
+        }
+    }
+}
