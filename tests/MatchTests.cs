@@ -1,0 +1,240 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A Run to Goal match from the menu's Play button to the finish panel and back (30 frames = 1 s).</summary>
+public class MatchTests
+{
+    private const string mPlayer = "CharacterManager.PlayerMovement";
+
+    [Fact]
+    public void StartsFromTheMenuWithTheLevelsMissionsThenRuns()
+    {
+        using (var s = Match())
+        {
+            Assert.Equal("RunToGoalMode", s.Get("IngameManager.CurrentGameMode"));
+            Assert.Equal("1", s.Get("IngameManager.CurrentRunMission.LevelId"));
+            Assert.Equal("Keep at least 30% effort", s.Get("IngameUIManager.StartMissions.MissionEffort.Label.text"));
+            Assert.Equal("False", s.Get("IngameUIManager.StartMissions.MissionMarkedGoal.gameObject.activeSelf"));
+            Assert.Equal("True", s.Get("RunGoalEnemy.Enemies.0.inStadium"));
+            Assert.True(X(s, "RunToGoalPickup.mInUsePickups.2") > 80);
+            Assert.Equal("False", s.Get(mPlayer + ".StartGame"));
+
+            s.Run("frames 100");
+            Assert.Equal("", s.Get("PlayGame.CountdownText.text"));
+            Assert.Equal("False", s.Get("IngameUIManager.StartMissions.gameObject.activeSelf"));
+            Assert.True(X(s, mPlayer) > 1);
+            AssertNoExceptions(s);
+        }
+    }
+
+    [Fact]
+    public void SteersByTiltArrowsAndKeysWithinTheBorderAndBoosts()
+    {
+        using (var s = Match())
+        {
+            s.Run("frames 100", "tilt 0.5", "frames 150");
+            Assert.Equal(-45f, Z(s));
+
+            s.Run("tilt 0", "call PanelSettings.SelectInputType Touch", "call CharacterManager.SetPlayerDirection 1", "frames 30");
+            float afterArrows = Z(s);
+            Assert.True(afterArrows > -40);
+
+            s.Run("call CharacterManager.ResetPlayerDirection", "call PanelSettings.SelectInputType Accelerometer", "axis Horizontal 1");
+            EngineHost.DeviceType = DeviceType.Desktop;
+            try
+            {
+                s.Run("frames 20");
+            }
+            finally
+            {
+                EngineHost.DeviceType = DeviceType.Handheld;
+            }
+            Assert.True(Z(s) < afterArrows - 2);
+
+            s.Run("axis Horizontal 0", "frames 30");
+            Assert.Equal("True", s.Get("IngameUIManager.BoostSignImage.activeSelf"));
+            float effort = Effort(s);
+            s.Run("call ButtonBoost.OnPointerDown null", "frames 90");
+            Assert.Equal("10.5", s.Get(mPlayer + ".Speed"));
+            Assert.Equal("False", s.Get("IngameUIManager.BoostSignImage.activeSelf"));
+            Assert.Equal(1, PlayerPrefs.GetInt("BOOST_BUTTON"));
+            Assert.True(effort - Effort(s) >= 6);
+            s.Run("call ButtonBoost.OnPointerUp null", "frames 2");
+            Assert.Equal("7", s.Get(mPlayer + ".Speed"));
+            AssertNoExceptions(s);
+        }
+    }
+
+    [Fact]
+    public void EffortDrainsRecoloursAlertsAndRefillsOnce()
+    {
+        using (var s = Match(effortRate: 20))
+        {
+            s.Run("frames 100");
+            Assert.Equal("100", s.Get("EffortController.CurrentEffort"));
+            s.Run("frames 80");
+            Assert.True(Effort(s) <= 60);
+            Assert.Equal(Color.green, Fill(s));
+
+            s.Run("frames 100");
+            Assert.Equal(Color.red, Fill(s));
+            Assert.Equal("True", s.Get("PanelRedAlert.IsEffortAlert"));
+            Assert.Equal("True", s.Get("IngameUIManager.EffortButton.gameObject.activeSelf"));
+
+            s.Run("click IngameUIManager.EffortButton", "frames 30");
+            Assert.Equal("100", s.Get("EffortController.CurrentEffort"));
+            Assert.Equal("False", s.Get("PanelRedAlert.IsEffortAlert"));
+
+            s.Run("frames 100");
+            Assert.True(Effort(s) < 50);
+            Assert.Equal("False", s.Get("IngameUIManager.EffortButton.gameObject.activeSelf"));
+            AssertNoExceptions(s);
+        }
+    }
+
+    [Fact]
+    public void PickupRaisesEffortAndTheTrophyMission()
+    {
+        using (var s = Match(effortRate: 5))
+        {
+            s.Run("frames 200");
+            float effort = Effort(s);
+            s.Run("hit " + mPlayer + " RunToGoalPickup.mInUsePickups.0", "frames 30");
+            Assert.Equal("+15", s.Get("EffortController.EffortFeedbackText.text"));
+            Assert.True(Effort(s) > effort);
+            Assert.Equal("1", s.Get("CharacterManager.TrophyCount"));
+            Assert.Equal("True", s.Get("RunToGoalMode.RunCheckMission.IsTrophy"));
+            Assert.Equal("False", s.Get("IngameUIManager.MiniMap.PickupTransforms.0.gameObject.activeSelf"));
+            AssertNoExceptions(s);
+        }
+    }
+
+    [Fact]
+    public void PauseListsTheMissionsWithTheirLiveState()
+    {
+        using (var s = Match())
+        {
+            s.Run("frames 120", "hit " + mPlayer + " RunToGoalPickup.mInUsePickups.0", "call IngameUIManager.Pause");
+            float x = X(s, mPlayer);
+            s.Run("frames 30");
+            Assert.Equal(x, X(s, mPlayer));
+            Assert.Equal("1", s.Get("IngameUIManager.PauseMissions.MissionGoal.Label.text"));
+            Assert.Equal("30", s.Get("IngameUIManager.PauseMissions.MissionEffort.Label.text"));
+            Assert.Equal("5", s.Get("IngameUIManager.PauseMissions.MissionDribble.Label.text"));
+            Assert.Equal("False", s.Get("IngameUIManager.PauseMissions.MissionMarkedGoal.gameObject.activeSelf"));
+            Assert.Equal(Color.green, (Color)Value(s, "IngameUIManager.PauseMissions.MissionTrophy.Label.color"));
+            Assert.Equal(Color.red, (Color)Value(s, "IngameUIManager.PauseMissions.MissionGoal.Label.color"));
+
+            s.Run("click IngameUIManager.PauseMissions", "frames 30");
+            Assert.Equal("False", s.Get("IngameUIManager.PauseMissions.gameObject.activeSelf"));
+            Assert.True(X(s, mPlayer) > x);
+            AssertNoExceptions(s);
+        }
+    }
+
+    [Fact]
+    public void EndsAtOnceWhenEnoughMissionsAreMetRaisesTheLevelSavesAndGoesToTheNextLevel()
+    {
+        using (var s = Match())
+        {
+            s.Run("frames 120", "hit " + mPlayer + " RunToGoalPickup.mInUsePickups.0", "frames 400");
+            Assert.Equal("True", s.Get("PlayGame.mIsFinished"));
+            Assert.True(int.Parse(s.Get("PlayGame.CurrentGameTime_Sec")) < 15);
+            Assert.Equal("True", s.Get("IngameUIManager.FinishPanel.activeSelf"));
+            Assert.Equal("Mission completed!", s.Get("FinishGame.RunToGoalHeader.text"));
+            Assert.Equal("True", s.Get("FinishGame.RunMissionUI.MissionTrophy.SuccessIcon.activeSelf"));
+            Assert.Equal("True", s.Get("FinishGame.RunMissionUI.MissionGoal.FailIcon.activeSelf"));
+            Assert.Equal("Next Level", Label(s));
+            Assert.Equal(2, PlayerPrefs.GetInt("CharacterLevl"));
+            Assert.Contains("\"GainedTrophy\":1", PlayerPrefs.GetString("StandardStatistics"));
+            Assert.Contains("\"GainCount\":1", PlayerPrefs.GetString("BallChestGainData"));
+            Assert.Equal("You won 1 ball chest(s)!", s.Get("FinishGame.BallDescText.text"));
+
+            s.Run("click FinishGame.NewGameButton", "frames 10");
+            Assert.Equal("2", s.Get("IngameManager.CurrentRunMission.LevelId"));
+            Assert.Equal("False", s.Get("PlayGame.mIsFinished"));
+            AssertNoExceptions(s);
+        }
+    }
+
+    [Fact]
+    public void EndsWhenTimeIsUpThenRetriesAndReturnsToTheMenu()
+    {
+        using (var s = Match(gameTime: 8))
+        {
+            s.Run("frames 330");
+            Assert.Equal("True", s.Get("PlayGame.mIsFinished"));
+            Assert.Equal("Retry", Label(s));
+            Assert.Equal("No ball chest this time.", s.Get("FinishGame.BallDescText.text"));
+            Assert.Equal(1, PlayerPrefs.GetInt("CharacterLevl", 1));
+
+            s.Run("click FinishGame.NewGameButton", "frames 10");
+            Assert.Equal("1", s.Get("IngameManager.CurrentRunMission.LevelId"));
+            s.Run("frames 330", "click IngameUIManager.MenuButton", "frames 60");
+            Assert.Equal("MainMenu", s.Get("MainGameManager.currentState"));
+            Assert.Equal("4", s.Get("WebConnection.CharacterItem.Count"));
+            Assert.Equal("2", s.Get("WebConnection.mPlayedGameCount"));
+            Assert.Equal("1", s.Get("Time.timeScale"));
+            AssertNoExceptions(s);
+        }
+    }
+
+    /// <summary>
+    /// A returning player (tutorial done) with optional data files in the save folder presses Run to
+    /// Goal, then Play in the character screen.
+    /// </summary>
+    private static HostSession Match(int gameTime = 0, int effortRate = 0)
+    {
+        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dataPath);
+        File.WriteAllText(Path.Combine(dataPath, "PlayerPrefs.json"), "{\"Ints\":{\"FIRST_LOGIN \":1}}");
+        if (gameTime > 0)
+            File.WriteAllText(Path.Combine(dataPath, "GameData.json"), "{ \"GameTimeRunToGoal\": " + gameTime + ", \"GameTimeCupMode\": 120 }");
+        if (effortRate > 0)
+        {
+            string characters = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Characters.json"));
+            File.WriteAllText(Path.Combine(dataPath, "Characters.json"), characters.Replace("\"EffortRateRunToGoal\": 1,", "\"EffortRateRunToGoal\": " + effortRate + ","));
+        }
+        var s = new HostSession(dataPath, 60);
+        s.Run("call MenuButtonEvents.ButtonRunToGoal", "frames 30", "call MenuButtonEvents.ButtonPlay", "frames 10");
+        return s;
+    }
+
+    private static object Value(HostSession s, string path)
+    {
+        return new Commands(TextWriter.Null).Get(path);
+    }
+
+    private static float X(HostSession s, string path)
+    {
+        object target = Value(s, path);
+        return (target as GameObject ?? ((Component)target).gameObject).transform.position.x;
+    }
+
+    private static float Z(HostSession s)
+    {
+        return ((Component)Value(s, mPlayer)).transform.position.z;
+    }
+
+    private static float Effort(HostSession s)
+    {
+        return (float)Value(s, "EffortController.CurrentEffort");
+    }
+
+    private static Color Fill(HostSession s)
+    {
+        return (Color)Value(s, "EffortController.FillImages.0.color");
+    }
+
+    private static string Label(HostSession s)
+    {
+        return ((Component)Value(s, "FinishGame.NewGameButton")).GetComponentInChildren<UnityEngine.UI.Text>().text;
+    }
+
+    private static void AssertNoExceptions(HostSession s)
+    {
+        Assert.DoesNotContain(s.Log, l => l.Contains("Exception"));
+    }
+}
