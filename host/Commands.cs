@@ -195,7 +195,8 @@ public class Commands
 
     /// <summary>
     /// The contact physics would report between two objects (the i-th live instance of Type, or a path
-    /// as for get): OnTriggerEnter when the second is a trigger, else OnControllerColliderHit.
+    /// as for get, or the name of an active object): OnTriggerEnter when the second is a trigger, else
+    /// OnControllerColliderHit.
     /// </summary>
     private void Hit(string mover, string other)
     {
@@ -210,7 +211,7 @@ public class Commands
     private GameObject Target(string reference)
     {
         Type type;
-        object target = reference.Contains('.') ? Get(reference) : Resolve(reference, out type);
+        object target = reference.Contains('.') ? Get(reference) : (object)GameObject.Find(reference) ?? Resolve(reference, out type);
         return target as GameObject ?? ((Component)target).gameObject;
     }
 

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The striker who finishes a cross.
+/// The striker who finishes a cross: shown when a cross card is chosen, he plays the finish the card
+/// names once the player's cross is over, then the keeper dives.
 /// </summary>
 public class ForverPlayer : MonoBehaviour
 {
@@ -11,13 +12,19 @@ public class ForverPlayer : MonoBehaviour
 
     public void Initialize(Player.PlayerMovement playerMovement)
     {
+        PlayerMovement = playerMovement;
     }
 
+    /// <summary>Plays the finish ("Left" or "Right" and the card's animation name).</summary>
     public void StartAnimation()
     {
+        ForvetAnimator.SetTrigger(ForverAnimName);
     }
 
+    /// <summary>The finish is over (ForvetAnimationState): the camera stops on him and the keeper dives.</summary>
     public void OnEndAnimation()
     {
+        PlayerMovement.CharacterManager.IngameManager.FollowCamera.StopForverShotAfterCrossBall();
+        PlayerMovement.AfterShotAnimation();
     }
 }

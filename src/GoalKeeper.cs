@@ -113,6 +113,7 @@ public class GoalKeeper : MonoBehaviour
         float duration;
         IngameManager.CharacterManager.PlayerMovement.ShotSystem.AfterShot(out duration);
         IngameManager.FollowCamera.StartCameraMovementHappyAfterShot(duration);
+        IngameManager.CharacterManager.PlayerMovement.ShotSystem.Invoke("RestartGame", duration);
     }
     
     private void ResetTriggerKeeperAnimation()

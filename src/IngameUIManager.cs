@@ -38,16 +38,21 @@ public class IngameUIManager : MonoBehaviour
     public PanelTournamentComplete PanelTournamentComplete;
     public PanelTutorial PanelTutorial;
     public ShowFeedBackLabel ShowFeedBackLabel;
+    public TimeMissionSystem TimeMissionSystem;
 
     /// <summary>The panels OpenPanel switches between, in InGamePanels order.</summary>
     public GameObject[] Panels;
     public RunMissionUI StartMissions;
     public RunMissionUI PauseMissions;
     public IngameButton MenuButton;
+    public PanelMenuUnlock PanelUnlockCard;
+
+    /// <summary>What closing the open panel leads to (OpenPanel's onClose).</summary>
+    private Action mOnPanelClose;
 
     /// <summary>
     /// Starts the UI parts nothing else starts, shows the mode's canvas and the HUD, and in Run to
-    /// Goal lists the level's missions.
+    /// Goal lists the level's missions, in Time Attack the time missions.
     /// </summary>
     public void Initialize(IngameManager ingameManager, GameType gameType)
     {
@@ -58,6 +63,7 @@ public class IngameUIManager : MonoBehaviour
         PanelRedAlert.Initialize(this);
         MenuPlayerProperties.Initialize(this);
         ButtonBoost.Initialize(CharacterManager);
+        PanelTutorial.Initialize(this);
         MenuButton.Initialize(this, OpenMenu, true);
 
         SetCanvas(RunGoalCanvas, gameType == GameType.RunToGoal);
@@ -70,6 +76,10 @@ public class IngameUIManager : MonoBehaviour
             StartMissions.Initialize(this, MissionUI.Start);
             PauseMissions.Initialize(this, MissionUI.Pause);
             StartMissions.gameObject.SetActive(true);
+        }
+        if (gameType == GameType.TimeAttack)
+        {
+            TimeMissionSystem.Initialize(this);
         }
     }
 
@@ -99,14 +109,21 @@ public class IngameUIManager : MonoBehaviour
         SceneManager.LoadScene(0);
     }
 
+    /// <summary>Covers the screen, then clears it (the player is put back from the touch line).</summary>
     public void OpenBlackScreen()
     {
+        FlashBack.StartGameFadeIn();
     }
 
     public void OpenCardPanel()
     {
+        OpenPanel(InGamePanels.Cards);
     }
 
+    /// <summary>
+    /// Shows one panel; onClose is what its close button leads to (the not-enough-cards panel goes
+    /// back to the cards). Back on the HUD the match runs again (the cards stopped time).
+    /// </summary>
     public void OpenPanel(InGamePanels panel, Action onClose = null)
     {
         for (int i = 0; i < Panels.Length; i++)
@@ -114,17 +131,43 @@ public class IngameUIManager : MonoBehaviour
             Panels[i].SetActive(i == (int)panel);
         }
         StartMissions.gameObject.SetActive(false);
+        mOnPanelClose = onClose;
+        if (panel == InGamePanels.HUD)
+        {
+            Time.timeScale = 1;
+        }
     }
 
+    /// <summary>The close button of the not-enough-cards panel.</summary>
+    public void ClosePanel()
+    {
+        if (mOnPanelClose != null)
+        {
+            mOnPanelClose();
+        }
+    }
+
+    /// <summary>Asks to unlock a card for its costs over the cards; applying plays it, cancelling goes back to the cards.</summary>
     public void OpenUnlockCardPanel(int skillCost, int trophyCost, Action<CardProperty> onApply, CardProperty card)
     {
+        // The dialog formats its text with one cost: the trophy cost is written in first.
+        string text = string.Format(Localization.Localize("CardUnlock"), "{0}", trophyCost);
+        PanelUnlockCard.Open(skillCost, () =>
+        {
+            PanelUnlockCard.Close();
+            onApply(card);
+        }, PanelUnlockCard.Close, text);
     }
 
+    /// <summary>The dribble's outcome over the HUD.</summary>
     public void RefreshFeedbackLabel(bool isTrick)
     {
+        ShowFeedBackLabel.ShowFeedbackLabelOnTopSide(Localization.Localize(isTrick ? "DribbleSuccess" : "DribbleFail"), isTrick);
     }
 
+    /// <summary>The time missions' "mission done" label.</summary>
     public void ShowFeedbackLabelOnTopSide(string text)
     {
+        ShowFeedBackLabel.ShowTimeMissionFeedback(text);
     }
 }

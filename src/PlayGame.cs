@@ -53,6 +53,11 @@ public class PlayGame : MonoBehaviour
         }
         mElapsedTime += Time.deltaTime;
         CurrentGameTime_Sec = (int)mElapsedTime;
+        // Time Attack sets no game time: it has no clock and ends when effort runs out.
+        if (mGameTime == 0)
+        {
+            return;
+        }
         TimeText.text = (mGameTime - CurrentGameTime_Sec).ToString();
         if (CurrentGameTime_Sec >= mGameTime)
         {

@@ -56,6 +56,7 @@ public class ShotSystem : MonoBehaviour
             happyOrUnhappy = "Unhappy";
         }
         mIngameManager.CharacterManager.GoalTime(isGoal);
+        mPlayerMovement.SetEffortOnCards();
         mIngameManager.IngameUIManager.ShowFeedBackLabel.ShowGoalEffectLabel(isGoal);
         mPlayerMovement.StartTriggerAnimationWitoutState(happyOrUnhappy);
         mCurrentAnimationLenght = mPlayerMovement.PlayerStateMachine.GetAnimationLength(happyOrUnhappy);

@@ -22,6 +22,8 @@ public sealed class HostSession : IDisposable
         Directory.CreateDirectory(DataPath);
         EngineHost.Reset();
         ResetGameStatics();
+        Facebook.Unity.FB.ResetLocal();
+        Social.Active = null;
         EngineHost.PersistentDataPath = DataPath;
         EngineHost.InternetReachability = NetworkReachability.NotReachable;
         EngineHost.LogSink = Log.Add;
@@ -30,6 +32,41 @@ public sealed class HostSession : IDisposable
         Scenes.RegisterAll();
         EngineHost.LoadScene(0);
         EngineHost.Frames(warmUpFrames);
+    }
+
+    /// <summary>
+    /// A returning player (tutorial done, savedInts: more saved ints as ",\"Key\":value") with optional
+    /// data files in the save folder presses a mode's button (Run to Goal), then Play in the character
+    /// screen.
+    /// </summary>
+    public static HostSession Match(int gameTime = 0, int effortRate = 0, string savedInts = "", string mode = "RunToGoal")
+    {
+        string dataPath = SaveFolder("\"Ints\":{\"FIRST_LOGIN \":1" + savedInts + "}");
+        if (gameTime > 0)
+            File.WriteAllText(Path.Combine(dataPath, "GameData.json"), "{ \"GameTimeRunToGoal\": " + gameTime + ", \"GameTimeCupMode\": 120 }");
+        if (effortRate > 0)
+        {
+            string characters = Bundled("Characters.json");
+            File.WriteAllText(Path.Combine(dataPath, "Characters.json"), characters.Replace("\"EffortRateRunToGoal\": 1,", "\"EffortRateRunToGoal\": " + effortRate + ","));
+        }
+        var s = new HostSession(dataPath, 60);
+        s.Run("call MenuButtonEvents.Button" + mode, "frames 30", "call MenuButtonEvents.ButtonPlay", "frames 10");
+        return s;
+    }
+
+    /// <summary>A new save folder whose PlayerPrefs hold the given members ("\"Ints\":{...}, ...").</summary>
+    public static string SaveFolder(string prefs)
+    {
+        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dataPath);
+        File.WriteAllText(Path.Combine(dataPath, "PlayerPrefs.json"), "{" + prefs + "}");
+        return dataPath;
+    }
+
+    /// <summary>A data file as the game bundles it.</summary>
+    public static string Bundled(string name)
+    {
+        return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", name));
     }
 
     /// <summary>The game's static state as a new process has it (singletons, flags, static events).</summary>

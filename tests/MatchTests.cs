@@ -11,7 +11,7 @@ public class MatchTests
     [Fact]
     public void StartsFromTheMenuWithTheLevelsMissionsThenRuns()
     {
-        using (var s = Match())
+        using (var s = HostSession.Match())
         {
             Assert.Equal("RunToGoalMode", s.Get("IngameManager.CurrentGameMode"));
             Assert.Equal("1", s.Get("IngameManager.CurrentRunMission.LevelId"));
@@ -32,7 +32,7 @@ public class MatchTests
     [Fact]
     public void SteersByTiltArrowsAndKeysWithinTheBorderAndBoosts()
     {
-        using (var s = Match())
+        using (var s = HostSession.Match())
         {
             s.Run("frames 100", "tilt 0.5", "frames 150");
             Assert.Equal(-45f, Z(s));
@@ -70,7 +70,7 @@ public class MatchTests
     [Fact]
     public void EffortDrainsRecoloursAlertsAndRefillsOnce()
     {
-        using (var s = Match(effortRate: 20))
+        using (var s = HostSession.Match(effortRate: 20))
         {
             s.Run("frames 100");
             Assert.Equal("100", s.Get("EffortController.CurrentEffort"));
@@ -97,7 +97,7 @@ public class MatchTests
     [Fact]
     public void PickupRaisesEffortAndTheTrophyMission()
     {
-        using (var s = Match(effortRate: 5))
+        using (var s = HostSession.Match(effortRate: 5))
         {
             s.Run("frames 200");
             float effort = Effort(s);
@@ -114,7 +114,7 @@ public class MatchTests
     [Fact]
     public void PauseListsTheMissionsWithTheirLiveState()
     {
-        using (var s = Match())
+        using (var s = HostSession.Match())
         {
             s.Run("frames 120", "hit " + mPlayer + " RunToGoalPickup.mInUsePickups.0", "call IngameUIManager.Pause");
             float x = X(s, mPlayer);
@@ -137,7 +137,7 @@ public class MatchTests
     [Fact]
     public void EndsAtOnceWhenEnoughMissionsAreMetRaisesTheLevelSavesAndGoesToTheNextLevel()
     {
-        using (var s = Match())
+        using (var s = HostSession.Match())
         {
             s.Run("frames 120", "hit " + mPlayer + " RunToGoalPickup.mInUsePickups.0", "frames 400");
             Assert.Equal("True", s.Get("PlayGame.mIsFinished"));
@@ -162,7 +162,7 @@ public class MatchTests
     [Fact]
     public void EndsWhenTimeIsUpThenRetriesAndReturnsToTheMenu()
     {
-        using (var s = Match(gameTime: 8))
+        using (var s = HostSession.Match(gameTime: 8))
         {
             s.Run("frames 330");
             Assert.Equal("True", s.Get("PlayGame.mIsFinished"));
@@ -179,27 +179,6 @@ public class MatchTests
             Assert.Equal("1", s.Get("Time.timeScale"));
             AssertNoExceptions(s);
         }
-    }
-
-    /// <summary>
-    /// A returning player (tutorial done) with optional data files in the save folder presses Run to
-    /// Goal, then Play in the character screen.
-    /// </summary>
-    private static HostSession Match(int gameTime = 0, int effortRate = 0)
-    {
-        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dataPath);
-        File.WriteAllText(Path.Combine(dataPath, "PlayerPrefs.json"), "{\"Ints\":{\"FIRST_LOGIN \":1}}");
-        if (gameTime > 0)
-            File.WriteAllText(Path.Combine(dataPath, "GameData.json"), "{ \"GameTimeRunToGoal\": " + gameTime + ", \"GameTimeCupMode\": 120 }");
-        if (effortRate > 0)
-        {
-            string characters = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Characters.json"));
-            File.WriteAllText(Path.Combine(dataPath, "Characters.json"), characters.Replace("\"EffortRateRunToGoal\": 1,", "\"EffortRateRunToGoal\": " + effortRate + ","));
-        }
-        var s = new HostSession(dataPath, 60);
-        s.Run("call MenuButtonEvents.ButtonRunToGoal", "frames 30", "call MenuButtonEvents.ButtonPlay", "frames 10");
-        return s;
     }
 
     private static object Value(HostSession s, string path)

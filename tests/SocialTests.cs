@@ -17,7 +17,7 @@ public class SocialTests
     public void FacebookConnectSignsInAndTheSavedFlagSignsInAtTheNextStart()
     {
         string dataPath;
-        using (var s = NewSession())
+        using (var s = new HostSession())
         {
             dataPath = s.DataPath;
             Assert.False(FB.IsInitialized);
@@ -27,7 +27,7 @@ public class SocialTests
             Assert.Equal("Connected", s.Get("PanelSettings.FBText.text"));
             AssertNoExceptions(s);
         }
-        using (var s = NewSession(dataPath))
+        using (var s = new HostSession(dataPath))
         {
             Assert.True(FB.IsLoggedIn);
             Assert.Contains("publish_actions", AccessToken.CurrentAccessToken.Permissions);
@@ -39,7 +39,7 @@ public class SocialTests
     [Fact]
     public void RankingsSignInFirstThenListTheScoresOrderedWithThePlayersRowMarked()
     {
-        using (var s = NewSession())
+        using (var s = new HostSession())
         {
             FB.AddFriendScore("2001", "Ann", 900);
             FB.AddFriendScore("2002", "Bob", 300);
@@ -57,7 +57,7 @@ public class SocialTests
     [Fact]
     public void TimeAttackHighScoreGoesToGooglePlayAndToFacebookWhenSignedIn()
     {
-        using (var s = NewSession())
+        using (var s = new HostSession())
         {
             s.Run("call WebConnection.SetTimeAttackHighScore 700");
             Assert.DoesNotContain(s.Log, l => l.StartsWith("Facebook result"));
@@ -73,7 +73,7 @@ public class SocialTests
     [Fact]
     public void GooglePlaySignInAtTheStartIsLogged()
     {
-        using (var s = NewSession())
+        using (var s = new HostSession())
         {
             Assert.IsType<GooglePlayGames.PlayGamesPlatform>(Social.Active);
             Assert.True(Social.localUser.authenticated);
@@ -84,7 +84,7 @@ public class SocialTests
     [Fact]
     public void ChallengePostLinksThePlayersId()
     {
-        using (var s = NewSession())
+        using (var s = new HostSession())
         {
             s.Run(mConnect);
             s.Run("call FacebookManager.SharePost");
@@ -97,7 +97,7 @@ public class SocialTests
     [Fact]
     public void PushRegistersAtTheFirstStartOnly()
     {
-        using (var s = NewSession())
+        using (var s = new HostSession())
         {
             s.Run("call SceneManager.LoadScene scnLobby", "frames 5");
             Assert.Equal(new[] { "Push: registered app ONESIGNAL_APP_ID as device " + Push.PushService.DeviceId },
@@ -120,7 +120,7 @@ public class SocialTests
                 server.Prefixes.Add("http://127.0.0.1:" + port + "/");
                 server.Start();
                 ThreadPool.QueueUserWorkItem(_ => Serve(server));
-                using (var s = NewSession())
+                using (var s = new HostSession())
                 {
                     dataPath = s.DataPath;
                     var web = s.Find<WebConnection>();
@@ -134,7 +134,7 @@ public class SocialTests
                     AssertNoExceptions(s);
                 }
             }
-            using (var s = NewSession(dataPath))
+            using (var s = new HostSession(dataPath))
             {
                 Assert.StartsWith("file:", Download(s.Find<WebConnection>(), url).name);
             }
@@ -143,14 +143,6 @@ public class SocialTests
         {
             File.Delete(resource);
         }
-    }
-
-    /// <summary>A start as a new process has it: no Facebook or Play Games state kept in memory.</summary>
-    private static HostSession NewSession(string dataPath = null)
-    {
-        FB.ResetLocal();
-        Social.Active = null;
-        return new HostSession(dataPath);
     }
 
     private static string Rows()

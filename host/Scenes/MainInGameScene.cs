@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// scnMainInGame: the match root and clock; under "Match" (switched on by IngameManager once the
 /// mode scene is in) the camera, the four players, the defenders, the pickups, the keeper and the UI.
 /// </summary>
-public static class MainInGameScene
+public static partial class MainInGameScene
 {
     private const int mCharacterCount = 4;
     private const int mFormaCount = 5;
@@ -31,13 +31,15 @@ public static class MainInGameScene
         EngineHost.MakePrefab(markedGoal);
         root.GetComponent<RunMissionController>().MarkedGoalPrefab = markedGoal;
         root.GetComponent<EffectManager>().BallParticles = SceneWiring.Children<ParticleSystem>(root.transform, "BallParticle", mCharacterCount);
+        Effects(root.GetComponent<EffectManager>());
 
         var camera = SceneWiring.Create("Main Camera", match, typeof(Camera), typeof(AmplifyMotionEffect), typeof(FollowCamera));
         camera.tag = "MainCamera";
         camera.GetComponent<FollowCamera>().CameraYAngles = new[] { 0f, 0.3f };
+        camera.GetComponent<FollowCamera>().HappyAfterShotPaths = new[] { new Vector3(3f, 1.5f, 3f), new Vector3(3f, 1.5f, -3f) };
         root.GetComponent<CameraController>().FollowCamera = camera.GetComponent<Camera>();
 
-        SceneWiring.Add<ForverPlayer>("ForverPlayer", match);
+        Striker(match);
         var characters = SceneWiring.Add<CharacterManager>("CharacterManager", match);
         characters.StartPosition = SceneWiring.Create("StartPosition", match).transform;
         characters.Players = Enumerable.Range(0, mCharacterCount).Select(i => Player(i, match)).ToArray();
@@ -47,14 +49,24 @@ public static class MainInGameScene
         spawn.BossPlayer = Enemy("Boss", spawn.transform);
         var enemyGraphics = SceneWiring.Add<RunGoalEnemyGraphics>("RunGoalEnemyGraphics", match);
         enemyGraphics.FormaMaterials = new[] { new Formas { FormaFaceMaterials = SceneWiring.Assets<Material>(2) } };
-        ingame.EnemySpawns = new EnemySpawn[] { spawn };
-        ingame.EnemyGraphicSettings = new EnemyGraphicSettings[] { enemyGraphics };
+        // Slot 1 is Time Attack's, slot 2 Cup mode's; their spawners move the same defenders.
+        var timeAttackSpawn = SceneWiring.Add<TimeAttackEnemy>("TimeAttackEnemy", match);
+        timeAttackSpawn.Enemies = spawn.Enemies.ToList();
+        var cupSpawn = SceneWiring.Add<CupModeEnemy>("CupModeEnemy", match);
+        cupSpawn.Enemies = spawn.Enemies.ToList();
+        cupSpawn.BossPlayer = spawn.BossPlayer;
+        ingame.EnemySpawns = new EnemySpawn[] { spawn, timeAttackSpawn, cupSpawn };
+        ingame.EnemyGraphicSettings = new EnemyGraphicSettings[] { enemyGraphics,
+            SceneWiring.Add<TimeAttackEnemyGraphics>("TimeAttackEnemyGraphics", match), SceneWiring.Add<CupModeEnemyGraphics>("CupModeEnemyGraphics", match) };
 
         var pickups = SceneWiring.Add<RunToGoalPickup>("RunToGoalPickup", match);
         pickups.EffortGainValue = 15;
         pickups.PickupPrefabs = Enumerable.Range(0, 3).Select(i => Pickup("Pickup" + i, pickups.transform)).ToList();
+        var timeAttackPickups = SceneWiring.Add<TimeAttackPickup>("TimeAttackPickup", match);
+        timeAttackPickups.EffortGainValue = 15;
+        timeAttackPickups.PickupPrefabs = new[] { Pickup("EffortPickup", timeAttackPickups.transform) }.ToList();
 
-        SceneWiring.Add<GoalKeeper>("GoalKeeper", match).transform.position = new Vector3(138f, 0f, 0f);
+        Keeper(match);
         BuildUI(match, root.GetComponent<PlayGame>());
         SceneWiring.Fill(root, ingame.MatchObjects);
     }
@@ -67,6 +79,7 @@ public static class MainInGameScene
         var movement = player.GetComponent<PlayerMovement>();
         movement.Id = id;
         movement.ShotSystem = player.GetComponent<ShotSystem>();
+        movement.PlayerAnimator = PlayerModel(player.transform);
         movement.ShotThreshold = new Vector2(-15f, 15f);
         movement.Targets = Enumerable.Range(0, 3).Select(i => Point("Target" + i, player.transform, new Vector3(0f, 0f, (i - 1) * 2f))).ToArray();
         movement.EnemySpawnTransform = SceneWiring.Create("EnemySpawn", player.transform).transform;
@@ -120,16 +133,42 @@ public static class MainInGameScene
         ui.FlashBack = SceneWiring.Create("FlashBack", ui.transform, typeof(CanvasGroup), typeof(FlashBack)).GetComponent<FlashBack>();
         ui.FlashBack.GetComponent<CanvasGroup>().alpha = 0f;
 
+        var cupPanel = SceneWiring.Create("PanelCupMode", ui.transform, typeof(CanvasGroup), typeof(PanelCupMode));
+        cupPanel.GetComponent<CanvasGroup>().alpha = 0f;
+        ui.PanelCupMode = cupPanel.GetComponent<PanelCupMode>();
+        ui.PanelCupMode.SeasonItems = SceneWiring.Children<TeamInfoPanel>(cupPanel.transform, "Team", 6);
+        ui.PanelCupMode.MinGoalCountTexts = SceneWiring.Children<Text>(cupPanel.transform, "MinGoalCount", 3);
+        var cupComplete = SceneWiring.Create("PanelTournamentComplete", ui.transform, typeof(CanvasGroup), typeof(PanelTournamentComplete));
+        cupComplete.GetComponent<CanvasGroup>().alpha = 0f;
+        ui.PanelTournamentComplete = cupComplete.GetComponent<PanelTournamentComplete>();
+        SceneWiring.Add<Button>("OkButton", cupComplete.transform).onClick.AddListener(ui.PanelTournamentComplete.Close);
+
+        // Time Attack's mission rows (an image over its label): seven shown and, below them, the one
+        // the next mission slides in on; the distance and the high score.
+        var timeMissions = SceneWiring.Add<TimeMissionSystem>("TimeMissions", hud.transform);
+        timeMissions.MissionMeterKey = "MissionMeterCompleted";
+        timeMissions.MissionDribbleKey = "MissionDribbleCompleted";
+        timeMissions.MissionImages = SceneWiring.Children<Image>(timeMissions.transform, "Mission", 8).ToList();
+        timeMissions.MissionImages.ForEach(image => image.gameObject.AddComponent<LayoutElement>().minHeight = 50f);
+        timeMissions.mMissionTexts = timeMissions.MissionImages.Select(image => SceneWiring.Add<Text>("Label", image.transform)).ToList();
+        ui.TimeMissionSystem = timeMissions;
+        ui.ShowFeedBackLabel = SceneWiring.Add<ShowFeedBackLabel>("FeedbackLabel", hud.transform);
+        ui.ShowFeedBackLabel.TimeMissionFeedback = SceneWiring.Animated(SceneWiring.Create("TimeMissionFeedback", ui.ShowFeedBackLabel.transform, typeof(Text)), "TimeMissionDone").GetComponent<Text>();
+
         playGame.TimeText = SceneWiring.Add<Text>("TimeText", hud.transform);
         playGame.CountdownText = SceneWiring.Add<Text>("CountdownText", hud.transform);
         ui.MiniMap = SceneWiring.Add<MiniMap>("MiniMap", hud.transform);
         ui.MiniMap.PickupTransforms = SceneWiring.Children<RectTransform>(ui.MiniMap.transform, "PickupMark", 3);
-        ui.MiniMap.MarkedTransforms = SceneWiring.Children<RectTransform>(ui.MiniMap.transform, "MarkedGoalMark", 1);
+        ui.MiniMap.MarkedTransforms = SceneWiring.Children<RectTransform>(ui.MiniMap.transform, "MarkedGoalMark", 2);
         ui.BoostSignImage = SceneWiring.Create("BoostSign", hud.transform);
         ui.BoostSignImage.SetActive(false);
         ui.BoostEffect = SceneWiring.Create("BoostEffect", hud.transform, typeof(CanvasGroup), typeof(BoostEffect)).GetComponent<BoostEffect>();
         ui.PanelRedAlert = SceneWiring.Create("PanelRedAlert", hud.transform, typeof(CanvasGroup), typeof(PanelRedAlert)).GetComponent<PanelRedAlert>();
         ui.PanelRedAlert.CanvasGroup.alpha = 0f;
+        ui.PanelTutorial = SceneWiring.Create("PanelTutorial", ui.transform, typeof(CanvasGroup), typeof(PanelTutorial)).GetComponent<PanelTutorial>();
+        ui.PanelTutorial.CanvasGroup.alpha = 0f;
+        ui.PanelTutorial.TutorialObjects = SceneWiring.Children<CanvasGroup>(ui.PanelTutorial.transform, "TutorialStep", 8).Select(step => step.gameObject).ToList();
+        ui.PanelTutorial.TutorialObjects.ForEach(step => step.SetActive(false));
 
         var effort = SceneWiring.Add<EffortController>("Effort", hud.transform);
         effort.FillImages = SceneWiring.Children<Image>(effort.transform, "Fill", 1);
@@ -154,6 +193,7 @@ public static class MainInGameScene
         SceneWiring.Fill(card);
         EngineHost.MakePrefab(card);
         cards.GetComponent<CardManager>().CardProperty = card.GetComponent<CardProperty>();
+        CardDialogs(ui, cards.GetComponent<CardManager>());
     }
 
     /// <summary>A mission list with its five rows (goal, effort, marked goal, trophy, dribble).</summary>

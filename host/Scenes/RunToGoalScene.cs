@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// scnRunToGoal (added on top of scnMainInGame): the mode's settings (border, fog, camera start) and
-/// the level-up particle.
+/// scnRunToGoal (added on top of scnMainInGame; Cup mode reuses it): the modes' settings (border,
+/// fog, camera start) and the level-up particle.
 /// </summary>
 public static class RunToGoalScene
 {
@@ -15,6 +15,9 @@ public static class RunToGoalScene
         mode.FogThreshold = new Vector2(40f, 160f);
         mode.LevelUpParticle = SceneWiring.Create("LevelUpParticle", mode.transform, typeof(ParticleSystem));
         mode.LevelUpParticle.SetActive(false);
-        SceneWiring.Fill(mode.gameObject);
+        var cup = SceneWiring.Add<CupMode>("CupMode");
+        cup.BorderLimit = 45f;
+        cup.CameraStartPosition = mode.CameraStartPosition;
+        SceneWiring.Fill(mode.gameObject, cup.gameObject);
     }
 }

@@ -554,6 +554,7 @@ namespace Player
                 ForverPlayer.ForverAnimName = dir + animationName;
                 mPlayerStateMachine.ChangeState(PlayerState.Orta);
                 CharacterManager.IngameManager.FollowCamera.StartCameraMovementCrossBall();
+                Invoke("FocusForverPlayer", CurrentAnimationLength);
             }
         }
         public void CollisionEnemyForAnimationState(string animatorName, bool isTrick)
