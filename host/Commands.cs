@@ -71,7 +71,7 @@ public class Commands
                     Input.SetAcceleration(new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), 0f, 0f));
                     break;
                 case "hit":
-                    Hit(words[1], words[2]);
+                    Hit(words[1], words[2], words.Length > 3 && words[3] == "exit");
                     break;
                 case "button":
                     Input.SetButtonDown(words[1]);
@@ -196,13 +196,15 @@ public class Commands
     /// <summary>
     /// The contact physics would report between two objects (the i-th live instance of Type, or a path
     /// as for get, or the name of an active object): OnTriggerEnter when the second is a trigger, else
-    /// OnControllerColliderHit.
+    /// OnControllerColliderHit; with "exit", OnTriggerExit (the second leaves the first's trigger).
     /// </summary>
-    private void Hit(string mover, string other)
+    private void Hit(string mover, string other, bool exit)
     {
         GameObject a = Target(mover);
         Collider b = Target(other).GetComponent<Collider>();
-        if (b.isTrigger)
+        if (exit)
+            a.SendMessage("OnTriggerExit", b);
+        else if (b.isTrigger)
             a.SendMessage("OnTriggerEnter", b);
         else
             a.SendMessage("OnControllerColliderHit", new ControllerColliderHit(a.GetComponent<CharacterController>(), b));
@@ -288,6 +290,10 @@ public class Commands
             return GameObject.Find(text);
         if (typeof(Component).IsAssignableFrom(type))
             return GameObject.Find(text).GetComponent(type);
+        if (typeof(UnityEngine.Object).IsAssignableFrom(type))
+            return SceneWiring.Placeholder(type, text);
+        if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
+            return Activator.CreateInstance(type, Convert(text, type.GetGenericArguments()[0].MakeArrayType()));
         return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 

@@ -103,6 +103,46 @@ public sealed class HostSession : IDisposable
         return (T)EngineHost.FindAll(typeof(T), true)[index];
     }
 
+    public void AssertNoExceptions()
+    {
+        Xunit.Assert.DoesNotContain(Log, l => l.Contains("Exception"));
+        Xunit.Assert.DoesNotContain("Exception", Output.ToString());
+    }
+
+    /// <summary>A file server on loopback at a free port (its address in url): answer gives a path's body, null for not found.</summary>
+    public static System.Net.HttpListener Serve(Func<string, byte[]> answer, out string url)
+    {
+        var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        var server = new System.Net.HttpListener();
+        server.Prefixes.Add(url + "/");
+        server.Start();
+        System.Threading.ThreadPool.QueueUserWorkItem(_ =>
+        {
+            while (server.IsListening)
+            {
+                System.Net.HttpListenerContext context;
+                try
+                {
+                    context = server.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                byte[] body = answer(context.Request.Url.AbsolutePath);
+                if (body == null)
+                    context.Response.StatusCode = 404;
+                else
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+        });
+        return server;
+    }
+
     public void Dispose()
     {
         EngineHost.Reset();

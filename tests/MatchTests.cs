@@ -25,7 +25,7 @@ public class MatchTests
             Assert.Equal("", s.Get("PlayGame.CountdownText.text"));
             Assert.Equal("False", s.Get("IngameUIManager.StartMissions.gameObject.activeSelf"));
             Assert.True(X(s, mPlayer) > 1);
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -63,7 +63,7 @@ public class MatchTests
             Assert.True(effort - Effort(s) >= 6);
             s.Run("call ButtonBoost.OnPointerUp null", "frames 2");
             Assert.Equal("7", s.Get(mPlayer + ".Speed"));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -90,7 +90,7 @@ public class MatchTests
             s.Run("frames 100");
             Assert.True(Effort(s) < 50);
             Assert.Equal("False", s.Get("IngameUIManager.EffortButton.gameObject.activeSelf"));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -107,7 +107,7 @@ public class MatchTests
             Assert.Equal("1", s.Get("CharacterManager.TrophyCount"));
             Assert.Equal("True", s.Get("RunToGoalMode.RunCheckMission.IsTrophy"));
             Assert.Equal("False", s.Get("IngameUIManager.MiniMap.PickupTransforms.0.gameObject.activeSelf"));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -130,7 +130,7 @@ public class MatchTests
             s.Run("click IngameUIManager.PauseMissions", "frames 30");
             Assert.Equal("False", s.Get("IngameUIManager.PauseMissions.gameObject.activeSelf"));
             Assert.True(X(s, mPlayer) > x);
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -155,7 +155,7 @@ public class MatchTests
             s.Run("click FinishGame.NewGameButton", "frames 10");
             Assert.Equal("2", s.Get("IngameManager.CurrentRunMission.LevelId"));
             Assert.Equal("False", s.Get("PlayGame.mIsFinished"));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -177,7 +177,7 @@ public class MatchTests
             Assert.Equal("4", s.Get("WebConnection.CharacterItem.Count"));
             Assert.Equal("2", s.Get("WebConnection.mPlayedGameCount"));
             Assert.Equal("1", s.Get("Time.timeScale"));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -212,8 +212,4 @@ public class MatchTests
         return ((Component)Value(s, "FinishGame.NewGameButton")).GetComponentInChildren<UnityEngine.UI.Text>().text;
     }
 
-    private static void AssertNoExceptions(HostSession s)
-    {
-        Assert.DoesNotContain(s.Log, l => l.Contains("Exception"));
-    }
 }

@@ -185,24 +185,92 @@ public class SampleTests
     }
 
     [Fact]
-    public void GAndHKeysTriggerTheKeeper()
+    public void GAndHKeysPlayASaveAndAGoalInAMatch()
+    {
+        using (var s = HostSession.Match())
+        {
+            s.Run("frames 100", "key G", "frames 2");
+            Assert.Equal("(138.0, 1.3, 0.0)", s.Get("FollowCamera.transform.position"));
+            Assert.Equal(s.Get("GoalKeeper.mCurrentAnimationName"), s.Get("GoalKeeper.GoalKeeperAnimator.CurrentStateName"));
+            Assert.Equal("True False", s.Get("GoalKeeper.Ball.activeSelf") + " " + s.Get("GoalKeeper.BallAnimator.gameObject.activeSelf"));
+            s.Run("frames 45");
+            Assert.Equal("False", s.Get("FollowCamera.FreeCamera"));
+            s.Run("frames 60");
+            Assert.Contains("RestartGame", s.Log);
+            s.Run("key H", "frames 2");
+            string corner = s.Get("GoalKeeper.mCurrentAnimationName");
+            Assert.Equal(corner, s.Get("GoalKeeper.GoalKeeperAnimator.CurrentStateName"));
+            Assert.True(s.Find<GoalKeeper>().BallAnimator.GetBool(corner));
+            Assert.Equal("False True 1.5", s.Get("GoalKeeper.Ball.activeSelf") + " " + s.Get("GoalKeeper.BallAnimator.gameObject.activeSelf") + " " + s.Get("GoalKeeper.BallAnimator.speed"));
+        }
+    }
+
+    [Fact]
+    public void EnemyControllerPlacesTheLanesAndMovesAPassedDefenderAhead()
+    {
+        using (var s = HostSession.Match(mode: "TimeAttack"))
+        {
+            s.Run("add EnemyController Placer Enemies=Enemy0,Enemy1,Enemy2,Enemy3 LastEnemyPosition=Enemy3",
+                "call EnemyController.InitializeTimeAttack CharacterManager", "call GoalManager.GoalSuccess false");
+            Assert.Equal("15 20 25 30", string.Join(" ", Enumerable.Range(0, 4).Select(i => s.Get("EnemyController.Enemies." + i + ".transform.position.x"))));
+            s.Run("call EnemyController.Substitution");
+            Assert.Equal("32.5", s.Get("EnemyController.Enemies.0.transform.position.x"));
+            Assert.Contains(s.Get("EnemyController.Enemies.0.transform.position.z"), s.Get("EnemyController.PositionZList").Trim('[', ']').Split(", "));
+            s.Run("frames 90");
+            Assert.Equal("True", s.Get("EnemyController.CanMovement"));
+        }
+    }
+
+    [Fact]
+    public void GlowFadesInAndOutAgainUntilStopped()
     {
         using (var s = new HostSession())
         {
-            s.Run("add FollowCamera KeeperCam FreeCamera=true", "add GoalKeeper Keeper");
-            // The match's root, holding only what Update reaches (until the match scene has a keeper).
-            new GameObject("Match").AddComponent<IngameManager>().FollowCamera = s.Find<FollowCamera>();
-            s.Run("set GoalKeeper.IngameManager Match", "key G", "frames 1");
-            var keeper = s.Find<GoalKeeper>();
-            Assert.True(keeper.GoalKeeperAnimator.GetBool(s.Get("GoalKeeper.mCurrentAnimationName")));
-            Assert.True(keeper.Ball.activeSelf);
-            Assert.False(keeper.BallAnimator.gameObject.activeSelf);
-            Assert.Equal("(138.0, 1.3, 0.0)", s.Get("FollowCamera.transform.position"));
-            s.Run("key H", "frames 1");
-            string corner = s.Get("GoalKeeper.mCurrentAnimationName");
-            Assert.True(keeper.BallAnimator.GetBool(corner) && keeper.GoalKeeperAnimator.GetBool(corner));
-            Assert.Equal(1.5f, keeper.BallAnimator.speed);
-            Assert.False(keeper.Ball.activeSelf);
+            s.Run("add Image Glow", "add Glow Glow PlaySpeed=2 GlowRepeatRate=1", "call Glow.StartFadeIn", "frames 15");
+            Assert.Equal("1", s.Get("Glow.Image.color.a"));
+            s.Run("frames 15");
+            Assert.Equal("0 False", s.Get("Glow.Image.color.a") + " " + s.Get("Glow.mIsPlaying"));
+            s.Run("frames 31");
+            Assert.Equal("True", s.Get("Glow.mIsPlaying"));
+            s.Run("call Glow.Stop", "frames 60");
+            Assert.Equal("False False", s.Get("Glow.Image.enabled") + " " + s.Get("Glow.mIsPlaying"));
+        }
+    }
+
+    [Fact]
+    public void PlaneMovesItsTileAheadWhenThePlayerLeavesIt()
+    {
+        using (var s = HostSession.Match(mode: "TimeAttack"))
+        {
+            s.Run("add Transform Grass", "add PlaneProperty Edge", "set PlaneProperty.transform.parent Grass", "hit Edge Enemy0 exit");
+            Assert.Equal("(0.0, 0.0, 0.0)", s.Get("PlaneProperty.transform.parent.position"));
+            s.Run("hit Edge CharacterManager.PlayerMovement exit");
+            Assert.Equal("(512.0, 0.0, 0.0)", s.Get("PlaneProperty.transform.parent.position"));
+        }
+    }
+
+    [Fact]
+    public void BallChestSpriteAnimationShowsTheAskedSprite()
+    {
+        using (var s = new HostSession())
+        {
+            s.Run("add Image Chest", "add BallChestSpriteAnimation Chest SpriteSheets=Closed,Opening,Open", "call BallChestSpriteAnimation.SetSpriteTo 2");
+            Assert.Equal("Open", s.Get("BallChestSpriteAnimation.Image.sprite"));
+        }
+    }
+
+    [Fact]
+    public void CharacterShadowIsDrawnUnderTheRunningPlayerEachFrame()
+    {
+        using (var s = HostSession.Match())
+        {
+            int start = s.Log.Count;
+            s.Run("add FastDecalsRenderer Decals", "add CharacterShadow Player0 DecalSize=1,0.5 shadowYRotation=30", "frames 120");
+            var decals = s.Find<FastDecalsRenderer>();
+            Assert.Equal(120, decals.DecalCount);
+            Assert.Equal(s.Get("CharacterManager.PlayerMovement.transform.position.x"), s.Get("FastDecalsRenderer.LastPosition.x"));
+            Assert.Equal("(270.0, 330.0, 0.0) -0.01", s.Get("FastDecalsRenderer.LastRotation.eulerAngles") + " " + s.Get("FastDecalsRenderer.LastPosition.y"));
+            AssertNoErrors(s, start);
         }
     }
 

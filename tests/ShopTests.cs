@@ -34,7 +34,7 @@ public class ShopTests
             foreach (var slot in slots.Where(c => c.ChestType == ChestTypes.Silver && c.EndTime.HasValue))
                 slot.EndTime = slot.EndTime.Value.AddHours(-3);
             PlayerPrefs.SetString("BallChest", JsonConvert.SerializeObject(slots));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
         using (var s = new HostSession(dataPath))
         {
@@ -56,7 +56,7 @@ public class ShopTests
             Assert.Equal("BallChests", s.Get("MainGameManager.currentState"));
             s.Run("click BallChest#1", "frames 1");
             Assert.Equal("False", s.Get("PanelBallChests.BallChestOpen.activeSelf"));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
         using (var s = new HostSession(dataPath))
         {
@@ -99,7 +99,7 @@ public class ShopTests
             s.Run("call MenuButtonEvents.ButtonSkillShopBack", "frames 1");
             Assert.Equal("CharacterSelect", s.Get("MainGameManager.currentState"));
             Assert.Equal("1", s.Get("PanelCharacterSelection.CanvasGroup.alpha"));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -121,7 +121,7 @@ public class ShopTests
             }
             Assert.Equal("750", s.Get("MenuPlayerProperties.TotalSkillCardLabels.0.text"));
             Assert.Equal("35", s.Get("MenuPlayerProperties.TotalThrophyLabels.0.text"));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
         using (var s = new HostSession(dataPath))
         {
@@ -151,13 +151,8 @@ public class ShopTests
             s.Run("call SkillCardShop.ButtonWatchVideo");
             Assert.Contains("Advertisement.Show video: Finished", s.Log);
             Assert.Equal("550", s.Get("MenuPlayerProperties.TotalSkillCardLabels.0.text"));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
-    private static void AssertNoExceptions(HostSession s)
-    {
-        Assert.DoesNotContain(s.Log, l => l.Contains("Exception"));
-        Assert.DoesNotContain("Exception", s.Output.ToString());
-    }
 }

@@ -25,14 +25,14 @@ public class SocialTests
             Assert.Equal(new[] { "public_profile", "email", "user_friends", "publish_actions" }, AccessToken.CurrentAccessToken.Permissions);
             Assert.Equal(AccessToken.CurrentAccessToken.UserId, s.Get("FacebookManager.UserId"));
             Assert.Equal("Connected", s.Get("PanelSettings.FBText.text"));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
         using (var s = new HostSession(dataPath))
         {
             Assert.True(FB.IsLoggedIn);
             Assert.Contains("publish_actions", AccessToken.CurrentAccessToken.Permissions);
             Assert.Equal(AccessToken.CurrentAccessToken.UserId, s.Get("FacebookManager.UserId"));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -50,7 +50,7 @@ public class SocialTests
             s.Run("call WebConnection.SetTimeAttackHighScore 500", "call SceneManager.LoadScene scnLobby", "frames 5",
                 "call MenuButtonEvents.ButtonFBRanking", "frames 3");
             Assert.Equal("1 Ann 900, 2 Local Player 500 (me), 3 Bob 300", Rows());
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -66,7 +66,7 @@ public class SocialTests
             Assert.Equal("1234", s.Run("call WebConnection.GetTimeAttackHighScore"));
             Assert.Contains("Facebook result: Error=, Cancelled=False, RawResult={\"success\":true}", s.Log);
             Assert.Contains("Leaderboard GOOGLE_LEADERBOARD_ID: LocalPlayer 1234", s.Log);
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -90,7 +90,7 @@ public class SocialTests
             s.Run("call FacebookManager.SharePost");
             Assert.Contains(s.Log, l => l.Contains("link=http://apps.facebook.com/local-app/?challenge_brag=" + AccessToken.CurrentAccessToken.UserId + " "));
             Assert.Contains(s.Log, l => l.EndsWith("RawResult={\"posted\":true}"));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -113,13 +113,10 @@ public class SocialTests
         File.WriteAllBytes(resource, new byte[0]);
         try
         {
-            using (var server = new HttpListener())
+            // Serves /avatar.png (three bytes); anything else is not found.
+            using (var server = HostSession.Serve(path => path == "/avatar.png" ? new byte[] { 1, 2, 3 } : null, out url))
             {
-                int port = FreePort();
-                url = "http://127.0.0.1:" + port + "/avatar.png";
-                server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-                server.Start();
-                ThreadPool.QueueUserWorkItem(_ => Serve(server));
+                url += "/avatar.png";
                 using (var s = new HostSession())
                 {
                     dataPath = s.DataPath;
@@ -131,7 +128,7 @@ public class SocialTests
                     web.DownloadTexture(url, t => again = t, true, "TestAvatar");
                     Assert.Same(first, again);
                     Assert.Equal("TestAvatar", Download(web, url.Replace("avatar", "missing")).name);
-                    AssertNoExceptions(s);
+                    s.AssertNoExceptions();
                 }
             }
             using (var s = new HostSession(dataPath))
@@ -166,39 +163,6 @@ public class SocialTests
         return texture;
     }
 
-    private static void AssertNoExceptions(HostSession s)
-    {
-        Assert.DoesNotContain(s.Log, l => l.Contains("Exception"));
-    }
 
-    private static int FreePort()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return port;
-    }
 
-    /// <summary>Serves /avatar.png (three bytes); anything else is not found.</summary>
-    private static void Serve(HttpListener server)
-    {
-        while (server.IsListening)
-        {
-            HttpListenerContext context;
-            try
-            {
-                context = server.GetContext();
-            }
-            catch (Exception)
-            {
-                return;
-            }
-            if (context.Request.Url.AbsolutePath == "/avatar.png")
-                context.Response.OutputStream.Write(new byte[] { 1, 2, 3 }, 0, 3);
-            else
-                context.Response.StatusCode = 404;
-            context.Response.Close();
-        }
-    }
 }

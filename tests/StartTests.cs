@@ -22,7 +22,7 @@ public class StartTests
             Assert.Equal("True", s.Get("WebConnection.SoundManager.BackgroundSound.isPlaying"));
             Assert.Equal("MainMenu", s.Get("MainGameManager.currentState"));
             Assert.Equal("1", s.Get("PanelName.CanvasGroup.alpha"));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -30,17 +30,16 @@ public class StartTests
     public void DownloadsTheDataSavesItAndReadsTheSavedCopyNextStart()
     {
         string dataPath;
-        using (var server = new HttpListener())
+        string url;
+        // A static file server of the bundled JSON files, with one changed value.
+        using (var server = HostSession.Serve(path => System.Text.Encoding.UTF8.GetBytes(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetFileName(path)))
+            .Replace("\"SkillCost\": 300", "\"SkillCost\": 77")), out url))
         {
-            int port = FreePort();
-            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            server.Start();
-            ThreadPool.QueueUserWorkItem(_ => Serve(server));
             using (var s = new HostSession(warmUpFrames: 0))
             {
                 dataPath = s.DataPath;
                 EngineHost.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-                WebConnection.ServerUrl = "http://127.0.0.1:" + port;
+                WebConnection.ServerUrl = url;
                 for (int i = 0; i < 150 && !File.Exists(Path.Combine(dataPath, "FormaPrice.json")); i++)
                 {
                     EngineHost.Frame();
@@ -50,7 +49,7 @@ public class StartTests
                 Assert.Equal("MainMenu", s.Get("MainGameManager.currentState"));
                 Assert.Equal("77", s.Get("WebConnection.CharacterItem.1.SkillCost"));
                 Assert.DoesNotContain(s.Log, l => l.StartsWith("Dwn - failed"));
-                AssertNoExceptions(s);
+                s.AssertNoExceptions();
             }
         }
         using (var s = new HostSession(dataPath))
@@ -65,12 +64,14 @@ public class StartTests
         using (var s = new HostSession(warmUpFrames: 0))
         {
             EngineHost.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            WebConnection.ServerUrl = "http://127.0.0.1:" + FreePort();
+            string url;
+            HostSession.Serve(path => null, out url).Stop();
+            WebConnection.ServerUrl = url;
             s.Run("frames 240");
             Assert.Equal("MainMenu", s.Get("MainGameManager.currentState"));
             Assert.Equal("4", s.Get("WebConnection.CharacterItem.Count"));
             Assert.False(File.Exists(Path.Combine(s.DataPath, "Characters.json")));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -82,7 +83,7 @@ public class StartTests
             s.Run("call SceneManager.LoadScene scnLobby", "frames 5");
             Assert.Equal("MainMenu", s.Get("MainGameManager.currentState"));
             Assert.Equal("4", s.Get("WebConnection.CharacterItem.Count"));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -125,7 +126,7 @@ public class StartTests
             }
             Assert.Equal("1", s.Get("PanelCharacterSelection.CanvasGroup.alpha"));
             Assert.Equal("0", s.Get("PanelSettings.CanvasGroup.alpha"));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -176,39 +177,6 @@ public class StartTests
         }
     }
 
-    private static void AssertNoExceptions(HostSession s)
-    {
-        Assert.DoesNotContain(s.Log, l => l.Contains("Exception"));
-    }
 
-    private static int FreePort()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return port;
-    }
 
-    /// <summary>A static file server of the bundled JSON files, with one changed value.</summary>
-    private static void Serve(HttpListener server)
-    {
-        while (server.IsListening)
-        {
-            HttpListenerContext context;
-            try
-            {
-                context = server.GetContext();
-            }
-            catch (Exception)
-            {
-                return;
-            }
-            string file = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetFileName(context.Request.Url.AbsolutePath));
-            string text = File.ReadAllText(file).Replace("\"SkillCost\": 300", "\"SkillCost\": 77");
-            byte[] body = System.Text.Encoding.UTF8.GetBytes(text);
-            context.Response.OutputStream.Write(body, 0, body.Length);
-            context.Response.Close();
-        }
-    }
 }

@@ -46,7 +46,7 @@ public class TrainingTests
                 s.Run("call MenuButtonEvents.Button" + mode, "frames 30");
                 Assert.Equal(mode, s.Get("WebConnection.GameType"));
             }
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -64,7 +64,7 @@ public class TrainingTests
             Assert.Equal("False", s.Get("PanelTutorial.TutorialObjects.6.activeSelf"));
             Assert.Equal("1", s.Get("Time.timeScale"));
             Assert.Equal(0, PlayerPrefs.GetInt("FIRST_LOGIN "));
-            AssertNoExceptions(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -96,8 +96,4 @@ public class TrainingTests
         Assert.Equal("0", s.Get("Time.timeScale"));
     }
 
-    private static void AssertNoExceptions(HostSession s)
-    {
-        Assert.DoesNotContain(s.Log, l => l.Contains("Exception"));
-    }
 }
