@@ -48,39 +48,39 @@ public static class LobbyScene
         ui.PanelName.CloseButton = SceneWiring.Add<Button>("CloseButton", ui.PanelName.transform);
         ui.PanelName.CloseButton.interactable = false;
         ui.PanelLoading = Panel<LoadingTips>(canvas);
-        Animated(ui.PanelLoading.gameObject, "Loading");
+        SceneWiring.Animated(ui.PanelLoading.gameObject, "Loading");
 
         ui.MenuPlayerProperties = Panel<MenuPlayerProperties>(canvas);
-        ui.MenuPlayerProperties.NameLabels = Children<Text>(ui.MenuPlayerProperties.transform, "NameLabel", 1);
-        ui.MenuPlayerProperties.LevelLabels = Children<Text>(ui.MenuPlayerProperties.transform, "LevelLabel", 1);
-        ui.MenuPlayerProperties.TotalSkillCardLabels = Children<Text>(ui.MenuPlayerProperties.transform, "SkillCardLabel", 1);
-        ui.MenuPlayerProperties.TotalThrophyLabels = Children<Text>(ui.MenuPlayerProperties.transform, "TrophyLabel", 1);
-        ui.MenuPlayerProperties.XpBars = Children<Slider>(ui.MenuPlayerProperties.transform, "XpBar", 1);
+        ui.MenuPlayerProperties.NameLabels = SceneWiring.Children<Text>(ui.MenuPlayerProperties.transform, "NameLabel", 1);
+        ui.MenuPlayerProperties.LevelLabels = SceneWiring.Children<Text>(ui.MenuPlayerProperties.transform, "LevelLabel", 1);
+        ui.MenuPlayerProperties.TotalSkillCardLabels = SceneWiring.Children<Text>(ui.MenuPlayerProperties.transform, "SkillCardLabel", 1);
+        ui.MenuPlayerProperties.TotalThrophyLabels = SceneWiring.Children<Text>(ui.MenuPlayerProperties.transform, "TrophyLabel", 1);
+        ui.MenuPlayerProperties.XpBars = SceneWiring.Children<Slider>(ui.MenuPlayerProperties.transform, "XpBar", 1);
 
         ui.PanelBallChests = Panel<PanelBallChests>(canvas);
-        ui.PanelBallChests.BallChests = Children<BallChest>(ui.PanelBallChests.transform, "BallChest", 6);
+        ui.PanelBallChests.BallChests = SceneWiring.Children<BallChest>(ui.PanelBallChests.transform, "BallChest", 6);
         ui.PanelBallChests.SilverSkillCardGainThreshold = new Vector2(10, 30);
         ui.PanelBallChests.GoldSkillCardGainThreshold = new Vector2(30, 60);
         ui.PanelBallChests.SilverThrophyGainThreshold = new Vector2(1, 5);
         ui.PanelBallChests.GoldThrophyGainThreshold = new Vector2(5, 10);
 
         ui.PanelCupMode = Panel<PanelCupMode>(canvas);
-        ui.PanelCupMode.SeasonItems = Children<TeamInfoPanel>(ui.PanelCupMode.transform, "Team", 6);
-        ui.PanelCupMode.MinGoalCountTexts = Children<Text>(ui.PanelCupMode.transform, "MinGoalCount", 3);
+        ui.PanelCupMode.SeasonItems = SceneWiring.Children<TeamInfoPanel>(ui.PanelCupMode.transform, "Team", 6);
+        ui.PanelCupMode.MinGoalCountTexts = SceneWiring.Children<Text>(ui.PanelCupMode.transform, "MinGoalCount", 3);
 
         ui.PanelShare = Panel<PanelShare>(canvas);
         ui.PanelShare.ShareButton = SceneWiring.Add<Button>("ShareButton", ui.PanelShare.transform);
         SceneWiring.Add<Text>("Label", ui.PanelShare.ShareButton.transform);
 
         ui.PanelProfile = Panel<PanelProfile>(canvas);
-        ui.PanelProfile.CharToggles = Children<Toggle>(ui.PanelProfile.transform, "CharToggle", mCharacterCount);
+        ui.PanelProfile.CharToggles = SceneWiring.Children<Toggle>(ui.PanelProfile.transform, "CharToggle", mCharacterCount);
 
         var rankingElement = SceneWiring.Create("RankingElement", null, typeof(LayoutElement), typeof(RankingElement));
         ui.PanelRankings = Panel<PanelRankings>(canvas);
         ui.PanelRankings.RankingElement = rankingElement.GetComponent<RankingElement>();
 
-        ui.BlinkEyes = Animated(SceneWiring.Create("BlinkEyes", canvas, typeof(BlinkEyes)), "Blink").GetComponent<BlinkEyes>();
-        ui.PhotoFlash = Animated(SceneWiring.Create("PhotoFlash", canvas, typeof(PhotoFlash)), "Flash").GetComponent<PhotoFlash>();
+        ui.BlinkEyes = SceneWiring.Animated(SceneWiring.Create("BlinkEyes", canvas, typeof(BlinkEyes)), "Blink").GetComponent<BlinkEyes>();
+        ui.PhotoFlash = SceneWiring.Animated(SceneWiring.Create("PhotoFlash", canvas, typeof(PhotoFlash)), "Flash").GetComponent<PhotoFlash>();
         ui.ButtonRunToGoal = AnimatedButton(canvas, "ButtonRunToGoal");
         ui.ButtonTimeAttack = AnimatedButton(canvas, "ButtonTimeAttack");
         ui.ButtonTakeTheCup = AnimatedButton(canvas, "ButtonTakeTheCup");
@@ -99,22 +99,22 @@ public static class LobbyScene
     {
         var select = Panel<PanelCharacterSelection>(canvas);
         ui.PanelCharacterSelect = select;
-        select.CharPrefabs = Children<MenuCharacter>(select.transform, "MenuCharacter", mCharacterCount);
+        select.CharPrefabs = SceneWiring.Children<MenuCharacter>(select.transform, "MenuCharacter", mCharacterCount);
         foreach (MenuCharacter character in select.CharPrefabs)
         {
             character.Id = Array.IndexOf(select.CharPrefabs, character);
-            character.FormaMaterials = Assets<Material>(mFormaCount);
+            character.FormaMaterials = SceneWiring.Assets<Material>(mFormaCount);
             character.BodyMesh = SceneWiring.Add<SkinnedMeshRenderer>("Body", character.transform);
             character.BodyMesh.material = character.FormaMaterials[0];
             character.Anim = character.gameObject.AddComponent<Animator>();
             character.Anim.AddState("ShowName", 2f, new MenuShowNameState());
         }
-        select.CharMarkets = Children<CharacterMarketProperty>(select.transform, "CharMarket", mCharacterCount);
+        select.CharMarkets = SceneWiring.Children<CharacterMarketProperty>(select.transform, "CharMarket", mCharacterCount);
 
         ui.PanelCustomize = SceneWiring.Add<CharacterCustomization>("PanelCustomize", canvas);
-        ui.PanelCustomize.NameLabels = Children<Text>(ui.PanelCustomize.transform, "NameLabel", 1);
-        ui.PanelCustomize.NumberLabels = Children<Text>(ui.PanelCustomize.transform, "NumberLabel", 1);
-        ui.PanelCustomize.FormaProperties = Children<FormaProperty>(ui.PanelCustomize.transform, "Forma", mFormaCount);
+        ui.PanelCustomize.NameLabels = SceneWiring.Children<Text>(ui.PanelCustomize.transform, "NameLabel", 1);
+        ui.PanelCustomize.NumberLabels = SceneWiring.Children<Text>(ui.PanelCustomize.transform, "NumberLabel", 1);
+        ui.PanelCustomize.FormaProperties = SceneWiring.Children<FormaProperty>(ui.PanelCustomize.transform, "Forma", mFormaCount);
     }
 
     /// <summary>A panel: its own object with a CanvasGroup.</summary>
@@ -123,36 +123,16 @@ public static class LobbyScene
         return SceneWiring.Create(typeof(T).Name, parent, typeof(CanvasGroup), typeof(T)).GetComponent<T>();
     }
 
-    private static T[] Children<T>(Transform parent, string name, int count) where T : Component
-    {
-        return Enumerable.Range(0, count).Select(i => SceneWiring.Add<T>(name + i, parent)).ToArray();
-    }
-
     /// <summary>One blank asset per value of an enum (clip arrays are indexed by the sound enums).</summary>
     private static T[] Assets<T>(Type enumType) where T : UnityEngine.Object
     {
-        return Assets<T>(Enum.GetValues(enumType).Length);
-    }
-
-    private static T[] Assets<T>(int count) where T : UnityEngine.Object
-    {
-        return Enumerable.Range(0, count).Select(i => (T)SceneWiring.Placeholder(typeof(T), typeof(T).Name + i)).ToArray();
-    }
-
-    /// <summary>A legacy Animation with the named clips (the first is the default clip).</summary>
-    private static GameObject Animated(GameObject gameObject, params string[] clips)
-    {
-        var animation = gameObject.AddComponent<Animation>();
-        foreach (string name in clips)
-            animation.AddClip(new AnimationClip { name = name, length = 0.5f }, name);
-        animation.clip = animation.GetClip(clips[0]);
-        return gameObject;
+        return SceneWiring.Assets<T>(Enum.GetValues(enumType).Length);
     }
 
     private static RectTransform AnimatedButton(Transform parent, string name, params string[] clips)
     {
         var button = SceneWiring.Create(name, parent, typeof(RectTransform));
-        Animated(button, clips.Length > 0 ? clips : new[] { name });
+        SceneWiring.Animated(button, clips.Length > 0 ? clips : new[] { name });
         return (RectTransform)button.transform;
     }
 }
