@@ -123,19 +123,7 @@ namespace UnityEngine
 
         private void Listen(bool on)
         {
-            if (on == mListening)
-            {
-                return;
-            }
-            mListening = on;
-            if (on)
-            {
-                EngineHost.FrameTick += OnFrameTick;
-            }
-            else
-            {
-                EngineHost.FrameTick -= OnFrameTick;
-            }
+            EngineHost.Listen(ref mListening, on, OnFrameTick);
         }
 
         private void OnFrameTick(float scaledDelta)

@@ -179,19 +179,7 @@ namespace UnityEngine
 
         private void Listen(bool on)
         {
-            if (on == mListening)
-            {
-                return;
-            }
-            mListening = on;
-            if (on)
-            {
-                EngineHost.FrameTick += OnFrameTick;
-            }
-            else
-            {
-                EngineHost.FrameTick -= OnFrameTick;
-            }
+            EngineHost.Listen(ref mListening, on, OnFrameTick);
         }
 
         /// <summary>Once per frame: enters a pending state, otherwise advances the current one.</summary>

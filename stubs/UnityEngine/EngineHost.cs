@@ -154,6 +154,24 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Subscribes or unsubscribes a component's per-frame handler once; listening keeps which.</summary>
+        internal static void Listen(ref bool listening, bool on, Action<float> handler)
+        {
+            if (on == listening)
+            {
+                return;
+            }
+            listening = on;
+            if (on)
+            {
+                FrameTick += handler;
+            }
+            else
+            {
+                FrameTick -= handler;
+            }
+        }
+
         private static void RaiseFrameTick()
         {
             Action<float> tick = FrameTick;
