@@ -139,11 +139,6 @@ public class CharacterManager : FootballBehaviour
 
         if (goal != 0)
         {
-            if (IngameManager.CurrentGameType == GameType.RunToGoal)
-            {
-                IngameManager.RunMissionController.IsGoalMission(true);
-            }
-
             if (GoalManager.GoalCount > 0)
             {
                 IngameManager.WebConnection.GainSkillCard(1);
@@ -152,6 +147,12 @@ public class CharacterManager : FootballBehaviour
                 {
                     IngameManager.WebConnection.GainSkillCard(5);
                 }
+            }
+
+            // The goal's cards are paid first: a goal that meets the missions ends the match here.
+            if (IngameManager.CurrentGameType == GameType.RunToGoal)
+            {
+                IngameManager.RunMissionController.IsGoalMission(true);
             }
 
         }

@@ -9,7 +9,8 @@ public enum GameType
     CupMode,
     Training,
     SituationMode,
-    RunMission
+    // The run missions are Run to Goal's levels.
+    RunMission = RunToGoal
 }
 
 /// <summary>Ball fire per character id (ButtonBoost casts the character id).</summary>

@@ -107,7 +107,10 @@ public class PlayGame : MonoBehaviour
             webConnection.CurrentGainedSkillPoint, characterManager.TrophyCount);
         webConnection.UpdatePlayedGameCount();
 
-        bool isWon = IngameManager.MissionCompleted;
+        // Only a Run to Goal level whose missions were met is won; a hit that ends a run mission
+        // also sets IngameManager.MissionCompleted, but loses.
+        RunToGoalMode runToGoal = IngameManager.CurrentGameMode as RunToGoalMode;
+        bool isWon = runToGoal != null && runToGoal.MissionCompleted;
         GameMode gameMode = IngameManager.CurrentGameMode;
         gameMode.GetChestList();
         if (isWon)

@@ -137,20 +137,25 @@ public class MatchTests
     [Fact]
     public void EndsAtOnceWhenEnoughMissionsAreMetRaisesTheLevelSavesAndGoesToTheNextLevel()
     {
-        using (var s = HostSession.Match())
+        using (var s = HostSession.Match(effortRate: 4))
         {
-            s.Run("frames 120", "hit " + mPlayer + " RunToGoalPickup.mInUsePickups.0", "frames 400");
+            s.Run("frames 620");
+            UnityEngine.Random.InitState(1);
+            s.Run("click CardManager.CardProperties.0", "frames 70");
             Assert.Equal("True", s.Get("PlayGame.mIsFinished"));
-            Assert.True(int.Parse(s.Get("PlayGame.CurrentGameTime_Sec")) < 15);
             Assert.Equal("True", s.Get("IngameUIManager.FinishPanel.activeSelf"));
             Assert.Equal("Mission completed!", s.Get("FinishGame.RunToGoalHeader.text"));
-            Assert.Equal("True", s.Get("FinishGame.RunMissionUI.MissionTrophy.SuccessIcon.activeSelf"));
-            Assert.Equal("True", s.Get("FinishGame.RunMissionUI.MissionGoal.FailIcon.activeSelf"));
+            Assert.Equal("True", s.Get("FinishGame.RunMissionUI.MissionGoal.SuccessIcon.activeSelf"));
+            Assert.Equal("True", s.Get("FinishGame.RunMissionUI.MissionTrophy.FailIcon.activeSelf"));
             Assert.Equal("Next Level", Label(s));
             Assert.Equal(2, PlayerPrefs.GetInt("CharacterLevl"));
-            Assert.Contains("\"GainedTrophy\":1", PlayerPrefs.GetString("StandardStatistics"));
+            Assert.Equal("1", s.Get("IngameUIManager.SkillCountRunModeText.text"));
+            Assert.Contains("\"GainedSkillCard\":1", PlayerPrefs.GetString("StandardStatistics"));
             Assert.Contains("\"GainCount\":1", PlayerPrefs.GetString("BallChestGainData"));
             Assert.Equal("You won 1 ball chest(s)!", s.Get("FinishGame.BallDescText.text"));
+            // The success clip's event: the level before the level-up and the winning fans.
+            Assert.Equal("1", s.Get("FinishGame.LevelText.text"));
+            Assert.Equal(s.Get("SoundManager.FanSoundsAudioClips.2"), s.Get("SoundManager.FanSounds.clip"));
 
             s.Run("click FinishGame.NewGameButton", "frames 10");
             Assert.Equal("2", s.Get("IngameManager.CurrentRunMission.LevelId"));
@@ -160,19 +165,26 @@ public class MatchTests
     }
 
     [Fact]
-    public void EndsWhenTimeIsUpThenRetriesAndReturnsToTheMenu()
+    public void EndsWhenTimeIsUpOrAtARivalInALevelWithoutDribblesThenRetriesAndReturnsToTheMenu()
     {
-        using (var s = HostSession.Match(gameTime: 8))
+        using (var s = HostSession.Match(gameTime: 8, savedInts: ",\"CharacterLevl\":10"))
         {
             s.Run("frames 330");
             Assert.Equal("True", s.Get("PlayGame.mIsFinished"));
             Assert.Equal("Retry", Label(s));
             Assert.Equal("No ball chest this time.", s.Get("FinishGame.BallDescText.text"));
-            Assert.Equal(1, PlayerPrefs.GetInt("CharacterLevl", 1));
+            Assert.Equal(s.Get("SoundManager.FanSoundsAudioClips.3"), s.Get("SoundManager.FanSounds.clip"));
 
             s.Run("click FinishGame.NewGameButton", "frames 10");
-            Assert.Equal("1", s.Get("IngameManager.CurrentRunMission.LevelId"));
-            s.Run("frames 330", "click IngameUIManager.MenuButton", "frames 60");
+            Assert.Equal("10", s.Get("IngameManager.CurrentRunMission.LevelId"));
+            s.Run("frames 130", "hit " + mPlayer + " RunGoalEnemy.Enemies.0", "frames 10");
+            Assert.Equal("True", s.Get("PlayGame.mIsFinished"));
+            Assert.Equal("You ran into a rival!", s.Get("FinishGame.RunToGoalHeader.text"));
+            Assert.Equal("Unhappy", s.Get(mPlayer + ".PlayerAnimator.CurrentStateName"));
+            Assert.Equal("No ball chest this time.", s.Get("FinishGame.BallDescText.text"));
+            Assert.Equal(10, PlayerPrefs.GetInt("CharacterLevl"));
+
+            s.Run("click IngameUIManager.MenuButton", "frames 60");
             Assert.Equal("MainMenu", s.Get("MainGameManager.currentState"));
             Assert.Equal("4", s.Get("WebConnection.CharacterItem.Count"));
             Assert.Equal("2", s.Get("WebConnection.mPlayedGameCount"));

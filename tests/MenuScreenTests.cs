@@ -188,29 +188,25 @@ public class MenuScreenTests
     [Fact]
     public void TheProfileShowsThePlayerAndEachCharactersSavedStatistics()
     {
-        string dataPath;
-        using (var s = new HostSession())
+        string dataPath = HostSession.SaveFolder("\"Ints\":{\"FIRST_LOGIN \":1}");
+        using (var s = new HostSession(dataPath))
         {
-            dataPath = s.DataPath;
-            s.Run("type PanelName.NameField Kim", "click PanelName.CloseButton",
-                "call WebConnection.UpdatePlayerStatistics Speedy 3 4 5 120 6 7");
+            s.Run("type PanelName.NameField Kim", "click PanelName.CloseButton", "call MenuButtonEvents.ButtonRunToGoal", "frames 30",
+                "call MenuButtonEvents.ButtonPlay", "frames 130", "hit CharacterManager.PlayerMovement RunToGoalPickup.mInUsePickups.0", "frames 400");
         }
         using (var s = new HostSession(dataPath))
         {
             s.Run("call MenuButtonEvents.ButtonProfile", "frames 30");
             Assert.Equal("Profile", s.Get("MainGameManager.currentState"));
             Assert.Equal("Kim", s.Get("MenuPlayerProperties.NameLabels.0.text"));
-            Assert.Equal("1", s.Get("MenuPlayerProperties.LevelLabels.0.text"));
-            Assert.Equal("500", s.Get("MenuPlayerProperties.TotalSkillCardLabels.0.text"));
-            Assert.Equal("10", s.Get("MenuPlayerProperties.TotalThrophyLabels.0.text"));
+            Assert.Equal("2", s.Get("MenuPlayerProperties.LevelLabels.0.text"));
             Assert.Equal("Standard", s.Get("PanelProfile.CharNameText.text"));
-            Assert.Equal("0", s.Get("PanelProfile.GoalCountText.text"));
+            Assert.Equal("1", s.Get("PanelProfile.GainedTrophyText.text"));
+            Assert.NotEqual("0", s.Get("PanelProfile.RunDistanceText.text"));
 
             s.Run("call PanelProfile.OnSelectCharacter 1");
             Assert.Equal("Speedy", s.Get("PanelProfile.CharNameText.text"));
-            Assert.Equal("3", s.Get("PanelProfile.GoalCountText.text"));
-            Assert.Equal("120", s.Get("PanelProfile.RunDistanceText.text"));
-            Assert.Equal("7", s.Get("PanelProfile.GainedTrophyText.text"));
+            Assert.Equal("0", s.Get("PanelProfile.GainedTrophyText.text"));
             AssertClean(s);
         }
     }

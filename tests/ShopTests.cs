@@ -82,6 +82,7 @@ public class ShopTests
                 Assert.Equal(items[i].Price, s.Get("ShopItemProperty#" + i + ".MoneyText.text"));
                 Assert.Equal(items[i].GainAmount.ToString(), s.Get("ShopItemProperty#" + i + ".CostAmount.text"));
                 Assert.Equal(items[i].GainType == 0 ? "SkillCardSprite" : "TrophyCardSprite", s.Get("ShopItemProperty#" + i + ".CostImage.sprite"));
+                Assert.Equal(items[i].LogoName, s.Get("ShopItemProperty#" + i + ".ItemImage.sprite"));
             }
 
             s.Run("click ShopItemProperty#0", "click ShopItemProperty#3");

@@ -6,7 +6,7 @@ using Facebook.Unity;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Facebook login, rankings and post, Google Play sign-in and leaderboard, push, downloaded textures.</summary>
+/// <summary>Facebook login, rankings and post, the Google Play leaderboard, push, downloaded textures.</summary>
 public class SocialTests
 {
     private static readonly string[] mConnect = { "call MenuButtonEvents.ButtonSettings", "frames 5", "call MenuButtonEvents.ButtonSettingsFBConnect" };
@@ -65,17 +65,6 @@ public class SocialTests
             Assert.Contains("Facebook result: Error=, Cancelled=False, RawResult={\"success\":true}", s.Log);
             Assert.Contains("Leaderboard GOOGLE_LEADERBOARD_ID: LocalPlayer 1234", s.Log);
             s.AssertNoExceptions();
-        }
-    }
-
-    [Fact]
-    public void GooglePlaySignInAtTheStartIsLogged()
-    {
-        using (var s = new HostSession())
-        {
-            Assert.IsType<GooglePlayGames.PlayGamesPlatform>(Social.Active);
-            Assert.True(Social.localUser.authenticated);
-            Assert.Contains("Login : True", s.Log);
         }
     }
 

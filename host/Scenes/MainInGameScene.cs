@@ -6,7 +6,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// scnMainInGame: the match root and clock; under "Match" (switched on by IngameManager once the
-/// mode scene is in) the camera, the four players, the defenders, the pickups, the keeper and the UI.
+/// mode scene is in) the camera, the shadow decals, the four players, the defenders, the pickups, the
+/// keeper and the UI.
 /// </summary>
 public static partial class MainInGameScene
 {
@@ -40,6 +41,7 @@ public static partial class MainInGameScene
         root.GetComponent<CameraController>().FollowCamera = camera.GetComponent<Camera>();
 
         Striker(match);
+        SceneWiring.Create("Decals", match, typeof(FastDecalsRenderer));
         var characters = SceneWiring.Add<CharacterManager>("CharacterManager", match);
         characters.StartPosition = SceneWiring.Create("StartPosition", match).transform;
         characters.Players = Enumerable.Range(0, mCharacterCount).Select(i => Player(i, match)).ToArray();
@@ -74,8 +76,9 @@ public static partial class MainInGameScene
     private static PlayerMovement Player(int id, Transform parent)
     {
         var player = SceneWiring.Create("Player" + id, parent, typeof(CharacterController), typeof(GraphicSelection),
-            typeof(ShotSystem), typeof(PlayerMovement));
+            typeof(ShotSystem), typeof(PlayerMovement), typeof(CharacterShadow));
         player.tag = "Player";
+        player.GetComponent<CharacterShadow>().DecalSize = new Vector2(1f, 0.5f);
         var movement = player.GetComponent<PlayerMovement>();
         movement.Id = id;
         movement.ShotSystem = player.GetComponent<ShotSystem>();
@@ -128,6 +131,9 @@ public static partial class MainInGameScene
         cards.GetComponent<CardManager>().CardContentParent = SceneWiring.Create("Content", cards.transform, typeof(RectTransform)).transform;
         var finish = SceneWiring.Animated(SceneWiring.Create("FinishPanel", ui.transform, typeof(FinishGame)),
             "animFinishRtgSuccess", "animFinishRtgFail", "animFinishCupMode");
+        // The Run to Goal clips' events: the level text and fan sound of a won or lost level.
+        finish.GetComponent<Animation>().GetClip("animFinishRtgSuccess").AddEvent(new AnimationEvent { functionName = "LevelUpAnim", time = 0.25f });
+        finish.GetComponent<Animation>().GetClip("animFinishRtgFail").AddEvent(new AnimationEvent { functionName = "LevelUpFailAnim", time = 0.25f });
         ui.Panels = new[] { hud, cards, finish, SceneWiring.Create("NotEnoughCard", ui.transform) };
         ui.FinishPanel = finish;
         ui.FlashBack = SceneWiring.Create("FlashBack", ui.transform, typeof(CanvasGroup), typeof(FlashBack)).GetComponent<FlashBack>();

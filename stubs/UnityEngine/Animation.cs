@@ -1,7 +1,8 @@
 // Stand-in for Unity's UnityEngine.Animation (legacy): keeps its clips as AnimationStates. Play starts a
 // clip (stopping the others); it counts as playing until its length has passed in scaled time, times
-// the state's speed, and then stops (wrap mode Once). While the component is disabled or its object
-// inactive, time does not pass. Nothing is animated.
+// the state's speed, and then stops (wrap mode Once). A clip's events are sent to the object as its
+// time passes them. While the component is disabled or its object inactive, time does not pass.
+// Nothing is animated.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -141,7 +142,9 @@ namespace UnityEngine
             {
                 if (state.enabled)
                 {
+                    float previous = state.time;
                     state.time += scaledDelta * state.speed;
+                    SendEvents(state, previous);
                     if (state.time >= state.length)
                     {
                         StopState(state);
@@ -151,6 +154,18 @@ namespace UnityEngine
             if (!isPlaying)
             {
                 Listen(false);
+            }
+        }
+
+        /// <summary>The events from the previous time up to the new one; the clip's end is included.</summary>
+        private void SendEvents(AnimationState state, float previous)
+        {
+            foreach (AnimationEvent evt in state.clip.events)
+            {
+                if (evt.time >= previous && (evt.time < state.time || state.time >= state.length))
+                {
+                    gameObject.SendMessage(evt.functionName, null);
+                }
             }
         }
     }
