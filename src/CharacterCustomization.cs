@@ -48,9 +48,9 @@ public class CharacterCustomization : MonoBehaviour
         isNameTyped = true;
         CurrentName = NameField.text;
 
-        PanelCharacterSelection.SelectedChar.SetFormaName(CurrentName);
-
         RefreshNameLabels();
+
+        PanelCharacterSelection.SelectedChar.SetFormaName(CurrentName);
         WebConnection.Instance.SoundManager.PlayMenuSounds(MenuSoundTypes.OtherButtons);
         MainGameManager.SetStateTo(MenuStates.Customization);
         AddTextToTexture.SetFormaNameTo(PanelCharacterSelection.SelectedChar, CurrentName);

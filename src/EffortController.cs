@@ -102,9 +102,9 @@ public class EffortController : MonoBehaviour
 		CurrentEffortLabel.text = ((int)mSliderTransientValue).ToString();
 
 		// This clamp runs after the Lerp, so an out-of-range target can show for one frame before
-		// it is pulled into 0..100. The bounds are fixed at 100, not at StartedEffort.
+		// it is pulled into 0..StartedEffort.
 		if (mEffortDirectionValue < 0.0f) mEffortDirectionValue = 0.0f;
-		else if (mEffortDirectionValue > 100.0f) mEffortDirectionValue = 100.0f;
+		else if (mEffortDirectionValue > StartedEffort) mEffortDirectionValue = StartedEffort;
 
 		if (mEffortSliderMotionValue >= 1.0f)
 		{
@@ -257,15 +257,14 @@ public class EffortController : MonoBehaviour
 
 	public void DecreaseEffor(float decreaseVal)
 	{
-		float newValue = CurrentEffort - decreaseVal;
+		float newValue = (mEffortSliderMotion ? mEffortDirectionValue : CurrentEffort) - decreaseVal;
 		EffortSliderPrerequisitesBeforeStart(newValue);
 		PlayDecreaseFeedback((int)decreaseVal);
 	}
 
 	/// <summary>
 	/// While a tween is running, the increase stacks on its target rather than on the
-	/// not-yet-updated CurrentEffort. DecreaseEffor does not do this, so a decrease during a tween
-	/// overrides the pending target.
+	/// not-yet-updated CurrentEffort, as a decrease does.
 	/// </summary>
 	public void IncreaseEffor(float increaseVal)
 	{
@@ -293,7 +292,7 @@ public class EffortController : MonoBehaviour
 
 	public void FullEffort()
 	{
-		EffortSliderPrerequisitesBeforeStart(100);
+		EffortSliderPrerequisitesBeforeStart(StartedEffort);
 	}
 
 	public void OnButtonRefilled()

@@ -23,12 +23,12 @@ public static class Extensions
     }
 
     /// <summary>
-    /// Start value is the array maximum, so on an empty array Max throws. If no element beats that
-    /// first difference, 0 is returned.
+    /// The first element always beats the start difference, so an element of the array is
+    /// returned; on an empty array 0 is returned.
     /// </summary>
     public static float ClosestValue(this float[] array, float value)
     {
-        float returnValue = array.Max();
+        float returnValue = float.MaxValue;
         float diff;
         float refValue = 0;
         for (int i = 0; i < array.Length; i++)

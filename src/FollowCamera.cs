@@ -286,13 +286,11 @@ public class FollowCamera : FootballBehaviour
 			direction = 1;
 		}
 		
-		// The length comes from PlayerTrickPaths but the values from AfterTrickPaths, so both
-		// arrays need at least the same number of entries.
-		transientAfterTrickPath = new Vector3[PlayerTrickPaths.Length];
-		for (int i = 0; i < PlayerTrickPaths.Length; i++)
+		transientAfterTrickPath = new Vector3[AfterTrickPaths.Length];
+		for (int i = 0; i < AfterTrickPaths.Length; i++)
 		{
 			transientAfterTrickPath [i] = new Vector3 (AfterTrickPaths [i].x + Target.position.x, AfterTrickPaths [i].y + Target.position.y, AfterTrickPaths [i].z * direction + Target.position.z);
-			if (i+1 == PlayerTrickPaths.Length){
+			if (i+1 == AfterTrickPaths.Length){
 				transientAfterTrickPath [i] = CameraFirstPositionBeforeAnimation;
 			}
 		}

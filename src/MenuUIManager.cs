@@ -112,6 +112,7 @@ public class MenuUIManager : MonoBehaviour
         PanelProfile.Close();
         PanelCredits.Close();
         PanelRankings.Close();
+        Extensions.Close(PanelName.CanvasGroup);
     }
 
     public void OpenMainMenu()

@@ -131,11 +131,11 @@ public class PanelBallChests : FootballBehaviour
         {
             if (mBallChestsData[i] != null && !mBallChestsData[i].EndTime.HasValue)
             {
-                // Timers are set to six hours but nothing is saved here, so the change only
-                // persists if something saves afterwards.
                 mBallChestsData[i].EndTime = DateTime.Now.AddHours(6);
+                BallChests[i].StartTimer(this);
             }
         }
+        SaveToPlayerPrefs();
     }
 
     /// <summary>

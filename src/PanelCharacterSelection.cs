@@ -73,9 +73,9 @@ public class PanelCharacterSelection : FootballBehaviour
 			SelectedChar.Focus();
 		}
 
+		InitTogglesStates();
 		SetCharacter(charItemIndex);
 		MenuUIManager.PanelCustomize.InitForma();
-		InitTogglesStates();
 
 		ButtonCharSelectionOk.SetActive(!isProfileOpen);
 		ButtonProfileOk.SetActive(isProfileOpen);

@@ -105,6 +105,7 @@ public class RunMissionController : MonoBehaviour
     public void IsEffortMission()
     {
         var isSuccess = EffortMissionCompleted();
+        this.RunToGoalMode.RunCheckMission.IsEffort = isSuccess;
         if (isSuccess)
         {
             if (OnMissionEffort != null)
@@ -120,8 +121,6 @@ public class RunMissionController : MonoBehaviour
                 OnFailEffort();
             }
         }
-
-        this.RunToGoalMode.RunCheckMission.IsEffort = isSuccess;
     }
 
     public bool EffortMissionCompleted()

@@ -6,7 +6,7 @@ using System;
 /// </summary>
 public class RunToGoalPickup : PickupSystem 
 {
-    private int sign = -1;
+    private int sign = 1;
     /// <summary>
     /// Band i here goes with the side range at the same index, so both arrays need at least
     /// MaxPickupCount entries.

@@ -63,6 +63,7 @@ public class TimeMissionSystem : FootballBehaviour
     internal int CurrentMissionIndex;
 
     private int DistanceMeter;
+    private int mLastBonusMeter;
 
     private TimeMissionsData mCurrentMeterData;
     private TimeMissionsData mCurrentDribbleData;
@@ -111,6 +112,9 @@ public class TimeMissionSystem : FootballBehaviour
 
         var OrderedDribbleMission = DribbleMission.OrderBy(t => t.MissionCost).ToList();
         var OrderedMeterMission = MeterMission.OrderBy(t => t.MissionCost).ToList();
+        // Goals are shown and tracked from the cheapest up.
+        DribbleMission = OrderedDribbleMission;
+        MeterMission = OrderedMeterMission;
 
         // The first three rows hold dribble goals and the next four hold meter goals. The panel
         // needs at least seven images and texts, at least three dribble goals and four meter
@@ -202,11 +206,12 @@ public class TimeMissionSystem : FootballBehaviour
         // run has started.
         if (DistanceMeter <= 0)
             return;
-        // Only a sampled distance that lands exactly on a multiple of 500 earns the card; the
+        // Only a sampled distance that lands exactly on a multiple of 500 earns the card, once; the
         // distance is read every quarter second, so a multiple that falls between two samples
         // earns nothing.
-        if (DistanceMeter % magicNumber == 0)
+        if (DistanceMeter % magicNumber == 0 && DistanceMeter != mLastBonusMeter)
         {
+            mLastBonusMeter = DistanceMeter;
             mCharacterManager.IngameManager.WebConnection.GainSkillCard(2);
         }
 

@@ -133,12 +133,13 @@ public class WebConnection : FootballBehaviour
     
     #endregion
 
-    private string mResourcesPath = Application.persistentDataPath;
+    private string mResourcesPath;
 
     #region Overrides
 
     public void Initialize(LobbyManager lobbyManager)
     {
+        mResourcesPath = Application.persistentDataPath;
         FirstLogin = PlayerPrefs.GetInt("FIRST_LOGIN ", 0) == 0;
         mLobbyManager = lobbyManager;
 
@@ -899,7 +900,7 @@ public class WebConnection : FootballBehaviour
     {
         if (Advertisement.IsReady("video"))
         {
-            var options = new ShowOptions { resultCallback = HandleShowResult };
+            var options = new ShowOptions { resultCallback = result => { if (isGainReward) HandleShowResult(result); } };
             Advertisement.Show("video", options);
 
         }

@@ -45,10 +45,12 @@ public class EncounterTests
     [Fact]
     public void AFailedDribbleCostsEffortAndPushesThePlayerBack()
     {
-        using (var s = HostSession.Match())
+        using (var s = HostSession.Match(effortRate: 5))
         {
             s.Run("frames 130", mDefender, "frames 10");
             float x = X(s);
+            // The hit froze a drain step on its way; the card's cost comes on top of it.
+            float target = float.Parse(s.Get("EffortController.mEffortDirectionValue"));
             Random.InitState(4);
             s.Run("click CardManager.CardProperties.0", "frames 5");
             Assert.Contains(s.Get(mPlayer + ".PlayerAnimator.CurrentStateName"), new[] { "Tokez", "Tricked" });
@@ -58,6 +60,7 @@ public class EncounterTests
             Assert.Equal("1", s.Get("CharacterManager.DribblePastCount"));
 
             s.Run("frames 30");
+            Assert.Equal((target - 10).ToString(), s.Get("EffortController.CurrentEffort"));
             x = X(s);
             s.Run("frames 30");
             Assert.Equal("False", s.Get("CharacterManager.SpecialPause"));

@@ -36,12 +36,14 @@ public sealed class HostSession : IDisposable
 
     /// <summary>
     /// A returning player (tutorial done, savedInts: more saved ints as ",\"Key\":value") with optional
-    /// data files in the save folder presses a mode's button (Run to Goal), then Play in the character
-    /// screen.
+    /// data files in the save folder (timeMissions: the time missions' JSON) presses a mode's button
+    /// (Run to Goal), then Play in the character screen.
     /// </summary>
-    public static HostSession Match(int gameTime = 0, int effortRate = 0, string savedInts = "", string mode = "RunToGoal")
+    public static HostSession Match(int gameTime = 0, int effortRate = 0, string savedInts = "", string mode = "RunToGoal", string timeMissions = null)
     {
         string dataPath = SaveFolder("\"Ints\":{\"FIRST_LOGIN \":1" + savedInts + "}");
+        if (timeMissions != null)
+            File.WriteAllText(Path.Combine(dataPath, "TimeMissions.json"), timeMissions);
         if (gameTime > 0)
             File.WriteAllText(Path.Combine(dataPath, "GameData.json"), "{ \"GameTimeRunToGoal\": " + gameTime + ", \"GameTimeCupMode\": 120 }");
         if (effortRate > 0)

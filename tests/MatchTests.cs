@@ -70,21 +70,22 @@ public class MatchTests
     [Fact]
     public void EffortDrainsRecoloursAlertsAndRefillsOnce()
     {
-        using (var s = HostSession.Match(effortRate: 20))
+        // The Girl starts with 90 effort; level 10 has no dribble mission, so a trophy does not end it.
+        using (var s = HostSession.Match(effortRate: 20, savedInts: ",\"SelectedCharIndex\":2,\"CharacterLevl\":10"))
         {
             s.Run("frames 100");
-            Assert.Equal("100", s.Get("EffortController.CurrentEffort"));
-            s.Run("frames 80");
-            Assert.True(Effort(s) <= 60);
+            Assert.Equal("90", s.Get("EffortController.CurrentEffort"));
+            s.Run("frames 40");
+            Assert.True(Effort(s) <= 70);
             Assert.Equal(Color.green, Fill(s));
 
-            s.Run("frames 100");
+            s.Run("frames 140");
             Assert.Equal(Color.red, Fill(s));
             Assert.Equal("True", s.Get("PanelRedAlert.IsEffortAlert"));
             Assert.Equal("True", s.Get("IngameUIManager.EffortButton.gameObject.activeSelf"));
 
-            s.Run("click IngameUIManager.EffortButton", "frames 30");
-            Assert.Equal("100", s.Get("EffortController.CurrentEffort"));
+            s.Run("click IngameUIManager.EffortButton", "hit " + mPlayer + " RunToGoalPickup.mInUsePickups.0", "frames 30");
+            Assert.Equal("90", s.Get("EffortController.CurrentEffort"));
             Assert.Equal("False", s.Get("PanelRedAlert.IsEffortAlert"));
 
             s.Run("frames 100");
@@ -107,6 +108,11 @@ public class MatchTests
             Assert.Equal("1", s.Get("CharacterManager.TrophyCount"));
             Assert.Equal("True", s.Get("RunToGoalMode.RunCheckMission.IsTrophy"));
             Assert.Equal("False", s.Get("IngameUIManager.MiniMap.PickupTransforms.0.gameObject.activeSelf"));
+
+            // Trophy, dribble and the first effort check make three missions: the level is won at that check.
+            s.Run("frames 90");
+            Assert.Equal("True", s.Get("PlayGame.mIsFinished"));
+            Assert.Equal("Mission completed!", s.Get("FinishGame.RunToGoalHeader.text"));
             s.AssertNoExceptions();
         }
     }

@@ -25,6 +25,7 @@ public class MenuScreenTests
             s.Run("call MenuButtonEvents.ButtonCharacterSelection", "frames 2");
             Assert.Equal("[1, 1, 0, 0]", s.Get("WebConnection.BoughtCharacters"));
             Assert.Equal("Speedy", s.Get("WebConnection.CharacterItemPicked.Name"));
+            Assert.Equal("2", s.Get("WebConnection.CharacterItemPicked.State"));
             Assert.Equal("1", s.Get("PanelCharacterSelection.SelectedChar.Id"));
             Assert.Equal("0", s.Get("CharacterMarketProperty#1.LockCanvasGroup.alpha"));
             Assert.Equal("1", s.Get("CharacterMarketProperty#3.LockCanvasGroup.alpha"));

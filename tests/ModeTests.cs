@@ -99,7 +99,9 @@ public class ModeTests
     [Fact]
     public void TimeMissionsShowCompleteWhenPassedPayLessTheSecondTimeAndMakeWayForTheNext()
     {
-        using (var s = HostSession.Match(mode: "TimeAttack"))
+        // The server sends the goals from the dearest down; they are shown from the cheapest up.
+        string missions = Newtonsoft.Json.JsonConvert.SerializeObject(Newtonsoft.Json.Linq.JArray.Parse(HostSession.Bundled("TimeMissions.json")).Reverse());
+        using (var s = HostSession.Match(mode: "TimeAttack", timeMissions: missions))
         {
             Assert.Equal("Dribble past more than 1 rivals", Row(s, 0));
             Assert.Equal("Run more than 50 m", Row(s, 3));

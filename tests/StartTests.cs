@@ -135,6 +135,9 @@ public class StartTests
         using (var s = new HostSession())
         {
             dataPath = s.DataPath;
+            s.Run("call MenuButtonEvents.ButtonSettings", "frames 10");
+            Assert.Equal("0", s.Get("PanelName.CanvasGroup.alpha"));
+            s.Run("call MenuButtonEvents.ButtonMainMenu", "frames 10");
             s.Run("type PanelName.NameField", "click PanelName.CloseButton");
             Assert.Equal("1", s.Get("PanelName.CanvasGroup.alpha"));
             s.Run("type PanelName.NameField Ada\\sKick", "click PanelName.CloseButton");

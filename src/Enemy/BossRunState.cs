@@ -37,6 +37,8 @@ namespace Enemy
             EnemyMovement.SetRunSpeed();
             mLeftSide = target.position.z + 2;
             mRightSide = target.position.z - 2;
+            // The weave starts from where the boss stands.
+            mCurrentZPosition = EnemyMovement.transform.position.z;
         }
 
         public void Execute()

@@ -197,15 +197,16 @@ namespace Enemy
 	            }
 	            
                 // Each non-hit enemy takes the next spawn point within the border. When points run
-                // out, the remaining enemies are left where they are.
+                // out or lie past the last enemy x, the remaining enemies are left where they are.
                 while (true)
                 {
-                    if (vIndexSpawnPoint >= SpawnPoint.Length)
+                    if (vIndexSpawnPoint >= SpawnPoint.Length || SpawnPoint[vIndexSpawnPoint] == null)
                         return;
                     var vSpawnPoint = SpawnPoint[vIndexSpawnPoint];
                     if (vSpawnPoint . position . x > CurrentEnemySpawn . LastEnemyXPosition ) {
 	                    Logger . Log ( "RePositionAll.Sahanın arkasındayuz. Return" , LogLevel.Editor);
 	                    vEnemy.EnemyStateMachine.ChangeState(EnemyState.Dead, false);
+	                    return;
                     }
                     if(Mathf.Abs(vSpawnPoint.position.z) > CharacterManager.IngameManager.CurrentGameMode.BorderLimit)
                     {

@@ -27,6 +27,7 @@ namespace Enemy
             if (Vector3.Distance(EnemyMovement.EnemySpawn.PlayerTarget.position, EnemyMovement.transform.position) > 10.1f)
             {
                 EnemyStateMachine.ChangeState(EnemyState.Run);
+                return;
             }
             // A sustained decay can push Speed below zero, and GeneralState then marks the
             // opponent Dead.

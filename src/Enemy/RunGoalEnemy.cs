@@ -56,9 +56,8 @@ namespace Enemy
             var maxEnemy = 4 + (currentLevel * .5f);
             if (maxEnemy < Enemies.Count)
             {
-                // Trims the list toward maxEnemy; the start index is one below the kept count, so
-                // the last kept rival is removed as well.
-                Enemies.RemoveRange((int) maxEnemy - 1, Enemies.Count - (int) maxEnemy);
+                // Trims the list to the first maxEnemy rivals.
+                Enemies.RemoveRange((int) maxEnemy, Enemies.Count - (int) maxEnemy);
             }
         }
 
@@ -260,19 +259,20 @@ namespace Enemy
                 {
                     // When the spawn points run out, the rest of the rivals are left where they
                     // are.
-                    if (j >= SpawnPoint.Length)
+                    if (j >= SpawnPoint.Length || SpawnPoint[j] == null)
                     {
                         return;
                     }
 
                     transform = SpawnPoint[j];
 
-                    // A point past the last spawn x sets the rival to Dead, but the search goes on
-                    // and it is still placed and set to Run below.
+                    // A point past the last spawn x sets the rival to Dead, and the rest of the
+                    // rivals are left where they are.
                     if (transform.position.x > CurrentEnemySpawn.LastEnemyXPosition)
                     {
                         Logger.Log("RePositionAll.Sahanın arkasındayuz. Return", LogLevel.Editor);
                         enemy.EnemyStateMachine.ChangeState(EnemyState.Dead);
+                        return;
                     }
 
                     if (Mathf.Abs(transform.position.z) <= CharacterManager.IngameManager.CurrentGameMode.BorderLimit)

@@ -28,7 +28,7 @@ namespace Enemy
 
         public void Execute()
         {
-            // Follows the player's z shift since the rival's starting z, so rivals slide across as
+            // Follows the player's z shift since the last frame, so rivals slide across as far as
             // the player changes lane.
             currentDif = EnemyMovement.EnemySpawn.PlayerTarget.transform.position.z;
 
@@ -36,7 +36,7 @@ namespace Enemy
 
             Vector3 target = new Vector3(EnemyMovement.transform.position.x
                 , EnemyMovement.transform.position.y
-                , EnemyMovement.transform.position.z - firstDif);
+                , EnemyMovement.transform.position.z - firstDif + secondDif.GetValueOrDefault());
 
             // Moves only when the offset changed since the last frame; on the first frame
             // secondDif is null, so no move is made.

@@ -148,8 +148,8 @@ namespace Player
         #endregion methods
 
         /// <summary>
-        /// Subscribes to several events; Show calls this each time the player is shown, so showing
-        /// twice adds second subscriptions.
+        /// Subscribes to several events; Show calls this each time the player is shown, so each
+        /// handler is removed first to keep one subscription.
         /// </summary>
         public void Initialize(CharacterManager characterManager)
         {
@@ -161,7 +161,9 @@ namespace Player
 
             mGameType = CharacterManager.IngameManager.WebConnection.GameType;
 
+            PlayGame.OnPlayerMovement -= PlayerStart;
             PlayGame.OnPlayerMovement += PlayerStart;
+            CharacterManager.EfforController.OnEffortOver -= EffortOver;
             CharacterManager.EfforController.OnEffortOver += EffortOver;
             GetPositionZNewArray();
             AddAnimationNamesForDictionary();
@@ -175,6 +177,7 @@ namespace Player
 
             mPlayerStateMachine = new PlayerStateMachine(this);
 
+            CharacterManager.IngameManager.IngameUIManager.PanelSettings.OnChangeInput -= ChangeInput;
             CharacterManager.IngameManager.IngameUIManager.PanelSettings.OnChangeInput += ChangeInput;
         }
 
@@ -186,11 +189,12 @@ namespace Player
         }
 
         /// <summary>
-        /// Maps animator trigger names to player states; calling it twice throws on the duplicate
-        /// keys, so Initialize must run only once per instance.
+        /// Maps animator trigger names to player states; the map is cleared first, so Initialize can
+        /// run again when the player is shown again.
         /// </summary>
         private void AddAnimationNamesForDictionary()
         {
+            animationPlayerState.Clear();
             animationPlayerState.Add("Tazi", PlayerState.Tazi);
             animationPlayerState.Add("RainBow", PlayerState.RainBow);
             animationPlayerState.Add("BacakArasi", PlayerState.BacakArasi);
@@ -661,13 +665,11 @@ namespace Player
 
         float mPlayerLastPositionZ;
         /// <summary>
-        /// Compares the current z with the z saved by PlayerLastPosition; calling
-        /// PlayerLastPosition first makes the difference zero, so this method returns Middle.
+        /// Compares the current z with the z saved by PlayerLastPosition, which PlayInvokePlayer
+        /// samples every half second while the player runs.
         /// </summary>
         public PlayerDirection GetCharacterDirection()
         {
-            PlayerLastPosition();
-
             float dir = transform.position.z - mPlayerLastPositionZ;
 
             if (dir > 0)
