@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -184,7 +183,7 @@ public class EncounterTests
 
     private static float X(HostSession s)
     {
-        return ((Component)new Commands(TextWriter.Null).Get(mPlayer)).transform.position.x;
+        return s.Position(mPlayer).x;
     }
 
     private static void AssertClean(HostSession s)

@@ -100,6 +100,19 @@ public sealed class HostSession : IDisposable
         return Commands.Format(mCommands.Get(path));
     }
 
+    /// <summary>The object at a path, as `get` finds it.</summary>
+    public object Value(string path)
+    {
+        return mCommands.Get(path);
+    }
+
+    /// <summary>Where the object at a path (a game object or a component) stands.</summary>
+    public Vector3 Position(string path)
+    {
+        object target = Value(path);
+        return (target as GameObject ?? ((Component)target).gameObject).transform.position;
+    }
+
     public T Find<T>(int index = 0) where T : Component
     {
         return (T)EngineHost.FindAll(typeof(T), true)[index];

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -130,8 +129,8 @@ public class MatchTests
             Assert.Equal("30", s.Get("IngameUIManager.PauseMissions.MissionEffort.Label.text"));
             Assert.Equal("5", s.Get("IngameUIManager.PauseMissions.MissionDribble.Label.text"));
             Assert.Equal("False", s.Get("IngameUIManager.PauseMissions.MissionMarkedGoal.gameObject.activeSelf"));
-            Assert.Equal(Color.green, (Color)Value(s, "IngameUIManager.PauseMissions.MissionTrophy.Label.color"));
-            Assert.Equal(Color.red, (Color)Value(s, "IngameUIManager.PauseMissions.MissionGoal.Label.color"));
+            Assert.Equal(Color.green, (Color)s.Value("IngameUIManager.PauseMissions.MissionTrophy.Label.color"));
+            Assert.Equal(Color.red, (Color)s.Value("IngameUIManager.PauseMissions.MissionGoal.Label.color"));
 
             s.Run("click IngameUIManager.PauseMissions", "frames 30");
             Assert.Equal("False", s.Get("IngameUIManager.PauseMissions.gameObject.activeSelf"));
@@ -199,35 +198,29 @@ public class MatchTests
         }
     }
 
-    private static object Value(HostSession s, string path)
-    {
-        return new Commands(TextWriter.Null).Get(path);
-    }
-
     private static float X(HostSession s, string path)
     {
-        object target = Value(s, path);
-        return (target as GameObject ?? ((Component)target).gameObject).transform.position.x;
+        return s.Position(path).x;
     }
 
     private static float Z(HostSession s)
     {
-        return ((Component)Value(s, mPlayer)).transform.position.z;
+        return s.Position(mPlayer).z;
     }
 
     private static float Effort(HostSession s)
     {
-        return (float)Value(s, "EffortController.CurrentEffort");
+        return (float)s.Value("EffortController.CurrentEffort");
     }
 
     private static Color Fill(HostSession s)
     {
-        return (Color)Value(s, "EffortController.FillImages.0.color");
+        return (Color)s.Value("EffortController.FillImages.0.color");
     }
 
     private static string Label(HostSession s)
     {
-        return ((Component)Value(s, "FinishGame.NewGameButton")).GetComponentInChildren<UnityEngine.UI.Text>().text;
+        return ((Component)s.Value("FinishGame.NewGameButton")).GetComponentInChildren<UnityEngine.UI.Text>().text;
     }
 
 }

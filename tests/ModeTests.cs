@@ -70,15 +70,15 @@ public class ModeTests
             Assert.Equal("False", s.Get("GoalKeeper.gameObject.activeSelf"));
             for (int i = 0; i < 10; i++)
             {
-                Vector3 position = Position(s, "TimeAttackEnemy.Enemies." + i);
+                Vector3 position = s.Position("TimeAttackEnemy.Enemies." + i);
                 Assert.Equal(15f + 5 * i, position.x);
                 Assert.Contains(position.z, new[] { -1.5f, -0.5f, 0.5f, 1.5f });
             }
-            Assert.Equal(100f, Position(s, "TimeAttackPickup.mInUsePickups.0").x);
+            Assert.Equal(100f, s.Position("TimeAttackPickup.mInUsePickups.0").x);
 
             s.Run("frames 250", "hit CharacterManager.PlayerMovement TimeAttackPickup.mInUsePickups.0", "frames 40");
             Assert.Equal("100", s.Get("EffortController.CurrentEffort"));
-            Assert.Equal(200f, Position(s, "TimeAttackPickup.mInUsePickups.0").x);
+            Assert.Equal(200f, s.Position("TimeAttackPickup.mInUsePickups.0").x);
             s.Run("frames 1300");
             Assert.Equal("False", s.Get("PlayGame.mIsFinished"));
 
@@ -159,12 +159,6 @@ public class ModeTests
     private static string Row(HostSession s, int index)
     {
         return s.Get("TimeMissionSystem.mMissionTexts." + index + ".text");
-    }
-
-    private static Vector3 Position(HostSession s, string path)
-    {
-        object target = new Commands(TextWriter.Null).Get(path);
-        return (target as GameObject ?? ((Component)target).gameObject).transform.position;
     }
 
     private static void AssertClean(HostSession s)

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -18,10 +17,10 @@ public class RivalTests
         using (var s = HostSession.Match())
         {
             s.Run("frames 90");
-            Vector3 player = Position(s, mPlayer), rival = Position(s, "RunGoalEnemy.Enemies.1");
+            Vector3 player = s.Position(mPlayer), rival = s.Position("RunGoalEnemy.Enemies.1");
             s.Run("tilt 0.02", "frames 30", "tilt 0");
             Assert.Equal("Enemy.RunState", s.Get("RunGoalEnemy.Enemies.1.EnemyStateMachine.mCurrentState"));
-            Assert.True(Math.Abs(Position(s, "RunGoalEnemy.Enemies.1").z - rival.z) <= Math.Abs(Position(s, mPlayer).z - player.z) + 0.1f);
+            Assert.True(Math.Abs(s.Position("RunGoalEnemy.Enemies.1").z - rival.z) <= Math.Abs(s.Position(mPlayer).z - player.z) + 0.1f);
             s.AssertNoExceptions();
         }
     }
@@ -38,12 +37,12 @@ public class RivalTests
             int count = int.Parse(s.Get(spawn + ".Enemies.Count"));
             var before = new float[count];
             for (int i = 0; i < count; i++)
-                before[i] = Position(s, spawn + ".Enemies." + i).x;
+                before[i] = s.Position(spawn + ".Enemies." + i).x;
             UnityEngine.Random.InitState(1);
             s.Run("hit " + mPlayer + " " + spawn + ".Enemies.0", "frames 5", "click CardManager.CardProperties.0", "frames 1");
             for (int i = 0; i < count; i++)
             {
-                float x = Position(s, spawn + ".Enemies." + i).x;
+                float x = s.Position(spawn + ".Enemies." + i).x;
                 Assert.True(x <= 121 || Math.Abs(x - before[i]) < 1, i + ": " + before[i] + " -> " + x);
             }
             s.AssertNoExceptions();
@@ -58,7 +57,7 @@ public class RivalTests
         {
             s.Run("frames 90", "tilt 0.5", "frames 40", "tilt 0", "frames 60", "call RunGoalEnemy.BossReady", "frames 20");
             Assert.Equal("Enemy.BossRunState", s.Get("RunGoalEnemy.BossPlayer.EnemyStateMachine.mCurrentState"));
-            Assert.True(Math.Abs(Position(s, "RunGoalEnemy.BossPlayer").z - Position(s, mPlayer).z) < 3);
+            Assert.True(Math.Abs(s.Position("RunGoalEnemy.BossPlayer").z - s.Position(mPlayer).z) < 3);
             s.AssertNoExceptions();
         }
     }
@@ -80,20 +79,15 @@ public class RivalTests
     {
         using (var s = HostSession.Match())
         {
-            var player = (PlayerMovement)new Commands(TextWriter.Null).Get(mPlayer);
+            var player = (PlayerMovement)s.Value(mPlayer);
             player.Hide();
             player.Show(player.CharacterManager);
             s.Run("frames 130", "hit " + mPlayer + " RunGoalEnemy.Enemies.0", "frames 10");
             UnityEngine.Random.InitState(1);
             s.Run("click CardManager.CardProperties.0", "frames 5");
             Assert.Equal("Tazi", s.Get(mPlayer + ".PlayerAnimator.CurrentStateName"));
-            Assert.True(Position(s, mPlayer).x > 10);
+            Assert.True(s.Position(mPlayer).x > 10);
             s.AssertNoExceptions();
         }
-    }
-
-    private static Vector3 Position(HostSession s, string path)
-    {
-        return ((Component)new Commands(TextWriter.Null).Get(path)).transform.position;
     }
 }
