@@ -268,7 +268,7 @@ public class EffortController : MonoBehaviour
 	/// </summary>
 	public void IncreaseEffor(float increaseVal)
 	{
-		float directionDegree = 0;
+		float directionDegree;
 		if (mEffortSliderMotion)
 		{
 			directionDegree = mEffortDirectionValue;
