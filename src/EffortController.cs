@@ -268,16 +268,16 @@ public class EffortController : MonoBehaviour
 	/// </summary>
 	public void IncreaseEffor(float increaseVal)
 	{
-		float directionDegree;
+		float baseEffort;
 		if (mEffortSliderMotion)
 		{
-			directionDegree = mEffortDirectionValue;
+			baseEffort = mEffortDirectionValue;
 		}
 		else
 		{
-			directionDegree = CurrentEffort;
+			baseEffort = CurrentEffort;
 		}
-		float newValue = directionDegree + increaseVal;
+		float newValue = baseEffort + increaseVal;
 		EffortSliderPrerequisitesBeforeStart(newValue);
 		PlayIncreaseFeedback((int)increaseVal);
 	}
