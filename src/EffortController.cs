@@ -63,8 +63,7 @@ public class EffortController : MonoBehaviour
 
 	public void SetInitialEffort(float effortValue)
 	{
-		float effort = effortValue;
-		mEffort = effort;
+		mEffort = effortValue;
 		CurrentEffort = mEffort;
 		StartedEffort = effortValue;
 		EffortSlider.value = CurrentEffort;
