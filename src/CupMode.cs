@@ -93,7 +93,7 @@ public class CupMode : GameMode {
         var startedEf = IngameManager.CharacterManager.EfforController.StartedEffort;
         // Remaining effort as a percentage; 30 of 120 gives 25, and the int cast truncates 33.9 to
         // 33.
-        var result = (100 * currentEf / (float)startedEf);
+        var result = (100 * currentEf / startedEf);
 
         IngameManager.IngameUIManager.EffortCupModeText.text = ((int)result).ToString();
 
