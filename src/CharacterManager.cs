@@ -230,7 +230,7 @@ public class CharacterManager : FootballBehaviour
                 PlayerMovement.IsBoostActive = true;
                 PlayerMovement.PressScreenSpeed = PlayerMovement.Speed;
             }
-            float speed = PlayerMovement.PressScreenSpeed * Convert.ToSingle(PlayerMovement.CharacterBoostSpeed);
+            float speed = PlayerMovement.PressScreenSpeed * PlayerMovement.CharacterBoostSpeed;
             SetPlayerSpeed(speed);
         }
         else
