@@ -42,7 +42,6 @@ public class CardProperty : FootballBehaviour, IPointerClickHandler
         TrophyCost = cardItem.TrophyCost;
         SortingOrder = cardItem.SortingOrder;
         AnimationName = cardItem.AnimationName; 
-        OnClickEvent=null;
         OnClickEvent = clickEvent;
         // A card that costs nothing defaults to purchased in InitCardState.
         IsFree = SkillCost == 0 && TrophyCost == 0;
