@@ -187,8 +187,8 @@ public class CardManager : FootballBehaviour
             RectTransform cardRect = card.GetComponent<RectTransform>();
             cardRect.localScale = Vector3.one;
 
-            CardItem cardProperty = AllCards[i];
-            SetCardProperty(card.GetComponent<CardProperty>(), cardProperty, cardType);
+            CardItem cardItem = AllCards[i];
+            SetCardProperty(card.GetComponent<CardProperty>(), cardItem, cardType);
 
             width = cardRect.sizeDelta.x;
         }
@@ -199,7 +199,7 @@ public class CardManager : FootballBehaviour
         transform.sizeDelta = new Vector2((AllCards.Count * width) + (AllCards.Count + 1) * spaceValue, transform.sizeDelta.y);
     }
 
-    private void SetCardProperty(CardProperty card, CardItem cardProperty, CardType cardType)
+    private void SetCardProperty(CardProperty card, CardItem cardItem, CardType cardType)
     {
         Action<CardProperty> clickEvent = null;
         switch (cardType)
@@ -215,7 +215,7 @@ public class CardManager : FootballBehaviour
                 break;
         }
 
-        card.SetCard(cardProperty, this, clickEvent);
+        card.SetCard(cardItem, this, clickEvent);
     }
 
     /// <summary>
