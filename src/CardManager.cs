@@ -192,11 +192,11 @@ public class CardManager : FootballBehaviour
 
             width = cardRect.sizeDelta.x;
         }
-        RectTransform transform = CardContentParent.GetComponent<RectTransform>();
+        RectTransform contentRect = CardContentParent.GetComponent<RectTransform>();
         // Content width is n card widths plus n+1 gaps. For example, 3 cards of width 200 with
         // spacing 20 give 3*200 + 4*20 = 680. With no cards the width stays 0 and the result is a
         // single gap of 20.
-        transform.sizeDelta = new Vector2((AllCards.Count * width) + (AllCards.Count + 1) * spaceValue, transform.sizeDelta.y);
+        contentRect.sizeDelta = new Vector2((AllCards.Count * width) + (AllCards.Count + 1) * spaceValue, contentRect.sizeDelta.y);
     }
 
     private void SetCardProperty(CardProperty card, CardItem cardItem, CardType cardType)
