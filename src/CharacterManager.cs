@@ -72,11 +72,11 @@ public class CharacterManager : FootballBehaviour
         CharacterLevel.Initialize(this);
 
         IngameManager.OnStartGame += StartingGame;
-        PlayerMovement.OnCollisionEnemy += CollisioNEnemy;
+        PlayerMovement.OnCollisionEnemy += CollisionEnemy;
 
     }
 
-    private void CollisioNEnemy()
+    private void CollisionEnemy()
     {
         CollisionEnemyCount++;
     }
@@ -103,7 +103,7 @@ public class CharacterManager : FootballBehaviour
 
         if (PlayerMovement != null)
         {
-            PlayerMovement.OnCollisionEnemy -= CollisioNEnemy;
+            PlayerMovement.OnCollisionEnemy -= CollisionEnemy;
         }
     }
 
