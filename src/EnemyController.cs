@@ -188,7 +188,7 @@ public class EnemyController : MonoBehaviour
     /// After any goal, all defenders are reset and placed back on their spawn points around the
     /// player.
     /// </summary>
-    private void Goal(bool isGaol)
+    private void Goal(bool isGoal)
     {
         foreach (var enemyMovement in Enemies)
         {
