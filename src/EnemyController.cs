@@ -178,10 +178,10 @@ public class EnemyController : MonoBehaviour
         }
 
         int randomIndex = Random.Range(0, transientIndex.Count);
-        int myindex = transientIndex[randomIndex];
+        int laneIndex = transientIndex[randomIndex];
         // List.Remove drops the first match, which is this entry because the indices are unique.
         transientIndex.Remove(transientIndex[randomIndex]);
-        return transientPositionZ[myindex];
+        return transientPositionZ[laneIndex];
     }
 
     /// <summary>
