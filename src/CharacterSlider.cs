@@ -31,7 +31,7 @@ public class CharacterSlider : MonoBehaviour
         // effort 1, which gives 0.9.
         Speed.value = 0.1f * character.Speed;
         Dribble.value = 0.01f * character.Dribble;
-        Energy.value = ((10 - effort) * 10) / 100;
+        Energy.value = ((10 - effort) * 10) / mMaxEnergyValue;
         Shoot.value = 0.1f * character.Shoot;
     }
 }
