@@ -215,7 +215,7 @@ public class FollowCamera : FootballBehaviour
 		
 		// The flight is 0.1 s shorter than the duration reported to the caller, so it ends first.
 		// IsCollision is left set; another flight's completion has to clear it.
-		Tween tweenFinal = transform.DOPath(transientEnemyPath, EnemyCollisionDuration - 0.1f, PathType.CatmullRom, PathMode.Full3D, 10)
+		transform.DOPath(transientEnemyPath, EnemyCollisionDuration - 0.1f, PathType.CatmullRom, PathMode.Full3D, 10)
 			.SetOptions(false, AxisConstraint.None, AxisConstraint.None)
 			.SetEase(Ease.Linear);
 
@@ -344,7 +344,7 @@ public class FollowCamera : FootballBehaviour
 		}
 
 		IsCollision = true;
-		Tween tweenFinal = transform.DOPath (transientPlayerShotPath, PlayerShotDuration, PathType.CatmullRom, PathMode.Full3D, 10)
+		transform.DOPath (transientPlayerShotPath, PlayerShotDuration, PathType.CatmullRom, PathMode.Full3D, 10)
 			.SetOptions(false, AxisConstraint.None, AxisConstraint.None)
 			.SetEase(Ease.Linear);
 	}
