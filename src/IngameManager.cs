@@ -49,7 +49,7 @@ public class IngameManager : MonoBehaviour
             yield return null;
         }
         MatchObjects.SetActive(true);
-        CurrentPickupSystem = CurrentGameType == GameType.TimeAttack ? (PickupSystem)FindObjectOfType<TimeAttackPickup>() : FindObjectOfType<RunToGoalPickup>();
+        CurrentPickupSystem = CurrentGameType == GameType.TimeAttack ? FindObjectOfType<TimeAttackPickup>() : FindObjectOfType<RunToGoalPickup>();
 
         WebConnection.SetGainedSkillCardToZero();
         CharacterManager.CharacterProperty(WebConnection.CharacterItemPicked);
