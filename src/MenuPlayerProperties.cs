@@ -87,7 +87,7 @@ public class MenuPlayerProperties : FootballBehaviour
     public void RefreshLevel()
     {
         InitWebConnection();
-        int tempLevel = 1;
+        int tempLevel;
         if (mWebConnection != null)
         {
             tempLevel = mWebConnection.CharacterLevel;
