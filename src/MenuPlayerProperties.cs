@@ -87,27 +87,27 @@ public class MenuPlayerProperties : FootballBehaviour
     public void RefreshLevel()
     {
         InitWebConnection();
-        int tempLevel;
+        int level;
         if (mWebConnection != null)
         {
-            tempLevel = mWebConnection.CharacterLevel;
+            level = mWebConnection.CharacterLevel;
         }
         else
         {
-            tempLevel = WebConnection.Instance.CharacterLevel;
+            level = WebConnection.Instance.CharacterLevel;
         }
 
         foreach (var levelLabel in LevelLabels)
         {
-            levelLabel.text = tempLevel.ToString();
+            levelLabel.text = level.ToString();
         }
 
         // The bar shows progress inside the current level, so sliders are expected to range 0 to
         // 100. For example, 250 XP shows as 50.
-        int tempXpPoint = mWebConnection.CharacterXp % 100;
+        int levelXp = mWebConnection.CharacterXp % 100;
         foreach (var xpBar in XpBars)
         {
-            xpBar.value = tempXpPoint;
+            xpBar.value = levelXp;
         }
     }
 
@@ -115,13 +115,13 @@ public class MenuPlayerProperties : FootballBehaviour
     {
         InitWebConnection();
 
-        foreach (var card in TotalSkillCardLabels)
+        foreach (var skillCardLabel in TotalSkillCardLabels)
         {
             // Inactive labels are skipped, so a hidden label keeps a stale count until RefreshAll
             // runs from Open.
-            if (card != null && card.gameObject.activeInHierarchy)
+            if (skillCardLabel != null && skillCardLabel.gameObject.activeInHierarchy)
             {
-                card.text = mWebConnection.CharacterSkillPoint.ToString();
+                skillCardLabel.text = mWebConnection.CharacterSkillPoint.ToString();
             }
         }
     }
