@@ -28,21 +28,21 @@ public static class Extensions
     /// </summary>
     public static float ClosestValue(this float[] array, float value)
     {
-        float returnValue = float.MaxValue;
+        float closestDiff = float.MaxValue;
         float diff;
-        float refValue = 0;
+        float closest = 0;
         for (int i = 0; i < array.Length; i++)
         {
-            var j = array[i];
-            diff = value - j;
-            if (System.Math.Abs(diff) < System.Math.Abs(returnValue))
+            var element = array[i];
+            diff = value - element;
+            if (System.Math.Abs(diff) < System.Math.Abs(closestDiff))
             {
-                returnValue = diff;
-                refValue = j;
+                closestDiff = diff;
+                closest = element;
             }
         }
 
-        return refValue;
+        return closest;
     }
     /// <summary>
     /// Rerolls until the result differs from both old values; if min..max-1 holds only those
