@@ -214,8 +214,7 @@ public class FacebookManager : MonoBehaviour
     }
     private void UserCallBack(IGraphResult result)
     {
-        string aResult = result.RawResult;
-        Debug.Log(aResult);
+        Debug.Log(result.RawResult);
     }
     void TestMet(IShareResult result)
     {

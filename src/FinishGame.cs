@@ -86,8 +86,7 @@ public class FinishGame : FootballBehaviour
         {
             SetBallToggleTo(true);
             // The localized text expects chestCount in its {0} placeholder.
-            var str = string.Format(Localization.Localize("BallActiveSuccess"), chestCount);
-            BallDescText.text = str;
+            BallDescText.text = string.Format(Localization.Localize("BallActiveSuccess"), chestCount);
         }
         else
         {
