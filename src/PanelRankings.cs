@@ -61,7 +61,7 @@ public class PanelRankings : FootballBehaviour {
                 string name = facebookScoreItem.user.name;
                 string score = facebookScoreItem.score;
                
-                RankingElement rankElm = Instantiate(RankingElement,Vector3.zero,Quaternion.identity) as RankingElement ;
+                RankingElement rankElm = Instantiate(RankingElement,Vector3.zero,Quaternion.identity);
                 
                 
                 rankElm.InitializeData(name, counter.ToString(), score);

@@ -243,10 +243,10 @@ public class PanelTutorial : FootballBehaviour
         GameObject markedGoal = IngameUIManager.IngameManager.RunMissionController.MarkedGoalPrefab;
 
         // Two marked goals stand at x 120, z +33 and z -33, shown in minimap slots 0 and 1.
-        MarkedGoal1 = Instantiate(markedGoal, new Vector3(120f, 0f, 33f), Quaternion.identity) as GameObject;
+        MarkedGoal1 = Instantiate(markedGoal, new Vector3(120f, 0f, 33f), Quaternion.identity);
         IngameUIManager.MiniMap.SetMarkedGoalPosition(MarkedGoal1.transform.position.x, MarkedGoal1.transform.position.z,0);
 
-        MarkedGoal2 = Instantiate(markedGoal, new Vector3(120f, 0f, -33f), Quaternion.identity) as GameObject;
+        MarkedGoal2 = Instantiate(markedGoal, new Vector3(120f, 0f, -33f), Quaternion.identity);
         IngameUIManager.MiniMap.SetMarkedGoalPosition(MarkedGoal2.transform.position.x, MarkedGoal2.transform.position.z,1);
 
         TutorialStep = TutorialStep.CrossBall;

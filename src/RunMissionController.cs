@@ -54,7 +54,7 @@ public class RunMissionController : MonoBehaviour
         if (mIngameManager.CurrentRunMission.MarkedGoal >= 0)
         {
             int random = UnityEngine.Random.Range(-40, 40);
-            MarkedGoalObject = Instantiate(MarkedGoalPrefab, new Vector3(120, 0, random), Quaternion.identity) as GameObject;
+            MarkedGoalObject = Instantiate(MarkedGoalPrefab, new Vector3(120, 0, random), Quaternion.identity);
             mIngameManager.IngameUIManager.MiniMap.SetMarkedGoalPosition(MarkedGoalObject.transform.position.x, MarkedGoalObject.transform.position.z);
         }
     }
