@@ -224,7 +224,6 @@ public class RunToGoalMode : GameMode
 
         int coinFinishTrophyCount = this.IngameManager.CharacterManager.TrophyCount;
         int coinFinishGoalCount = this.IngameManager.CharacterManager.GoalManager.GoalCount;
-        int coinFinishEnemyCollision = this.IngameManager.CharacterManager.CollisionEnemyCount;
 
         var currenteffortLeft = this.IngameManager.CharacterManager.EfforController.CurrentEffort;
         var startedeffortLeft = this.IngameManager.CharacterManager.EfforController.StartedEffort;
