@@ -127,15 +127,15 @@ public class RunMissionController : MonoBehaviour
     {
         var isSuccess = false;
 
-        var currenteffortLeft = mIngameManager.CharacterManager.EfforController.CurrentEffort;
-        var startedeffortLeft = mIngameManager.CharacterManager.EfforController.StartedEffort;
+        var currentEffort = mIngameManager.CharacterManager.EfforController.CurrentEffort;
+        var startedEffort = mIngameManager.CharacterManager.EfforController.StartedEffort;
 
         // Percentage of the starting effort still left. For example, 30 left of 120 started gives
         // 25.
-        var realfactor = (100 * currenteffortLeft) / startedeffortLeft;
+        var effortLeftPercent = (100 * currentEffort) / startedEffort;
 
         // A negative Effort threshold disables the mission, so it never succeeds.
-        if (realfactor >= mIngameManager.CurrentRunMission.Effort && mIngameManager.CurrentRunMission.Effort >= 0)
+        if (effortLeftPercent >= mIngameManager.CurrentRunMission.Effort && mIngameManager.CurrentRunMission.Effort >= 0)
         {
             isSuccess = true;
         }

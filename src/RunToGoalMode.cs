@@ -225,13 +225,13 @@ public class RunToGoalMode : GameMode
         int coinFinishTrophyCount = this.IngameManager.CharacterManager.TrophyCount;
         int coinFinishGoalCount = this.IngameManager.CharacterManager.GoalManager.GoalCount;
 
-        var currenteffortLeft = this.IngameManager.CharacterManager.EfforController.CurrentEffort;
-        var startedeffortLeft = this.IngameManager.CharacterManager.EfforController.StartedEffort;
+        var currentEffort = this.IngameManager.CharacterManager.EfforController.CurrentEffort;
+        var startedEffort = this.IngameManager.CharacterManager.EfforController.StartedEffort;
 
         // The same percentage as the effort mission, truncated to an int for display.
-        var realfactor = (100 * currenteffortLeft) / startedeffortLeft;
+        var effortLeftPercent = (100 * currentEffort) / startedEffort;
 
-        this.IngameManager.IngameUIManager.EffortRunModeText.text = ((int)realfactor).ToString();
+        this.IngameManager.IngameUIManager.EffortRunModeText.text = ((int)effortLeftPercent).ToString();
         this.IngameManager.IngameUIManager.TrophyRunModeText.text = coinFinishTrophyCount.ToString();
         this.IngameManager.IngameUIManager.SkillCountRunModeText.text = mWebConnection.CurrentGainedSkillPoint.ToString();
         this.IngameManager.IngameUIManager.GoalCountText.text = coinFinishGoalCount.ToString();
