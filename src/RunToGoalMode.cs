@@ -222,8 +222,8 @@ public class RunToGoalMode : GameMode
             this.IngameManager.IngameUIManager.FinishPanel.GetComponent<Animation>().Play("animFinishRtgFail");
         }
 
-        int coinFinishTrophyCount = this.IngameManager.CharacterManager.TrophyCount;
-        int coinFinishGoalCount = this.IngameManager.CharacterManager.GoalManager.GoalCount;
+        int trophyCount = this.IngameManager.CharacterManager.TrophyCount;
+        int goalCount = this.IngameManager.CharacterManager.GoalManager.GoalCount;
 
         var currentEffort = this.IngameManager.CharacterManager.EfforController.CurrentEffort;
         var startedEffort = this.IngameManager.CharacterManager.EfforController.StartedEffort;
@@ -232,9 +232,9 @@ public class RunToGoalMode : GameMode
         var effortLeftPercent = (100 * currentEffort) / startedEffort;
 
         this.IngameManager.IngameUIManager.EffortRunModeText.text = ((int)effortLeftPercent).ToString();
-        this.IngameManager.IngameUIManager.TrophyRunModeText.text = coinFinishTrophyCount.ToString();
+        this.IngameManager.IngameUIManager.TrophyRunModeText.text = trophyCount.ToString();
         this.IngameManager.IngameUIManager.SkillCountRunModeText.text = mWebConnection.CurrentGainedSkillPoint.ToString();
-        this.IngameManager.IngameUIManager.GoalCountText.text = coinFinishGoalCount.ToString();
+        this.IngameManager.IngameUIManager.GoalCountText.text = goalCount.ToString();
 
         this.IngameManager.CharacterManager.FinishGame.RunMissionUI.Initialize(this.IngameManager.IngameUIManager, MissionUI.Finish);
     }
