@@ -26,16 +26,16 @@ public class PinchZoom : MonoBehaviour
         // Reacts only with exactly two touches; three or more fingers do nothing.
         if (Input.touchCount == 2)
         {
-            Touch firstTouchPosition = Input.GetTouch(0);
-            Touch secondTouchPosition = Input.GetTouch(1);
+            Touch firstTouch = Input.GetTouch(0);
+            Touch secondTouch = Input.GetTouch(1);
 
-            Vector2 firstTouchPrevPos = firstTouchPosition.position - firstTouchPosition.deltaPosition;
-            Vector2 secondTouchPrevPos = secondTouchPosition.position - secondTouchPosition.deltaPosition;
+            Vector2 firstTouchPrevPos = firstTouch.position - firstTouch.deltaPosition;
+            Vector2 secondTouchPrevPos = secondTouch.position - secondTouch.deltaPosition;
 
             //Differential between touches in the last frame.
             float prevMagnitude = (firstTouchPrevPos - secondTouchPrevPos).magnitude;
             //Differential between touches in the current frame.
-            float currentMagnitude = (firstTouchPosition.position - secondTouchPosition.position).magnitude;
+            float currentMagnitude = (firstTouch.position - secondTouch.position).magnitude;
             
             //Difference between the differentials. Tells how much closer or farther apart they are.
             float difference = prevMagnitude - currentMagnitude;
