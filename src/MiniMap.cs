@@ -67,12 +67,12 @@ public class MiniMap : FootballBehaviour
 
     private Vector2 SetMiniCharacterPosition()
     {
-        float tempX = GetPlayerPositionXRatio(Player.transform.position.x) * MiniMapRect.sizeDelta.y;
-        float tempZ = GetPlayerPositionYRatio(Player.transform.position.z) * MiniMapRect.sizeDelta.x;
+        float scaledX = GetPlayerPositionXRatio(Player.transform.position.x) * MiniMapRect.sizeDelta.y;
+        float scaledZ = GetPlayerPositionYRatio(Player.transform.position.z) * MiniMapRect.sizeDelta.x;
 
         // Axes are swapped and Z negated, so world X runs up the map and world Z runs right to
         // left.
-        miniChar = new Vector2( -tempZ, tempX);
+        miniChar = new Vector2( -scaledZ, scaledX);
 
         return miniChar;
     }
@@ -85,17 +85,17 @@ public class MiniMap : FootballBehaviour
     {
         PickupTransforms[index].gameObject.SetActive(true);
 
-        float tempX = GetPlayerPositionXRatio(xPos) * MiniMapRect.sizeDelta.y;
-        float tempZ = GetPlayerPositionYRatio(zPos) * MiniMapRect.sizeDelta.x;
-        PickupTransforms[index].anchoredPosition = new Vector2(-tempZ, tempX);
+        float scaledX = GetPlayerPositionXRatio(xPos) * MiniMapRect.sizeDelta.y;
+        float scaledZ = GetPlayerPositionYRatio(zPos) * MiniMapRect.sizeDelta.x;
+        PickupTransforms[index].anchoredPosition = new Vector2(-scaledZ, scaledX);
     }
 
     public void SetMarkedGoalPosition(float xPos, float zPos, int index = 0)
     {
         MarkedTransforms[index].gameObject.SetActive(true);
-        float tempX = GetPlayerPositionXRatio(xPos) * MiniMapRect.sizeDelta.y;
-        float tempZ = GetPlayerPositionYRatio(zPos) * MiniMapRect.sizeDelta.x;
-        MarkedTransforms[index].anchoredPosition = new Vector2(-tempZ, tempX);
+        float scaledX = GetPlayerPositionXRatio(xPos) * MiniMapRect.sizeDelta.y;
+        float scaledZ = GetPlayerPositionYRatio(zPos) * MiniMapRect.sizeDelta.x;
+        MarkedTransforms[index].anchoredPosition = new Vector2(-scaledZ, scaledX);
     }
 
     public void CloseMarkedGoalPositionImages()
