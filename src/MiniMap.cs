@@ -55,14 +55,11 @@ public class MiniMap : FootballBehaviour
     {
         // World X is offset by width/6, which is 15 for a width of 90, before being divided by the
         // stadium length.
-        float ratio = (targetX + (mStadiumWidth / 6)) / mStadiumHeight;
-        return ratio;
+        return (targetX + (mStadiumWidth / 6)) / mStadiumHeight;
     }
     private float GetPlayerPositionYRatio(float targetZ)
     {
-        float ratio = targetZ / mStadiumWidth;
-
-        return ratio;
+        return targetZ / mStadiumWidth;
     }
 
     private Vector2 SetMiniCharacterPosition()
