@@ -63,10 +63,10 @@ public class PanelName : FootballBehaviour
 
     #region Events
 
-    public void OnEndEdit(string field)
+    public void OnEndEdit(string text)
     {
         // Only a non-empty entry enables the close button.
-        if(field.Length > 0)
+        if(text.Length > 0)
         {
             CloseButton.interactable = true;
         }
