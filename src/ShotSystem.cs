@@ -43,7 +43,7 @@ public class ShotSystem : MonoBehaviour
     /// </summary>
     public void AfterShot(out float duration)
     {
-        string happyOrUnhappy = null;
+        string happyOrUnhappy;
         if (isGoal)
         {
             happyOrUnhappy = "Happy";

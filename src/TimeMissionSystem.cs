@@ -246,7 +246,7 @@ public class TimeMissionSystem : FootballBehaviour
         // CheckMission also records and saves the Id on first completion, so this call must come
         // before the reward is worked out and must run once per completion.
         bool boolIsComplete = CheckMission(data.Id);
-        int reward = 0;
+        int reward;
         var rewardType = data.RewardType;
 
         if (boolIsComplete)
