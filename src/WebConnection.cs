@@ -579,11 +579,9 @@ public class WebConnection : FootballBehaviour
     /// </summary>
     private void ResourceCharJson()
     {
-        string json = null;
-
         if (File.Exists(mResourcesPath + "/Characters.json"))
         {
-            json = File.ReadAllText(mResourcesPath + "/Characters.json");
+            string json = File.ReadAllText(mResourcesPath + "/Characters.json");
             CharacterData = JsonConvert.DeserializeObject<CharacterData>(json);
         }
         else
@@ -602,11 +600,9 @@ public class WebConnection : FootballBehaviour
     /// </summary>
     private void ResourceCardsJson()
     {
-        string json = null;
-
         if (File.Exists(mResourcesPath + "/Cards.json"))
         {
-            json = File.ReadAllText(mResourcesPath + "/Cards.json");
+            string json = File.ReadAllText(mResourcesPath + "/Cards.json");
             CardData = JsonConvert.DeserializeObject<CardData>(json);
         }
         else
@@ -635,11 +631,9 @@ public class WebConnection : FootballBehaviour
     /// </summary>
     private void ResourceTimeMissionsJson()
     {
-        string json = null;
-
         if (File.Exists(mResourcesPath + "/TimeMissions.json"))
         {
-            json = File.ReadAllText(mResourcesPath + "/TimeMissions.json");
+            string json = File.ReadAllText(mResourcesPath + "/TimeMissions.json");
             TimeMissionsData = JsonConvert.DeserializeObject<TimeMissionsData[]>(json);
         }
         else
@@ -657,11 +651,9 @@ public class WebConnection : FootballBehaviour
     /// </summary>
     private void ResourceFormaPriceJson()
     {
-        string json = null;
-
         if (File.Exists(mResourcesPath + "/FormaPrice.json"))
         {
-            json = File.ReadAllText(mResourcesPath + "/FormaPrice.json");
+            string json = File.ReadAllText(mResourcesPath + "/FormaPrice.json");
             FormaPriceData = JsonConvert.DeserializeObject<FormaPriceData[]>(json);
         }
         else
@@ -681,11 +673,9 @@ public class WebConnection : FootballBehaviour
     /// </summary>
     private void ResourceTeamsJson()
     {
-        String json = null;
-
         if (File.Exists(mResourcesPath + "/Teams.json"))
         {
-            json = File.ReadAllText(mResourcesPath + "/Teams.json");
+            String json = File.ReadAllText(mResourcesPath + "/Teams.json");
             TeamsData = JsonConvert.DeserializeObject<TeamData>(json);
         }
         else
@@ -703,11 +693,9 @@ public class WebConnection : FootballBehaviour
     /// </summary>
     private void ResourceShopJson()
     {
-        String json = null;
-
         if (File.Exists(mResourcesPath + "/ShopItems.json"))
         {
-            json = File.ReadAllText(mResourcesPath + "/ShopItems.json");
+            String json = File.ReadAllText(mResourcesPath + "/ShopItems.json");
             ShopData = JsonConvert.DeserializeObject<ShopData>(json);
         }
         else
@@ -725,11 +713,9 @@ public class WebConnection : FootballBehaviour
     /// </summary>
     private void ResourceGameDataJson()
     {
-        String json = null;
-
         if (File.Exists(mResourcesPath + "/GameData.json"))
         {
-            json = File.ReadAllText(mResourcesPath + "/GameData.json");
+            String json = File.ReadAllText(mResourcesPath + "/GameData.json");
             GameData = JsonConvert.DeserializeObject<GameDataValues>(json);
         }
         else
@@ -744,11 +730,9 @@ public class WebConnection : FootballBehaviour
 
     private void ResourceRunMissionsJson()
     {
-        String json = null;
-
         if (File.Exists(mResourcesPath + "/RunMissions.json"))
         {
-            json = File.ReadAllText(mResourcesPath + "/RunMissions.json");
+            String json = File.ReadAllText(mResourcesPath + "/RunMissions.json");
             RunMissionData = JsonConvert.DeserializeObject<RunMissionData[]>(json);
         }
         else
