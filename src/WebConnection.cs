@@ -1042,7 +1042,7 @@ public class WebConnection : FootballBehaviour
         byte[] bytes = new byte[str.Length];
         for (int i = 0; i < str.Length; i++)
         {
-            char ch = (char)str[i]; // note: not value, but really char value
+            char ch = str[i]; // note: not value, but really char value
 
             bytes[i] = (byte)(ch < 0x80 ? ch : '?'); // if this is a unicode char outside of ascii range, sub in a '?'
         }
