@@ -274,7 +274,7 @@ public class TimeMissionSystem : FootballBehaviour
     {
         // The incoming reward type is overwritten, so every goal reward is paid as gold whatever
         // the data says.
-        rewardType = 0;// gold olarak gönderiliyor
+        rewardType = (int)TimeMissionRewardTypes.Gold;// gold olarak gönderiliyor
 
         IngameUIManager.IngameManager.RewardControls.OnReward((TimeMissionRewardTypes)rewardType, rewardCost);
     }
