@@ -133,10 +133,10 @@ public class TimeMissionSystem : FootballBehaviour
             }
         }
 
-        int ch = 0;
+        int meterIndex = 0;
         for (int i = 3; i < 3 + 4; i++)//7
         {
-            TimeMissionsData tmd = MeterMission[ch++];
+            TimeMissionsData tmd = MeterMission[meterIndex++];
             mMissionTexts[i].text = string.Format(Localization.Localize(((TimeMissionTypes)tmd.MissionType).ToString()), tmd.MissionCost);
             MissionImages[i].sprite = MissionWaitSprite;
             MissionImagesDict.Add(tmd, MissionImages[i]);
@@ -201,7 +201,7 @@ public class TimeMissionSystem : FootballBehaviour
     /// </summary>
     public void CheckMeterBonusXp()
     {
-        int magicNumber = 500;
+        int bonusMeterStep = 500;
         // Zero is a multiple of 500, so this guard keeps the card from being granted before the
         // run has started.
         if (DistanceMeter <= 0)
@@ -209,7 +209,7 @@ public class TimeMissionSystem : FootballBehaviour
         // Only a sampled distance that lands exactly on a multiple of 500 earns the card, once; the
         // distance is read every quarter second, so a multiple that falls between two samples
         // earns nothing.
-        if (DistanceMeter % magicNumber == 0 && DistanceMeter != mLastBonusMeter)
+        if (DistanceMeter % bonusMeterStep == 0 && DistanceMeter != mLastBonusMeter)
         {
             mLastBonusMeter = DistanceMeter;
             mCharacterManager.IngameManager.WebConnection.GainSkillCard(2);
@@ -245,11 +245,11 @@ public class TimeMissionSystem : FootballBehaviour
     {
         // CheckMission also records and saves the Id on first completion, so this call must come
         // before the reward is worked out and must run once per completion.
-        bool boolIsComplete = CheckMission(data.Id);
+        bool wasCompletedBefore = CheckMission(data.Id);
         int reward;
         var rewardType = data.RewardType;
 
-        if (boolIsComplete)
+        if (wasCompletedBefore)
         {
             // A goal whose Id is already stored pays only OldMissionRatio of its cost, with the
             // fraction dropped by the int cast: a cost of 25 at 0.1 pays 2.
@@ -411,9 +411,9 @@ public class TimeMissionSystem : FootballBehaviour
         {
             // The finished goal's row is taken out of the dictionary here, and it is re-keyed to
             // the new goal only at the end of SetMissionUI.
-            var mImage = MissionImagesDict[data];
+            var missionImage = MissionImagesDict[data];
             MissionImagesDict.Remove(data);
-            StartCoroutine(StartSetMissionUICoroutine(mImage, mImage.transform.GetChild(0).GetComponent<Text>(), lastData));
+            StartCoroutine(StartSetMissionUICoroutine(missionImage, missionImage.transform.GetChild(0).GetComponent<Text>(), lastData));
         }
     }
 
