@@ -68,8 +68,8 @@ public class SoundManager : FootballBehaviour
     {
         // The int overload excludes 3, so this picks one of the first three tracks; the background
         // clip array needs at least three entries.
-        int x = UnityEngine.Random.Range(0, 3);
-        PlayBackgroundSound((BackgroundSoundTypes)x);
+        int track = UnityEngine.Random.Range(0, 3);
+        PlayBackgroundSound((BackgroundSoundTypes)track);
     }
 
     /// <summary>
