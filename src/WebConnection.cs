@@ -27,8 +27,8 @@ public class WebConnection : FootballBehaviour
             if (instance != null)
                 return instance;
 
-            var webConnection = new GameObject("WebConnection");
-            instance = webConnection.AddComponent<WebConnection>();
+            var go = new GameObject("WebConnection");
+            instance = go.AddComponent<WebConnection>();
             return instance;
         }
     }
