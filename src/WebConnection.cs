@@ -292,13 +292,13 @@ public class WebConnection : FootballBehaviour
         mSavedChar = PlayerPrefs.GetInt("SelectedCharIndex", 0);
         CharacterItemPicked = CharacterItem[mSavedChar];
         
-        for (int a = 0; a < CharacterItem.Count; a++)
+        for (int i = 0; i < CharacterItem.Count; i++)
         {
-            if (CharacterItem[a].State == (int) Character.CharacterState.Activated)
-                CharacterItem[a].State = (int) Character.CharacterState.Owned;
+            if (CharacterItem[i].State == (int) Character.CharacterState.Activated)
+                CharacterItem[i].State = (int) Character.CharacterState.Owned;
 
-            if (!PlayerStatisticDict.ContainsKey(CharacterItem[a].Name))
-                PlayerStatisticDict.Add(CharacterItem[a].Name, CharacterItem[a].Name + "Statistics");
+            if (!PlayerStatisticDict.ContainsKey(CharacterItem[i].Name))
+                PlayerStatisticDict.Add(CharacterItem[i].Name, CharacterItem[i].Name + "Statistics");
         }
 
         CharacterItemPicked.State = (int) Character.CharacterState.Activated;
