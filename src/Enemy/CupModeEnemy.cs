@@ -89,8 +89,7 @@ namespace Enemy
                 if (vRnd > CharacterManager.IngameManager.CurrentGameMode.BorderLimit ||
                     vRnd < -CharacterManager.IngameManager.CurrentGameMode.BorderLimit)
                 {
-	                int vDir = 0;
-	                vDir = PlayerTarget . position . z > 0 ? 1 : -1 ;
+	                int vDir = PlayerTarget . position . z > 0 ? 1 : -1 ;
                     vRnd = CharacterManager.IngameManager.CurrentGameMode.BorderLimit * vDir;
                     vRnd -= Random.Range(0.0f, 5.0f) * vDir;
                 }
@@ -151,8 +150,7 @@ namespace Enemy
                     if ((vMin + PlayerTarget.position.z) > CharacterManager.IngameManager.CurrentGameMode.BorderLimit ||
                         (vMin + PlayerTarget.position.z) < -CharacterManager.IngameManager.CurrentGameMode.BorderLimit)
                     {
-	                    int vDir = 0;
-	                    vDir = PlayerTarget . position . z > 0 ? 1 : -1 ;
+	                    int vDir = PlayerTarget . position . z > 0 ? 1 : -1 ;
 	                    vRnd = CharacterManager.IngameManager.CurrentGameMode.BorderLimit * vDir;
 	                    vRnd -= Random.Range(0.0f, 5.0f) * vDir;
                     }

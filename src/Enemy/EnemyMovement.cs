@@ -104,7 +104,7 @@ namespace Enemy
         /// </summary>
         public void SetRunSpeed()
         {
-            float enemySpeed = 0;
+            float enemySpeed;
             if (EnemySpawn.CharacterManager.IngameManager.CurrentGameType == GameType.TimeAttack)
                 enemySpeed = runSpeed;
             else
