@@ -143,7 +143,6 @@ namespace Enemy
                 {
                     var vLastPositionAx = LastEnemyPosition.position.x;
                     LastPositionX(ref vLastPositionAx);
-                    var vEnemyMovement = LastEnemyPosition.GetComponent<EnemyMovement>();
                     var vMin = GetPositionZ();
                     var vRnd = vMin + PlayerTarget.position.z;
 
