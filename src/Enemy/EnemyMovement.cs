@@ -48,8 +48,7 @@ namespace Enemy
             {
                 EnemyStateMachine.ChangeState(EnemyState.BossRun);
             }
-            Transform target = EnemySpawn.PlayerMovement.GetTarget(transform.position.z);
-            Target = target;
+            Target = EnemySpawn.PlayerMovement.GetTarget(transform.position.z);
         }
         /// <summary>
         /// Reused instances keep their state machine and spawn reference; only the starting idle
@@ -77,8 +76,7 @@ namespace Enemy
                     EnemyStateMachine.ChangeState(EnemyState.TimeAttackIdle);
                 }
             }
-            Transform target = EnemySpawn.PlayerMovement.GetTarget(transform.position.z);
-            Target = target;
+            Target = EnemySpawn.PlayerMovement.GetTarget(transform.position.z);
         }
         /// <summary>
         /// Does nothing until Init or InitBoss has built the state machine.
