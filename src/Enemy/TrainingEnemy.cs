@@ -99,9 +99,9 @@ namespace Enemy
                     // player's side.
                     if (positionZ + PlayerTarget.position.z > CharacterManager.IngameManager.CurrentGameMode.BorderLimit || positionZ + PlayerTarget.position.z < -CharacterManager.IngameManager.CurrentGameMode.BorderLimit)
                     {
-                        int a = PlayerTarget.position.z > 0 ? 1 : -1;
-                        randomPositionZ = CharacterManager.IngameManager.CurrentGameMode.BorderLimit * a;
-                        randomPositionZ -= Random.Range(0, 5f) * a;
+                        int direction = PlayerTarget.position.z > 0 ? 1 : -1;
+                        randomPositionZ = CharacterManager.IngameManager.CurrentGameMode.BorderLimit * direction;
+                        randomPositionZ -= Random.Range(0, 5f) * direction;
                     }
 
                     if (mEnemySpawnAvaiable)
