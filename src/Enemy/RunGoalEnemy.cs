@@ -245,7 +245,7 @@ namespace Enemy
         {
             Logger.Log("RePositionAll", LogLevel.Editor);
             isLastPoint = false;
-            int j = 0;
+            int spawnPointIndex = 0;
             for (int i = 0; i < Enemies.Count; i += 1)
             {
                 var enemy = Enemies[i];
@@ -254,39 +254,39 @@ namespace Enemy
                     continue;
                 }
 
-                Transform transform;
+                Transform spawnPoint;
                 while (true)
                 {
                     // When the spawn points run out, the rest of the rivals are left where they
                     // are.
-                    if (j >= SpawnPoint.Length || SpawnPoint[j] == null)
+                    if (spawnPointIndex >= SpawnPoint.Length || SpawnPoint[spawnPointIndex] == null)
                     {
                         return;
                     }
 
-                    transform = SpawnPoint[j];
+                    spawnPoint = SpawnPoint[spawnPointIndex];
 
                     // A point past the last spawn x sets the rival to Dead, and the rest of the
                     // rivals are left where they are.
-                    if (transform.position.x > CurrentEnemySpawn.LastEnemyXPosition)
+                    if (spawnPoint.position.x > CurrentEnemySpawn.LastEnemyXPosition)
                     {
                         Logger.Log("RePositionAll.Sahanın arkasındayuz. Return", LogLevel.Editor);
                         enemy.EnemyStateMachine.ChangeState(EnemyState.Dead);
                         return;
                     }
 
-                    if (Mathf.Abs(transform.position.z) <= CharacterManager.IngameManager.CurrentGameMode.BorderLimit)
+                    if (Mathf.Abs(spawnPoint.position.z) <= CharacterManager.IngameManager.CurrentGameMode.BorderLimit)
                     {
                         break;
                     }
 
-                    j++;
+                    spawnPointIndex++;
                 }
 
-                enemy.transform.position = transform.position;
+                enemy.transform.position = spawnPoint.position;
                 enemy.EnemyStateMachine.ChangeState(EnemyState.Run);
                 enemy.Running = false;
-                j++;
+                spawnPointIndex++;
 
                 // Only the last rival in the list can become the new LastEnemyPosition, and only
                 // if it is ahead of the current one.
