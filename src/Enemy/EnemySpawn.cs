@@ -198,8 +198,8 @@ namespace Enemy
             // index when duplicates exist.
             transientIndex.Remove(transientIndex[rndIndex]);
 
-            PlayerDirection tempPos = PlayerMovement.GetCharacterDirection();
-            switch (tempPos)
+            PlayerDirection playerDirection = PlayerMovement.GetCharacterDirection();
+            switch (playerDirection)
             {
                 case PlayerDirection.Left:
                     return transientPositionZLeft[index];
