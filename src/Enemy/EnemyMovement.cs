@@ -152,11 +152,11 @@ namespace Enemy
         IEnumerator SlowlyAnimatonAfterCollision()
         {
             float frameCount = 50;
-            float speedEndOf = Anim.speed / frameCount;
+            float speedStep = Anim.speed / frameCount;
             for (int i = 0; i < frameCount; i++)
             {
                 yield return new WaitForEndOfFrame();
-                Anim.speed -= speedEndOf;
+                Anim.speed -= speedStep;
                 if (Anim.speed < 0)
                     Anim.speed = 0;
             }
