@@ -9,9 +9,9 @@ namespace Enemy
         public EnemyStateMachine EnemyStateMachine;
         public EnemyMovement EnemyMovement;
 
+        float playerPositionZ;
         float currentDif;
-        float firstDif;
-        float? secondDif;
+        float? previousDif;
         float randomSpeedZ;
         public RunState(EnemyStateMachine enemyStateMachine, EnemyMovement enemyMovement)
         {
@@ -30,17 +30,17 @@ namespace Enemy
         {
             // Follows the player's z shift since the last frame, so rivals slide across as far as
             // the player changes lane.
-            currentDif = EnemyMovement.EnemySpawn.PlayerTarget.transform.position.z;
+            playerPositionZ = EnemyMovement.EnemySpawn.PlayerTarget.transform.position.z;
 
-            firstDif = EnemyMovement.FirstPlayerPositionZ - currentDif;
+            currentDif = EnemyMovement.FirstPlayerPositionZ - playerPositionZ;
 
             Vector3 target = new Vector3(EnemyMovement.transform.position.x
                 , EnemyMovement.transform.position.y
-                , EnemyMovement.transform.position.z - firstDif + secondDif.GetValueOrDefault());
+                , EnemyMovement.transform.position.z - currentDif + previousDif.GetValueOrDefault());
 
             // Moves only when the offset changed since the last frame; on the first frame
-            // secondDif is null, so no move is made.
-            if (secondDif != null && Mathf.Abs(firstDif - secondDif.Value) > float.Epsilon)
+            // previousDif is null, so no move is made.
+            if (previousDif != null && Mathf.Abs(currentDif - previousDif.Value) > float.Epsilon)
             {
                 // Speed across is random per entry, between 1.5 and 3.5 units per second.
                 EnemyMovement.transform.position = Vector3.MoveTowards(EnemyMovement.transform.position, target,
@@ -61,7 +61,7 @@ namespace Enemy
                 EnemyStateMachine.ChangeState(EnemyState.Attack);
             }
 
-            secondDif = firstDif;
+            previousDif = currentDif;
         }
 
         public void Exit()
