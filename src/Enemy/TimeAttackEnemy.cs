@@ -47,7 +47,7 @@ namespace Enemy
 
         public override void InitEnemySpawn()
         {
-            int enemyDifferent = 15;
+            int enemyPositionX = 15;
 
             // Assumes at least 10 rivals; fewer would throw on Enemies[i].
             for (int i = 0; i < 10; i += 1)
@@ -57,16 +57,16 @@ namespace Enemy
                 var nonSelectedLaneIndex1 = lastLaneIndex ?? 0;
                 var nonSelectedLaneIndex2 = anotherLaneIndex ?? 0;
                 laneIndex = Extensions.GetRandomValue(laneIndex, nonSelectedLaneIndex1, nonSelectedLaneIndex2, 0, LanePosition.Count);
-                float laneY = LanePosition[laneIndex];
+                float laneZ = LanePosition[laneIndex];
                 // Before the first pick both remembered lanes default to lane 0.
                 anotherLaneIndex = lastLaneIndex ?? 0;
                 lastLaneIndex = laneIndex;
                 // The first rival stands at x 15 and each next one 5 further, so the tenth is at
                 // 60.
-                var enemyPosition = new Vector3(enemyDifferent, 0, laneY);
+                var enemyPosition = new Vector3(enemyPositionX, 0, laneZ);
                 enemy.transform.position = enemyPosition;
                 enemy.Init(this);
-                enemyDifferent += 5;
+                enemyPositionX += 5;
                 LastEnemyPosition = enemy.transform;
             }
         }
@@ -90,18 +90,18 @@ namespace Enemy
 
                     anotherLaneIndex = lastLaneIndex;
                     lastLaneIndex = laneIndex;
-                    float laneY = LanePosition[laneIndex];
+                    float laneZ = LanePosition[laneIndex];
 
                     // A new rival goes DifferentAnotherEnemy past the last one, but never nearer
                     // than 50 ahead of the player.
-                    var different = LastEnemyPosition.position.x + DifferentAnotherEnemy;
+                    var positionX = LastEnemyPosition.position.x + DifferentAnotherEnemy;
 
-                    if (different <= PlayerMovement.transform.position.x + 50)
+                    if (positionX <= PlayerMovement.transform.position.x + 50)
                     {
-                        different = PlayerMovement.transform.position.x + 50;
+                        positionX = PlayerMovement.transform.position.x + 50;
                     }
 
-                    var enemyPosition = new Vector3(different, 0, laneY);
+                    var enemyPosition = new Vector3(positionX, 0, laneZ);
                     enemy.transform.position = enemyPosition;
                     enemy.Init(this);
 
@@ -155,7 +155,7 @@ namespace Enemy
         {
             // Lays one rival per lane count from 15 ahead of the player, 5 apart; the x is cut to
             // a whole number first.
-            int enemyDifferent = (int)CharacterManager.PlayerMovement.transform.position.x + 15;
+            int enemyPositionX = (int)CharacterManager.PlayerMovement.transform.position.x + 15;
 
             for (int i = 0; i < LanePosition.Count; i += 1)
             {
@@ -164,13 +164,13 @@ namespace Enemy
                 var nonSelectedLaneIndex1 = lastLaneIndex ?? 0;
                 var nonSelectedLaneIndex2 = anotherLaneIndex ?? 0;
                 laneIndex = Extensions.GetRandomValue(laneIndex, nonSelectedLaneIndex1, nonSelectedLaneIndex2, 0, LanePosition.Count);
-                float laneY = LanePosition[laneIndex];
+                float laneZ = LanePosition[laneIndex];
                 anotherLaneIndex = lastLaneIndex ?? 0;
                 lastLaneIndex = laneIndex;
-                var enemyPosition = new Vector3(enemyDifferent, 0, laneY);
+                var enemyPosition = new Vector3(enemyPositionX, 0, laneZ);
                 enemy.transform.position = enemyPosition;
                 enemy.Init(this);
-                enemyDifferent += 5;
+                enemyPositionX += 5;
             }
         }
 
