@@ -81,8 +81,8 @@ namespace Enemy
 			    // gives 133.
 			    LastPositionX(ref vLastPositionX);
 
-			    var vMin = GetPositionZ();
-                var vRnd = vMin + PlayerTarget.position.z;
+			    var vPositionZ = GetPositionZ();
+                var vRnd = vPositionZ + PlayerTarget.position.z;
                 // Out-of-border rolls are pulled inside, on the player's side, between BorderLimit
                 // - 5 and BorderLimit. Example: limit 30 and player z 28 give 25 to 30. Player z 0
                 // counts as the negative side.
@@ -143,11 +143,11 @@ namespace Enemy
                 {
                     var vLastPositionAx = LastEnemyPosition.position.x;
                     LastPositionX(ref vLastPositionAx);
-                    var vMin = GetPositionZ();
-                    var vRnd = vMin + PlayerTarget.position.z;
+                    var vPositionZ = GetPositionZ();
+                    var vRnd = vPositionZ + PlayerTarget.position.z;
 
-                    if ((vMin + PlayerTarget.position.z) > CharacterManager.IngameManager.CurrentGameMode.BorderLimit ||
-                        (vMin + PlayerTarget.position.z) < -CharacterManager.IngameManager.CurrentGameMode.BorderLimit)
+                    if ((vPositionZ + PlayerTarget.position.z) > CharacterManager.IngameManager.CurrentGameMode.BorderLimit ||
+                        (vPositionZ + PlayerTarget.position.z) < -CharacterManager.IngameManager.CurrentGameMode.BorderLimit)
                     {
 	                    int vDir = PlayerTarget . position . z > 0 ? 1 : -1 ;
 	                    vRnd = CharacterManager.IngameManager.CurrentGameMode.BorderLimit * vDir;
