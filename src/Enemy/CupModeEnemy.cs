@@ -141,8 +141,8 @@ namespace Enemy
 
                 if (pEnemyMovement.inStadium == false)
                 {
-                    var vLastPositionAx = LastEnemyPosition.position.x;
-                    LastPositionX(ref vLastPositionAx);
+                    var vLastPositionX = LastEnemyPosition.position.x;
+                    LastPositionX(ref vLastPositionX);
                     var vPositionZ = GetPositionZ();
                     var vRnd = vPositionZ + PlayerTarget.position.z;
 
@@ -162,7 +162,7 @@ namespace Enemy
 	                    }
 	                    else
 	                    {
-		                    pEnemyMovement . transform . position = new Vector3( vLastPositionAx , 0 , vRnd );
+		                    pEnemyMovement . transform . position = new Vector3( vLastPositionX , 0 , vRnd );
 	                    }
                         pEnemyMovement.Init(this);
 
