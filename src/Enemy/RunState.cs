@@ -2,8 +2,6 @@ using UnityEngine;
 
 namespace Enemy
 {
-    using UnityEngine;
-
     public class RunState : IStateMachine
     {
         public EnemyStateMachine EnemyStateMachine;

@@ -2,8 +2,6 @@ using UnityEngine;
 
 namespace Enemy
 {
-    using UnityEngine;
-
     public class TimeAttackIdleState : IStateMachine
     {
         public EnemyStateMachine EnemyStateMachine;
