@@ -12,7 +12,7 @@ namespace Enemy
         public EnemyMovement EnemyMovement;
         private float direction;
 
-        private float value;
+        private float offsetX;
         private Vector3 lookPos;
         private Quaternion rotation;
 
@@ -26,22 +26,22 @@ namespace Enemy
 
         public void Enter()
         {
-            value = 1f;
+            offsetX = 1f;
             EnemyMovement.AttackisOn = true;
         }
 
         public void Execute()
         {
-            // This only runs while the boss's x is at least value (1) past the player's x. Under
+            // This only runs while the boss's x is at least offsetX (1) past the player's x. Under
             // that condition direction is always 1, so the boss faces a point 1 unit ahead of the
             // player.
-            if (EnemyMovement.EnemySpawn.PlayerTarget.position.x + value <= EnemyMovement.transform.position.x)
+            if (EnemyMovement.EnemySpawn.PlayerTarget.position.x + offsetX <= EnemyMovement.transform.position.x)
             {
                 direction = EnemyMovement.EnemySpawn.PlayerTarget.position.x > EnemyMovement.transform.position.x
                     ? -1
                     : 1;
                 
-                lookPos = EnemyMovement.EnemySpawn.PlayerTarget.position + new Vector3(value, 0, 0)*direction - EnemyMovement.transform.position;
+                lookPos = EnemyMovement.EnemySpawn.PlayerTarget.position + new Vector3(offsetX, 0, 0)*direction - EnemyMovement.transform.position;
                 rotation = Quaternion.LookRotation(lookPos);
                 // A Slerp factor of deltaTime*10 eases the turn smoothly, frame-rate independent,
                 // with no instant snap.
