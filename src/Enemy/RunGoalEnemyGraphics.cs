@@ -16,8 +16,8 @@ using System;
                 CurrentFormaIndex = Random.Range(0, FormaMaterials.Length);
                 foreach (var enemiesRenderer in EnemiesRenderers)
                 {
-                    var faceMat = FormaMaterials[CurrentFormaIndex];
-                    var mat = faceMat.FormaFaceMaterials[Random.Range(0, faceMat.FormaFaceMaterials.Length)];
+                    var forma = FormaMaterials[CurrentFormaIndex];
+                    var mat = forma.FormaFaceMaterials[Random.Range(0, forma.FormaFaceMaterials.Length)];
                     // sharedMaterial changes the asset used by every renderer that shares it, not
                     // a per-renderer copy.
                     enemiesRenderer.sharedMaterial = mat;

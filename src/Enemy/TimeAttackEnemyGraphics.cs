@@ -14,8 +14,8 @@ using System;
                 for (int i = 0; i < EnemiesRenderers.Count; i += 1)
                 {
                     var enemiesRenderer = EnemiesRenderers[i];
-                    var faceMat = FormaMaterials[CurrentFormaIndex];
-                    var mat = faceMat.FormaFaceMaterials[Random.Range(0, faceMat.FormaFaceMaterials.Length)];
+                    var forma = FormaMaterials[CurrentFormaIndex];
+                    var mat = forma.FormaFaceMaterials[Random.Range(0, forma.FormaFaceMaterials.Length)];
                     // material gives each renderer its own copy, unlike sharedMaterial in
                     // RunGoalEnemyGraphics.
                     enemiesRenderer.material = mat;
