@@ -249,7 +249,6 @@ namespace Player
         private System.Collections.IEnumerator SlowlyAnimatonAfterCollision()
         {
             float frameCount = 50f;
-            float speed = PlayerAnimator.speed;
             // The animator slows by a fixed step each frame so that after 50 frames it reaches
             // zero from the speed it had when the coroutine started.
             float speedEndOf = PlayerAnimator.speed / frameCount;
