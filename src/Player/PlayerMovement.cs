@@ -540,7 +540,7 @@ namespace Player
         }
         public void StartAnimationState(string animationName)
         {
-            PlayerState state = PlayerState.Idle;
+            PlayerState state;
             Debug.Log("Collision is on and animationName : " + animationName);
             if (animationPlayerState.TryGetValue(animationName, out state))
             {
@@ -550,10 +550,9 @@ namespace Player
             else
             {
                 Debug.Log("Starting orta");
-                string dir = "";
                 // Names without a mapped state are treated as cross animations, prefixed with Left
                 // when z is positive and Right otherwise, and played through the Orta state.
-                dir = transform.position.z > 0 ? "Left" : "Right";
+                string dir = transform.position.z > 0 ? "Left" : "Right";
                 ForverPlayer.ForverAnimName = dir + animationName;
                 mPlayerStateMachine.ChangeState(PlayerState.Orta);
                 CharacterManager.IngameManager.FollowCamera.StartCameraMovementCrossBall();
