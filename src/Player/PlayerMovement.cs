@@ -307,8 +307,7 @@ namespace Player
                         CharacterManager.IngameManager.MissionCompleted = true;
                         CharacterManager.FinishGame.RunToGoalHeader.text = Localization.Localize("ID_HitToRival");
                         CharacterManager.IngameManager.PlayGame.FinishGame();
-                        string happyAnimation = mUnhappyAnimationName;
-                        CharacterManager.PlayerMovement.StartTriggerAnimationWitoutState(happyAnimation);
+                        CharacterManager.PlayerMovement.StartTriggerAnimationWitoutState(mUnhappyAnimationName);
                     }
                     else
                     {
