@@ -237,10 +237,9 @@ namespace Player
             if (!CharacterManager.IngameManager.MissionCompleted)
             {
                 // Keeps the player's z within plus or minus BorderLimit each physics step; with
-                // the default border of 45 a z of 50 becomes 45. The variable holds z despite its
-                // name.
-                float yClamb = Mathf.Clamp(transform.position.z, -BorderLimit, BorderLimit);
-                transform.position = new Vector3(transform.position.x, transform.position.y, yClamb);
+                // the default border of 45 a z of 50 becomes 45.
+                float clampedZ = Mathf.Clamp(transform.position.z, -BorderLimit, BorderLimit);
+                transform.position = new Vector3(transform.position.x, transform.position.y, clampedZ);
 
                 CharacterManager.IngameManager.CurrentGameMode.PlayerMovement_Execute();
             }
