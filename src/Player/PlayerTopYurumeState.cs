@@ -22,7 +22,7 @@ namespace Player
         {
             PlayerMovement.PlayerAnimator.SetTrigger(mAnimationStateName);
             PlayerMovement.PlayerAnimator.speed = 1;
-            this.animationLenght = this.PlayerMovement.CurrentAnimationLength = this.PlayerStateMachine.GetAnimationLength(mAnimationStateName); ;
+            this.animationLenght = this.PlayerMovement.CurrentAnimationLength = this.PlayerStateMachine.GetAnimationLength(mAnimationStateName);
         }
 
         public void Execute()
