@@ -504,11 +504,11 @@ public class FollowCamera : FootballBehaviour
 										.SetEase(Ease.Linear);
 		
 		tweenFinal.OnComplete (() => {
-			ThirtyFlashAfterStartGame ();
+			ThirdFlashAfterStartGame ();
 		});	
 	}
 
-	private void ThirtyFlashAfterStartGame ()
+	private void ThirdFlashAfterStartGame ()
 	{
 		mIngameManager.IngameUIManager.FlashBack.StartGameFadeIn();
 		transform.position = new Vector3 (-1.5f, 0.7f, 0);
