@@ -250,7 +250,7 @@ namespace Player
             float frameCount = 50f;
             // The animator slows by a fixed step each frame so that after 50 frames it reaches
             // zero from the speed it had when the coroutine started.
-            float speedEndOf = PlayerAnimator.speed / frameCount;
+            float speedStep = PlayerAnimator.speed / frameCount;
             for (int i = 0; i < frameCount; i++)
             {
                 // CollideWithEnemy sets this flag when the camera move ends; the loop clears it
@@ -265,7 +265,7 @@ namespace Player
                 // Guards against pushing the animator speed below zero by the last step.
                 if (PlayerAnimator.speed > 0)
                 {
-                    PlayerAnimator.speed -= speedEndOf;
+                    PlayerAnimator.speed -= speedStep;
                 }
             }
 
