@@ -222,8 +222,8 @@ namespace Player
         {
             controller = GetComponent<CharacterController>();
 
-            // Defaults to input type 0 when no preference is saved.
-            int inputType = PlayerPrefs.GetInt("InputType", 0);
+            // Defaults to the accelerometer when no preference is saved.
+            int inputType = PlayerPrefs.GetInt("InputType", (int)InputTypes.Accelerometer);
             InputTypes = (InputTypes)inputType;
         }
 
