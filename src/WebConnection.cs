@@ -817,17 +817,13 @@ public class WebConnection : FootballBehaviour
     {
         string cupInfo = PlayerPrefs.GetString("CupInfo", "0;0");
         string[] cupParts = cupInfo.Split(';');
-        int maxIndex = Convert.ToInt32(cupParts[1]);
-
-        return maxIndex;
+        return Convert.ToInt32(cupParts[1]);
     }
 
     public string[] GetCupModeToPlayerPrefs()
     {
         string cupInfo = PlayerPrefs.GetString("CupInfo", "0;0");
-        string[] cupParts = cupInfo.Split(';');
-
-        return cupParts;
+        return cupInfo.Split(';');
     }
 
     public void UpdatePlayerStatistics(string charName, int goal = 0, int dribble = 0, int passedMan = 0, int distance = 0, int skill = 0, int trophy = 0)
@@ -1149,8 +1145,7 @@ public class WebConnection : FootballBehaviour
     }
     public int GetTimeAttackHighScore()
     {
-        int highScore = PlayerPrefs.GetInt("TimeAttackHighScoreKey", 0);
-        return highScore;
+        return PlayerPrefs.GetInt("TimeAttackHighScoreKey", 0);
     }
     public string GetLeaderBoardId()
     {
