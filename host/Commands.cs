@@ -188,8 +188,7 @@ public class Commands
     /// <summary>A tap on a pointer-click handler (the i-th live instance of Type, or a path to one as for get).</summary>
     private void Click(string reference)
     {
-        Type type;
-        object target = reference.Contains('.') ? Get(reference) : Resolve(reference, out type);
+        object target = Get(reference);
         ((UnityEngine.EventSystems.IPointerClickHandler)target).OnPointerClick(new UnityEngine.EventSystems.PointerEventData());
     }
 
@@ -212,8 +211,7 @@ public class Commands
 
     private GameObject Target(string reference)
     {
-        Type type;
-        object target = reference.Contains('.') ? Get(reference) : (object)GameObject.Find(reference) ?? Resolve(reference, out type);
+        object target = reference.Contains('.') ? Get(reference) : (object)GameObject.Find(reference) ?? Get(reference);
         return target as GameObject ?? ((Component)target).gameObject;
     }
 
@@ -305,7 +303,7 @@ public class Commands
 
     public static string Format(object value)
     {
-        if (value == null || (value is UnityEngine.Object o && o == null))
+        if (SceneWiring.IsNull(value))
             return "null";
         if (value is UnityEngine.Object unityObject)
             return unityObject.name;

@@ -29,6 +29,12 @@ public static class SceneWiring
         return Create(name, parent, typeof(T)).GetComponent<T>();
     }
 
+    /// <summary>A panel: its own object, named after T, with a CanvasGroup.</summary>
+    public static T Panel<T>(Transform parent) where T : Component
+    {
+        return Create(typeof(T).Name, parent, typeof(CanvasGroup), typeof(T)).GetComponent<T>();
+    }
+
     /// <summary>count new objects under parent named name0, name1... each carrying T.</summary>
     public static T[] Children<T>(Transform parent, string name, int count) where T : Component
     {
@@ -89,9 +95,7 @@ public static class SceneWiring
         if (field.IsDefined(typeof(HideInInspector), true))
             return null;
         if (type == typeof(GameObject))
-            return Create(field.Name, owner.transform).gameObject;
-        if (type == typeof(Transform))
-            return Create(field.Name, owner.transform).transform;
+            return Create(field.Name, owner.transform);
         if (typeof(Component).IsAssignableFrom(type))
         {
             bool isGameType = type.Assembly != typeof(Component).Assembly;
@@ -103,8 +107,8 @@ public static class SceneWiring
                 if (type.IsAbstract)
                     return null;
             }
-            GameObject child = Create(field.Name, owner.transform, type == typeof(RectTransform) ? new Type[0] : new[] { type });
-            Component added = type == typeof(RectTransform) ? child.AddComponent<RectTransform>() : child.GetComponent(type);
+            GameObject child = Create(field.Name, owner.transform, type);
+            Component added = child.GetComponent(type);
             foreach (Component c in AllComponents(child))
                 pending.Enqueue(c);
             return added;
@@ -138,7 +142,7 @@ public static class SceneWiring
         }
     }
 
-    private static bool IsNull(object value)
+    public static bool IsNull(object value)
     {
         return value == null || (value is UnityEngine.Object o && o == null);
     }

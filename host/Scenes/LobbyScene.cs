@@ -8,9 +8,6 @@ using UnityEngine.UI;
 /// </summary>
 public static class LobbyScene
 {
-    private const int mCharacterCount = 4;
-    private const int mFormaCount = 5;
-
     public static void Build()
     {
         var camera = SceneWiring.Create("Main Camera", null, typeof(Camera));
@@ -33,50 +30,48 @@ public static class LobbyScene
         var ui = menu.GetComponent<MenuUIManager>();
         Transform canvas = SceneWiring.Create("Canvas", menu.transform).transform;
 
-        ui.PanelSettings = Panel<PanelSettings>(canvas);
-        ui.PanelNotEnoughCard = Panel<PanelNotEnoughCard>(canvas);
-        ui.PanelSkillCardShop = Panel<SkillCardShop>(canvas);
+        ui.PanelSettings = SceneWiring.Panel<PanelSettings>(canvas);
+        ui.PanelNotEnoughCard = SceneWiring.Panel<PanelNotEnoughCard>(canvas);
+        ui.PanelSkillCardShop = SceneWiring.Panel<SkillCardShop>(canvas);
         ui.PanelSkillCardShop.ShopItemPrefab = SceneWiring.Add<ShopItemProperty>("ShopItem");
         SceneWiring.Fill(ui.PanelSkillCardShop.ShopItemPrefab.gameObject);
         EngineHost.MakePrefab(ui.PanelSkillCardShop.ShopItemPrefab.gameObject);
-        ui.PanelMenuUnlock = Panel<PanelMenuUnlock>(canvas);
+        ui.PanelMenuUnlock = SceneWiring.Panel<PanelMenuUnlock>(canvas);
         ui.PanelMenuUnlock.CancelButtons = new[] { SceneWiring.Add<Button>("CancelButton", ui.PanelMenuUnlock.transform) };
-        ui.PanelExitGame = Panel<PanelExitGame>(canvas);
+        ui.PanelExitGame = SceneWiring.Panel<PanelExitGame>(canvas);
         ui.PanelExitGame.Panel = ui.PanelExitGame.CanvasGroup;
-        ui.PanelCredits = Panel<PanelCredits>(canvas);
-        ui.PanelName = Panel<PanelName>(canvas);
+        ui.PanelCredits = SceneWiring.Panel<PanelCredits>(canvas);
+        ui.PanelName = SceneWiring.Panel<PanelName>(canvas);
         ui.PanelName.CloseButton = SceneWiring.Add<Button>("CloseButton", ui.PanelName.transform);
         ui.PanelName.CloseButton.interactable = false;
-        ui.PanelLoading = Panel<LoadingTips>(canvas);
+        ui.PanelLoading = SceneWiring.Panel<LoadingTips>(canvas);
         SceneWiring.Animated(ui.PanelLoading.gameObject, "Loading");
 
-        ui.MenuPlayerProperties = Panel<MenuPlayerProperties>(canvas);
+        ui.MenuPlayerProperties = SceneWiring.Panel<MenuPlayerProperties>(canvas);
         ui.MenuPlayerProperties.NameLabels = SceneWiring.Children<Text>(ui.MenuPlayerProperties.transform, "NameLabel", 1);
         ui.MenuPlayerProperties.LevelLabels = SceneWiring.Children<Text>(ui.MenuPlayerProperties.transform, "LevelLabel", 1);
         ui.MenuPlayerProperties.TotalSkillCardLabels = SceneWiring.Children<Text>(ui.MenuPlayerProperties.transform, "SkillCardLabel", 1);
         ui.MenuPlayerProperties.TotalThrophyLabels = SceneWiring.Children<Text>(ui.MenuPlayerProperties.transform, "TrophyLabel", 1);
         ui.MenuPlayerProperties.XpBars = SceneWiring.Children<Slider>(ui.MenuPlayerProperties.transform, "XpBar", 1);
 
-        ui.PanelBallChests = Panel<PanelBallChests>(canvas);
+        ui.PanelBallChests = SceneWiring.Panel<PanelBallChests>(canvas);
         ui.PanelBallChests.BallChests = SceneWiring.Children<BallChest>(ui.PanelBallChests.transform, "BallChest", 6);
         ui.PanelBallChests.SilverSkillCardGainThreshold = new Vector2(10, 30);
         ui.PanelBallChests.GoldSkillCardGainThreshold = new Vector2(30, 60);
         ui.PanelBallChests.SilverThrophyGainThreshold = new Vector2(1, 5);
         ui.PanelBallChests.GoldThrophyGainThreshold = new Vector2(5, 10);
 
-        ui.PanelCupMode = Panel<PanelCupMode>(canvas);
-        ui.PanelCupMode.SeasonItems = SceneWiring.Children<TeamInfoPanel>(ui.PanelCupMode.transform, "Team", 6);
-        ui.PanelCupMode.MinGoalCountTexts = SceneWiring.Children<Text>(ui.PanelCupMode.transform, "MinGoalCount", 3);
+        ui.PanelCupMode = CupModePanel(canvas);
 
-        ui.PanelShare = Panel<PanelShare>(canvas);
+        ui.PanelShare = SceneWiring.Panel<PanelShare>(canvas);
         ui.PanelShare.ShareButton = SceneWiring.Add<Button>("ShareButton", ui.PanelShare.transform);
         SceneWiring.Add<Text>("Label", ui.PanelShare.ShareButton.transform);
 
-        ui.PanelProfile = Panel<PanelProfile>(canvas);
-        ui.PanelProfile.CharToggles = SceneWiring.Children<Toggle>(ui.PanelProfile.transform, "CharToggle", mCharacterCount);
+        ui.PanelProfile = SceneWiring.Panel<PanelProfile>(canvas);
+        ui.PanelProfile.CharToggles = SceneWiring.Children<Toggle>(ui.PanelProfile.transform, "CharToggle", Scenes.CharacterCount);
 
         var rankingElement = SceneWiring.Create("RankingElement", null, typeof(LayoutElement), typeof(RankingElement));
-        ui.PanelRankings = Panel<PanelRankings>(canvas);
+        ui.PanelRankings = SceneWiring.Panel<PanelRankings>(canvas);
         ui.PanelRankings.RankingElement = rankingElement.GetComponent<RankingElement>();
 
         ui.BlinkEyes = SceneWiring.Animated(SceneWiring.Create("BlinkEyes", canvas, typeof(BlinkEyes)), "Blink").GetComponent<BlinkEyes>();
@@ -97,30 +92,33 @@ public static class LobbyScene
     /// <summary>Character select (one model and one shop tile per character, index = id) and the kit panel.</summary>
     private static void BuildCharacterSelection(MenuUIManager ui, Transform canvas)
     {
-        var select = Panel<PanelCharacterSelection>(canvas);
+        var select = SceneWiring.Panel<PanelCharacterSelection>(canvas);
         ui.PanelCharacterSelect = select;
-        select.CharPrefabs = SceneWiring.Children<MenuCharacter>(select.transform, "MenuCharacter", mCharacterCount);
+        select.CharPrefabs = SceneWiring.Children<MenuCharacter>(select.transform, "MenuCharacter", Scenes.CharacterCount);
         foreach (MenuCharacter character in select.CharPrefabs)
         {
             character.Id = Array.IndexOf(select.CharPrefabs, character);
-            character.FormaMaterials = SceneWiring.Assets<Material>(mFormaCount);
+            character.FormaMaterials = SceneWiring.Assets<Material>(Scenes.FormaCount);
             character.BodyMesh = SceneWiring.Add<SkinnedMeshRenderer>("Body", character.transform);
             character.BodyMesh.material = character.FormaMaterials[0];
             character.Anim = character.gameObject.AddComponent<Animator>();
             character.Anim.AddState("ShowName", 2f, new MenuShowNameState());
         }
-        select.CharMarkets = SceneWiring.Children<CharacterMarketProperty>(select.transform, "CharMarket", mCharacterCount);
+        select.CharMarkets = SceneWiring.Children<CharacterMarketProperty>(select.transform, "CharMarket", Scenes.CharacterCount);
 
         ui.PanelCustomize = SceneWiring.Add<CharacterCustomization>("PanelCustomize", canvas);
         ui.PanelCustomize.NameLabels = SceneWiring.Children<Text>(ui.PanelCustomize.transform, "NameLabel", 1);
         ui.PanelCustomize.NumberLabels = SceneWiring.Children<Text>(ui.PanelCustomize.transform, "NumberLabel", 1);
-        ui.PanelCustomize.FormaProperties = SceneWiring.Children<FormaProperty>(ui.PanelCustomize.transform, "Forma", mFormaCount);
+        ui.PanelCustomize.FormaProperties = SceneWiring.Children<FormaProperty>(ui.PanelCustomize.transform, "Forma", Scenes.FormaCount);
     }
 
-    /// <summary>A panel: its own object with a CanvasGroup.</summary>
-    private static T Panel<T>(Transform parent) where T : Component
+    /// <summary>The cup's season screen (the menu's and the match's): six teams and three goal targets.</summary>
+    public static PanelCupMode CupModePanel(Transform parent)
     {
-        return SceneWiring.Create(typeof(T).Name, parent, typeof(CanvasGroup), typeof(T)).GetComponent<T>();
+        var panel = SceneWiring.Panel<PanelCupMode>(parent);
+        panel.SeasonItems = SceneWiring.Children<TeamInfoPanel>(panel.transform, "Team", 6);
+        panel.MinGoalCountTexts = SceneWiring.Children<Text>(panel.transform, "MinGoalCount", 3);
+        return panel;
     }
 
     /// <summary>One blank asset per value of an enum (clip arrays are indexed by the sound enums).</summary>

@@ -11,8 +11,6 @@ using UnityEngine.UI;
 /// </summary>
 public static partial class MainInGameScene
 {
-    private const int mCharacterCount = 4;
-    private const int mFormaCount = 5;
     private const int mEnemyCount = 10;
     private const int mSpawnPointCount = 33;
 
@@ -31,7 +29,7 @@ public static partial class MainInGameScene
         markedGoal.GetComponent<BoxCollider>().isTrigger = true;
         EngineHost.MakePrefab(markedGoal);
         root.GetComponent<RunMissionController>().MarkedGoalPrefab = markedGoal;
-        root.GetComponent<EffectManager>().BallParticles = SceneWiring.Children<ParticleSystem>(root.transform, "BallParticle", mCharacterCount);
+        root.GetComponent<EffectManager>().BallParticles = SceneWiring.Children<ParticleSystem>(root.transform, "BallParticle", Scenes.CharacterCount);
         Effects(root.GetComponent<EffectManager>());
 
         var camera = SceneWiring.Create("Main Camera", match, typeof(Camera), typeof(AmplifyMotionEffect), typeof(FollowCamera));
@@ -44,7 +42,7 @@ public static partial class MainInGameScene
         SceneWiring.Create("Decals", match, typeof(FastDecalsRenderer));
         var characters = SceneWiring.Add<CharacterManager>("CharacterManager", match);
         characters.StartPosition = SceneWiring.Create("StartPosition", match).transform;
-        characters.Players = Enumerable.Range(0, mCharacterCount).Select(i => Player(i, match)).ToArray();
+        characters.Players = Enumerable.Range(0, Scenes.CharacterCount).Select(i => Player(i, match)).ToArray();
 
         var spawn = SceneWiring.Add<RunGoalEnemy>("RunGoalEnemy", match);
         spawn.Enemies = Enumerable.Range(0, mEnemyCount).Select(i => Enemy("Enemy" + i, spawn.transform)).ToList();
@@ -92,7 +90,7 @@ public static partial class MainInGameScene
         }
         var graphics = player.GetComponent<GraphicSelection>();
         graphics.BallMaterials = SceneWiring.Assets<Material>(2);
-        graphics.FormaMaterials = SceneWiring.Assets<Material>(mFormaCount);
+        graphics.FormaMaterials = SceneWiring.Assets<Material>(Scenes.FormaCount);
         return movement;
     }
 
@@ -136,18 +134,14 @@ public static partial class MainInGameScene
         finish.GetComponent<Animation>().GetClip("animFinishRtgFail").AddEvent(new AnimationEvent { functionName = "LevelUpFailAnim", time = 0.25f });
         ui.Panels = new[] { hud, cards, finish, SceneWiring.Create("NotEnoughCard", ui.transform) };
         ui.FinishPanel = finish;
-        ui.FlashBack = SceneWiring.Create("FlashBack", ui.transform, typeof(CanvasGroup), typeof(FlashBack)).GetComponent<FlashBack>();
+        ui.FlashBack = SceneWiring.Panel<FlashBack>(ui.transform);
         ui.FlashBack.GetComponent<CanvasGroup>().alpha = 0f;
 
-        var cupPanel = SceneWiring.Create("PanelCupMode", ui.transform, typeof(CanvasGroup), typeof(PanelCupMode));
-        cupPanel.GetComponent<CanvasGroup>().alpha = 0f;
-        ui.PanelCupMode = cupPanel.GetComponent<PanelCupMode>();
-        ui.PanelCupMode.SeasonItems = SceneWiring.Children<TeamInfoPanel>(cupPanel.transform, "Team", 6);
-        ui.PanelCupMode.MinGoalCountTexts = SceneWiring.Children<Text>(cupPanel.transform, "MinGoalCount", 3);
-        var cupComplete = SceneWiring.Create("PanelTournamentComplete", ui.transform, typeof(CanvasGroup), typeof(PanelTournamentComplete));
-        cupComplete.GetComponent<CanvasGroup>().alpha = 0f;
-        ui.PanelTournamentComplete = cupComplete.GetComponent<PanelTournamentComplete>();
-        SceneWiring.Add<Button>("OkButton", cupComplete.transform).onClick.AddListener(ui.PanelTournamentComplete.Close);
+        ui.PanelCupMode = LobbyScene.CupModePanel(ui.transform);
+        ui.PanelCupMode.CanvasGroup.alpha = 0f;
+        ui.PanelTournamentComplete = SceneWiring.Panel<PanelTournamentComplete>(ui.transform);
+        ui.PanelTournamentComplete.CanvasGroup.alpha = 0f;
+        SceneWiring.Add<Button>("OkButton", ui.PanelTournamentComplete.transform).onClick.AddListener(ui.PanelTournamentComplete.Close);
 
         // Time Attack's mission rows (an image over its label): seven shown and, below them, the one
         // the next mission slides in on; the distance and the high score.
@@ -168,10 +162,10 @@ public static partial class MainInGameScene
         ui.MiniMap.MarkedTransforms = SceneWiring.Children<RectTransform>(ui.MiniMap.transform, "MarkedGoalMark", 2);
         ui.BoostSignImage = SceneWiring.Create("BoostSign", hud.transform);
         ui.BoostSignImage.SetActive(false);
-        ui.BoostEffect = SceneWiring.Create("BoostEffect", hud.transform, typeof(CanvasGroup), typeof(BoostEffect)).GetComponent<BoostEffect>();
-        ui.PanelRedAlert = SceneWiring.Create("PanelRedAlert", hud.transform, typeof(CanvasGroup), typeof(PanelRedAlert)).GetComponent<PanelRedAlert>();
+        ui.BoostEffect = SceneWiring.Panel<BoostEffect>(hud.transform);
+        ui.PanelRedAlert = SceneWiring.Panel<PanelRedAlert>(hud.transform);
         ui.PanelRedAlert.CanvasGroup.alpha = 0f;
-        ui.PanelTutorial = SceneWiring.Create("PanelTutorial", ui.transform, typeof(CanvasGroup), typeof(PanelTutorial)).GetComponent<PanelTutorial>();
+        ui.PanelTutorial = SceneWiring.Panel<PanelTutorial>(ui.transform);
         ui.PanelTutorial.CanvasGroup.alpha = 0f;
         ui.PanelTutorial.TutorialObjects = SceneWiring.Children<CanvasGroup>(ui.PanelTutorial.transform, "TutorialStep", 8).Select(step => step.gameObject).ToList();
         ui.PanelTutorial.TutorialObjects.ForEach(step => step.SetActive(false));

@@ -5,6 +5,10 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
+    /// <summary>As many as the bundled Characters.json and FormaPrice.json list.</summary>
+    public const int CharacterCount = 4;
+    public const int FormaCount = 5;
+
     public static void RegisterAll()
     {
         EngineHost.RegisterScene("scnLobby", 0, LobbyScene.Build);
