@@ -188,7 +188,7 @@ public class EncounterTests
 
     private static void AssertClean(HostSession s)
     {
-        Assert.DoesNotContain(s.Log, l => l.Contains("Exception") || l.Contains("There is no card image"));
-        Assert.DoesNotContain("Exception", s.Output.ToString());
+        s.AssertNoExceptions();
+        Assert.DoesNotContain(s.Log, l => l.Contains("There is no card image"));
     }
 }

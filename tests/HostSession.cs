@@ -18,7 +18,7 @@ public sealed class HostSession : IDisposable
 
     public HostSession(string dataPath = null, int warmUpFrames = 30)
     {
-        DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        DataPath = dataPath ?? NewFolder();
         Directory.CreateDirectory(DataPath);
         EngineHost.Reset();
         ResetGameStatics();
@@ -59,10 +59,15 @@ public sealed class HostSession : IDisposable
     /// <summary>A new save folder whose PlayerPrefs hold the given members ("\"Ints\":{...}, ...").</summary>
     public static string SaveFolder(string prefs)
     {
-        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        string dataPath = NewFolder();
         Directory.CreateDirectory(dataPath);
         File.WriteAllText(Path.Combine(dataPath, "PlayerPrefs.json"), "{" + prefs + "}");
         return dataPath;
+    }
+
+    private static string NewFolder()
+    {
+        return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
     }
 
     /// <summary>A data file as the game bundles it.</summary>

@@ -18,7 +18,7 @@ public class MenuScreenTests
             Assert.Equal("200", s.Get("WebConnection.CharacterSkillPoint"));
             Assert.Equal("[1, 1, 0, 0]", s.Get("WebConnection.BoughtCharacters"));
             Assert.Equal("True", s.Get("PanelCharacterSelection.PlayGameButton.interactable"));
-            AssertClean(s);
+            s.AssertNoExceptions();
         }
         using (var s = new HostSession(dataPath))
         {
@@ -55,7 +55,7 @@ public class MenuScreenTests
             Assert.Equal("CharacterSelect", s.Get("MainGameManager.currentState"));
             Assert.Equal("0", s.Get("PanelNotEnoughCard.CanvasGroup.alpha"));
             Assert.Equal("1", s.Get("PanelCharacterSelection.CanvasGroup.alpha"));
-            AssertClean(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -106,7 +106,7 @@ public class MenuScreenTests
             s.Run("call FormaProperty#1.OnClickForma", "call MenuButtonEvents.ButtonFormaSelection", "frames 2");
             Assert.Equal("CharacterSelect", s.Get("MainGameManager.currentState"));
             Assert.Equal("Purchased", s.Get("FormaProperty#2.CurrentState"));
-            AssertClean(s);
+            s.AssertNoExceptions();
         }
         using (var s = new HostSession(dataPath))
         {
@@ -140,7 +140,7 @@ public class MenuScreenTests
             s.Run("call MenuButtonEvents.ButtonChangeNamePanel", "type CharacterCustomization.NameField", "call CharacterCustomization.ChangeName");
             Assert.Equal("Kim", s.Get("CharacterCustomization.NameLabels.0.text"));
             Assert.Equal("Kim 7", s.Get("MenuCharacter#0.BodyMesh.material.mainTexture"));
-            AssertClean(s);
+            s.AssertNoExceptions();
         }
         using (var s = new HostSession(dataPath))
         {
@@ -161,7 +161,7 @@ public class MenuScreenTests
             s.Run("call PanelCharacterSelection.SetCharacter 0");
             Assert.True(File.Exists(Path.Combine(s.DataPath, "SC_FormaCombine0.png")));
             Assert.Equal("True", s.Get("MenuCharacter#0.IsFormaCombineSaved"));
-            AssertClean(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -182,7 +182,7 @@ public class MenuScreenTests
 
             s.Run("click PanelShare.ShareButton");
             Assert.Contains("AndroidJavaObject NativeSharer.Call ShareImage " + path, s.Log);
-            AssertClean(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -208,7 +208,7 @@ public class MenuScreenTests
             s.Run("call PanelProfile.OnSelectCharacter 1");
             Assert.Equal("Speedy", s.Get("PanelProfile.CharNameText.text"));
             Assert.Equal("0", s.Get("PanelProfile.GainedTrophyText.text"));
-            AssertClean(s);
+            s.AssertNoExceptions();
         }
     }
 
@@ -238,7 +238,7 @@ public class MenuScreenTests
             s.Run("call MenuUIManager.OpenPanelCredits", "key Escape", "frames 1");
             Assert.Equal("Settings", s.Get("MainGameManager.currentState"));
             Assert.Equal("0", s.Get("PanelCredits.CanvasGroup.alpha"));
-            AssertClean(s);
+            s.AssertNoExceptions();
         }
         using (var s = new HostSession(dataPath))
         {
@@ -255,11 +255,5 @@ public class MenuScreenTests
     private static string Yaw(HostSession s)
     {
         return Math.Round(s.Find<MenuCharacter>().transform.eulerAngles.y).ToString();
-    }
-
-    private static void AssertClean(HostSession s)
-    {
-        Assert.DoesNotContain(s.Log, l => l.Contains("Exception"));
-        Assert.DoesNotContain("Exception", s.Output.ToString());
     }
 }

@@ -30,7 +30,7 @@ public class StartTests
         string dataPath;
         string url;
         // A static file server of the bundled JSON files, with one changed value.
-        using (var server = HostSession.Serve(path => System.Text.Encoding.UTF8.GetBytes(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetFileName(path)))
+        using (var server = HostSession.Serve(path => System.Text.Encoding.UTF8.GetBytes(HostSession.Bundled(Path.GetFileName(path))
             .Replace("\"SkillCost\": 300", "\"SkillCost\": 77")), out url))
         {
             using (var s = new HostSession(warmUpFrames: 0))
