@@ -38,34 +38,35 @@ namespace DG.Tweening
                 mIsActive = false;
                 return false;
             }
-            if (!mIsStarted)
-            {
-                mIsStarted = true;
-                mStartup();
-            }
             mElapsed += deltaTime;
             float progress = mDuration > 0f ? Math.Min(mElapsed / mDuration, 1f) : 1f;
-            mApply(Evaluate(progress));
             if (progress >= 1f)
             {
                 Complete();
                 return false;
             }
+            EnsureStarted();
+            mApply(Evaluate(progress));
             return true;
         }
 
         internal void Complete()
         {
-            if (!mIsStarted)
-            {
-                mIsStarted = true;
-                mStartup();
-            }
+            EnsureStarted();
             mApply(1f);
             mIsActive = false;
             if (mOnComplete != null)
             {
                 mOnComplete();
+            }
+        }
+
+        private void EnsureStarted()
+        {
+            if (!mIsStarted)
+            {
+                mIsStarted = true;
+                mStartup();
             }
         }
 

@@ -1,23 +1,19 @@
 // Stand-in for the Google Play Games plug-in (GooglePlayGames.PlayGamesPlatform): Activate makes it
 // UnityEngine.Social's platform; sign-in and leaderboards are kept locally by the engine stand-in's
 // SocialPlatforms.Local.
-using System;
 using GooglePlayGames.BasicApi;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames
 {
-    public class PlayGamesPlatform : ISocialPlatform
+    public class PlayGamesPlatform : Local
     {
-        private static PlayGamesClientConfiguration mConfiguration;
-        private readonly Local mBackEnd = new Local();
-
         public static bool DebugLogEnabled { get; set; }
 
+        /// <summary>The client configuration changes nothing in this stand-in.</summary>
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
-            mConfiguration = configuration;
         }
 
         /// <summary>
@@ -36,21 +32,6 @@ namespace GooglePlayGames
                 Debug.Log("PlayGamesPlatform activated");
             }
             return platform;
-        }
-
-        public ILocalUser localUser
-        {
-            get { return mBackEnd.localUser; }
-        }
-
-        public void ReportScore(long score, string board, Action<bool> callback)
-        {
-            mBackEnd.ReportScore(score, board, callback);
-        }
-
-        public void ShowLeaderboardUI()
-        {
-            mBackEnd.ShowLeaderboardUI();
         }
     }
 }

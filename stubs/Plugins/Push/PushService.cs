@@ -7,8 +7,6 @@ namespace Push
 {
     public static class PushService
     {
-        public static bool IsRegistered { get; private set; }
-
         /// <summary>
         /// The local device id handed out on registration (null before).
         /// </summary>
@@ -20,7 +18,6 @@ namespace Push
             {
                 DeviceId = Guid.NewGuid().ToString("N");
             }
-            IsRegistered = true;
             Debug.Log("Push: registered app " + appId + " as device " + DeviceId);
             if (onRegistered != null)
             {
