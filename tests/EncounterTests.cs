@@ -7,8 +7,7 @@ using Xunit;
 /// </summary>
 public class EncounterTests
 {
-    private const string mPlayer = "CharacterManager.PlayerMovement";
-    private const string mDefender = "hit " + mPlayer + " RunGoalEnemy.Enemies.0";
+    private const string mDefender = "hit " + HostSession.Player + " RunGoalEnemy.Enemies.0";
 
     [Fact]
     public void ADefenderStopsPlayForTheTricksAndADribblePastRunsOn()
@@ -25,7 +24,7 @@ public class EncounterTests
 
             Random.InitState(1);
             s.Run("click CardManager.CardProperties.0", "frames 5");
-            Assert.Equal("Tazi", s.Get(mPlayer + ".PlayerAnimator.CurrentStateName"));
+            Assert.Equal("Tazi", s.Get(HostSession.Player + ".PlayerAnimator.CurrentStateName"));
             Assert.Equal("1", s.Get("CharacterManager.DribblePastCount"));
             Assert.Equal("+5", s.Get("EffortController.EffortFeedbackText.text"));
             Assert.Equal("Dribbled past!", s.Get("ShowFeedBackLabel.DribbleSuccessText.text"));
@@ -52,7 +51,7 @@ public class EncounterTests
             float target = float.Parse(s.Get("EffortController.mEffortDirectionValue"));
             Random.InitState(4);
             s.Run("click CardManager.CardProperties.0", "frames 5");
-            Assert.Contains(s.Get(mPlayer + ".PlayerAnimator.CurrentStateName"), new[] { "Tokez", "Tricked" });
+            Assert.Contains(s.Get(HostSession.Player + ".PlayerAnimator.CurrentStateName"), new[] { "Tokez", "Tricked" });
             Assert.Equal("-10", s.Get("EffortController.EffortFeedbackText.text"));
             Assert.Equal("Tackled!", s.Get("ShowFeedBackLabel.DribbleFailText.text"));
             Assert.True(X(s) < x - 5);
@@ -80,13 +79,13 @@ public class EncounterTests
 
             Random.InitState(1);
             s.Run("click CardManager.CardProperties.0", "frames 5");
-            Assert.Equal("SimsekSut", s.Get(mPlayer + ".PlayerAnimator.CurrentStateName"));
+            Assert.Equal("SimsekSut", s.Get(HostSession.Player + ".PlayerAnimator.CurrentStateName"));
             s.Run("frames 30");
             Assert.Contains(s.Get("GoalKeeper.GoalKeeperAnimator.CurrentStateName"), new[] { "LeftHigh", "LeftLow", "RightHigh", "RightLow" });
             Assert.Equal("True", s.Get("GoalKeeper.BallAnimator.gameObject.activeSelf"));
 
             s.Run("frames 30");
-            Assert.Equal("Happy", s.Get(mPlayer + ".PlayerAnimator.CurrentStateName"));
+            Assert.Equal("Happy", s.Get(HostSession.Player + ".PlayerAnimator.CurrentStateName"));
             Assert.Equal("1", s.Get("CharacterManager.GoalManager.GoalCount"));
             Assert.Equal("1", s.Get("IngameUIManager.GoalText.text"));
             Assert.Equal(501, PlayerPrefs.GetInt("CharacterSkillPoint"));
@@ -99,7 +98,7 @@ public class EncounterTests
             Assert.Equal(0f, X(s));
             s.Run("frames 40");
             Assert.True(X(s) > 2);
-            Assert.Equal("False", s.Get(mPlayer + ".IsShooting"));
+            Assert.Equal("False", s.Get(HostSession.Player + ".IsShooting"));
             AssertClean(s);
         }
     }
@@ -112,7 +111,7 @@ public class EncounterTests
             s.Run("frames 620");
             Random.InitState(4);
             s.Run("click CardManager.CardProperties.0", "frames 65");
-            Assert.Equal("Unhappy", s.Get(mPlayer + ".PlayerAnimator.CurrentStateName"));
+            Assert.Equal("Unhappy", s.Get(HostSession.Player + ".PlayerAnimator.CurrentStateName"));
             Assert.Equal("False", s.Get("GoalKeeper.BallAnimator.gameObject.activeSelf"));
             Assert.Equal("0", s.Get("CharacterManager.GoalManager.GoalCount"));
             Assert.Equal("500", s.Get("WebConnection.CharacterSkillPoint"));
@@ -137,7 +136,7 @@ public class EncounterTests
             Random.InitState(1);
             s.Run("click CardManager.CardProperties.0", "frames 5");
             Assert.Equal("True", s.Get("ForverPlayer.gameObject.activeSelf"));
-            Assert.Equal("SagOrta", s.Get(mPlayer + ".PlayerAnimator.CurrentStateName"));
+            Assert.Equal("SagOrta", s.Get(HostSession.Player + ".PlayerAnimator.CurrentStateName"));
             s.Run("frames 30");
             Assert.Equal("RightKafa", s.Get("ForverPlayer.ForvetAnimator.CurrentStateName"));
             Assert.Equal("ForverPlayer", s.Get("FollowCamera.Target"));
@@ -172,7 +171,7 @@ public class EncounterTests
 
             Random.InitState(1);
             s.Run("click CardManager.CardProperties.1", "click IngameUIManager.PanelUnlockCard.UnlockButton", "frames 5");
-            Assert.Equal("BacakArasi", s.Get(mPlayer + ".PlayerAnimator.CurrentStateName"));
+            Assert.Equal("BacakArasi", s.Get(HostSession.Player + ".PlayerAnimator.CurrentStateName"));
             Assert.Equal(440, PlayerPrefs.GetInt("CharacterSkillPoint"));
             Assert.Equal(10, PlayerPrefs.GetInt("CharacterThrophy"));
             Assert.Equal(1, PlayerPrefs.GetInt("Nutmeg"));
@@ -183,7 +182,7 @@ public class EncounterTests
 
     private static float X(HostSession s)
     {
-        return s.Position(mPlayer).x;
+        return s.Position(HostSession.Player).x;
     }
 
     private static void AssertClean(HostSession s)

@@ -12,6 +12,9 @@ using UnityEngine;
 public sealed class HostSession : IDisposable
 {
     public readonly string DataPath;
+    /// <summary>The path to the match's player, for get, hit and Position.</summary>
+    public const string Player = "CharacterManager.PlayerMovement";
+
     public readonly List<string> Log = new List<string>();
     public readonly StringWriter Output = new StringWriter();
     private readonly Commands mCommands;

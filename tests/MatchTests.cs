@@ -5,7 +5,6 @@ using Xunit;
 /// <summary>A Run to Goal match from the menu's Play button to the finish panel and back (30 frames = 1 s).</summary>
 public class MatchTests
 {
-    private const string mPlayer = "CharacterManager.PlayerMovement";
 
     [Fact]
     public void StartsFromTheMenuWithTheLevelsMissionsThenRuns()
@@ -18,12 +17,12 @@ public class MatchTests
             Assert.Equal("False", s.Get("IngameUIManager.StartMissions.MissionMarkedGoal.gameObject.activeSelf"));
             Assert.Equal("True", s.Get("RunGoalEnemy.Enemies.0.inStadium"));
             Assert.True(X(s, "RunToGoalPickup.mInUsePickups.2") > 80);
-            Assert.Equal("False", s.Get(mPlayer + ".StartGame"));
+            Assert.Equal("False", s.Get(HostSession.Player + ".StartGame"));
 
             s.Run("frames 100");
             Assert.Equal("", s.Get("PlayGame.CountdownText.text"));
             Assert.Equal("False", s.Get("IngameUIManager.StartMissions.gameObject.activeSelf"));
-            Assert.True(X(s, mPlayer) > 1);
+            Assert.True(X(s, HostSession.Player) > 1);
             s.AssertNoExceptions();
         }
     }
@@ -56,12 +55,12 @@ public class MatchTests
             Assert.Equal("True", s.Get("IngameUIManager.BoostSignImage.activeSelf"));
             float effort = Effort(s);
             s.Run("call ButtonBoost.OnPointerDown null", "frames 90");
-            Assert.Equal("10.5", s.Get(mPlayer + ".Speed"));
+            Assert.Equal("10.5", s.Get(HostSession.Player + ".Speed"));
             Assert.Equal("False", s.Get("IngameUIManager.BoostSignImage.activeSelf"));
             Assert.Equal(1, PlayerPrefs.GetInt("BOOST_BUTTON"));
             Assert.True(effort - Effort(s) >= 6);
             s.Run("call ButtonBoost.OnPointerUp null", "frames 2");
-            Assert.Equal("7", s.Get(mPlayer + ".Speed"));
+            Assert.Equal("7", s.Get(HostSession.Player + ".Speed"));
             s.AssertNoExceptions();
         }
     }
@@ -83,7 +82,7 @@ public class MatchTests
             Assert.Equal("True", s.Get("PanelRedAlert.IsEffortAlert"));
             Assert.Equal("True", s.Get("IngameUIManager.EffortButton.gameObject.activeSelf"));
 
-            s.Run("click IngameUIManager.EffortButton", "hit " + mPlayer + " RunToGoalPickup.mInUsePickups.0", "frames 30");
+            s.Run("click IngameUIManager.EffortButton", "hit " + HostSession.Player + " RunToGoalPickup.mInUsePickups.0", "frames 30");
             Assert.Equal("90", s.Get("EffortController.CurrentEffort"));
             Assert.Equal("False", s.Get("PanelRedAlert.IsEffortAlert"));
 
@@ -101,7 +100,7 @@ public class MatchTests
         {
             s.Run("frames 200");
             float effort = Effort(s);
-            s.Run("hit " + mPlayer + " RunToGoalPickup.mInUsePickups.0", "frames 30");
+            s.Run("hit " + HostSession.Player + " RunToGoalPickup.mInUsePickups.0", "frames 30");
             Assert.Equal("+15", s.Get("EffortController.EffortFeedbackText.text"));
             Assert.True(Effort(s) > effort);
             Assert.Equal("1", s.Get("CharacterManager.TrophyCount"));
@@ -121,10 +120,10 @@ public class MatchTests
     {
         using (var s = HostSession.Match())
         {
-            s.Run("frames 120", "hit " + mPlayer + " RunToGoalPickup.mInUsePickups.0", "call IngameUIManager.Pause");
-            float x = X(s, mPlayer);
+            s.Run("frames 120", "hit " + HostSession.Player + " RunToGoalPickup.mInUsePickups.0", "call IngameUIManager.Pause");
+            float x = X(s, HostSession.Player);
             s.Run("frames 30");
-            Assert.Equal(x, X(s, mPlayer));
+            Assert.Equal(x, X(s, HostSession.Player));
             Assert.Equal("1", s.Get("IngameUIManager.PauseMissions.MissionGoal.Label.text"));
             Assert.Equal("30", s.Get("IngameUIManager.PauseMissions.MissionEffort.Label.text"));
             Assert.Equal("5", s.Get("IngameUIManager.PauseMissions.MissionDribble.Label.text"));
@@ -134,7 +133,7 @@ public class MatchTests
 
             s.Run("click IngameUIManager.PauseMissions", "frames 30");
             Assert.Equal("False", s.Get("IngameUIManager.PauseMissions.gameObject.activeSelf"));
-            Assert.True(X(s, mPlayer) > x);
+            Assert.True(X(s, HostSession.Player) > x);
             s.AssertNoExceptions();
         }
     }
@@ -182,10 +181,10 @@ public class MatchTests
 
             s.Run("click FinishGame.NewGameButton", "frames 10");
             Assert.Equal("10", s.Get("IngameManager.CurrentRunMission.LevelId"));
-            s.Run("frames 130", "hit " + mPlayer + " RunGoalEnemy.Enemies.0", "frames 10");
+            s.Run("frames 130", "hit " + HostSession.Player + " RunGoalEnemy.Enemies.0", "frames 10");
             Assert.Equal("True", s.Get("PlayGame.mIsFinished"));
             Assert.Equal("You ran into a rival!", s.Get("FinishGame.RunToGoalHeader.text"));
-            Assert.Equal("Unhappy", s.Get(mPlayer + ".PlayerAnimator.CurrentStateName"));
+            Assert.Equal("Unhappy", s.Get(HostSession.Player + ".PlayerAnimator.CurrentStateName"));
             Assert.Equal("No ball chest this time.", s.Get("FinishGame.BallDescText.text"));
             Assert.Equal(10, PlayerPrefs.GetInt("CharacterLevl"));
 
@@ -205,7 +204,7 @@ public class MatchTests
 
     private static float Z(HostSession s)
     {
-        return s.Position(mPlayer).z;
+        return s.Position(HostSession.Player).z;
     }
 
     private static float Effort(HostSession s)

@@ -9,7 +9,6 @@ using Xunit;
 /// </summary>
 public class RivalTests
 {
-    private const string mPlayer = "CharacterManager.PlayerMovement";
 
     [Fact]
     public void ARivalSlidesNoFurtherThanThePlayerChangesLane()
@@ -17,10 +16,10 @@ public class RivalTests
         using (var s = HostSession.Match())
         {
             s.Run("frames 90");
-            Vector3 player = s.Position(mPlayer), rival = s.Position("RunGoalEnemy.Enemies.1");
+            Vector3 player = s.Position(HostSession.Player), rival = s.Position("RunGoalEnemy.Enemies.1");
             s.Run("tilt 0.02", "frames 30", "tilt 0");
             Assert.Equal("Enemy.RunState", s.Get("RunGoalEnemy.Enemies.1.EnemyStateMachine.mCurrentState"));
-            Assert.True(Math.Abs(s.Position("RunGoalEnemy.Enemies.1").z - rival.z) <= Math.Abs(s.Position(mPlayer).z - player.z) + 0.1f);
+            Assert.True(Math.Abs(s.Position("RunGoalEnemy.Enemies.1").z - rival.z) <= Math.Abs(s.Position(HostSession.Player).z - player.z) + 0.1f);
             s.AssertNoExceptions();
         }
     }
@@ -39,7 +38,7 @@ public class RivalTests
             for (int i = 0; i < count; i++)
                 before[i] = s.Position(spawn + ".Enemies." + i).x;
             UnityEngine.Random.InitState(1);
-            s.Run("hit " + mPlayer + " " + spawn + ".Enemies.0", "frames 5", "click CardManager.CardProperties.0", "frames 1");
+            s.Run("hit " + HostSession.Player + " " + spawn + ".Enemies.0", "frames 5", "click CardManager.CardProperties.0", "frames 1");
             for (int i = 0; i < count; i++)
             {
                 float x = s.Position(spawn + ".Enemies." + i).x;
@@ -57,7 +56,7 @@ public class RivalTests
         {
             s.Run("frames 90", "tilt 0.5", "frames 40", "tilt 0", "frames 60", "call RunGoalEnemy.BossReady", "frames 20");
             Assert.Equal("Enemy.BossRunState", s.Get("RunGoalEnemy.BossPlayer.EnemyStateMachine.mCurrentState"));
-            Assert.True(Math.Abs(s.Position("RunGoalEnemy.BossPlayer").z - s.Position(mPlayer).z) < 3);
+            Assert.True(Math.Abs(s.Position("RunGoalEnemy.BossPlayer").z - s.Position(HostSession.Player).z) < 3);
             s.AssertNoExceptions();
         }
     }
@@ -79,14 +78,14 @@ public class RivalTests
     {
         using (var s = HostSession.Match())
         {
-            var player = (PlayerMovement)s.Value(mPlayer);
+            var player = (PlayerMovement)s.Value(HostSession.Player);
             player.Hide();
             player.Show(player.CharacterManager);
-            s.Run("frames 130", "hit " + mPlayer + " RunGoalEnemy.Enemies.0", "frames 10");
+            s.Run("frames 130", "hit " + HostSession.Player + " RunGoalEnemy.Enemies.0", "frames 10");
             UnityEngine.Random.InitState(1);
             s.Run("click CardManager.CardProperties.0", "frames 5");
-            Assert.Equal("Tazi", s.Get(mPlayer + ".PlayerAnimator.CurrentStateName"));
-            Assert.True(s.Position(mPlayer).x > 10);
+            Assert.Equal("Tazi", s.Get(HostSession.Player + ".PlayerAnimator.CurrentStateName"));
+            Assert.True(s.Position(HostSession.Player).x > 10);
             s.AssertNoExceptions();
         }
     }

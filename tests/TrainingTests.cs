@@ -7,7 +7,6 @@ using Xunit;
 /// </summary>
 public class TrainingTests
 {
-    private const string mPlayer = "CharacterManager.PlayerMovement";
     private static readonly string[] mModes = { "TimeAttack", "CupMode", "RunToGoal" };
 
     [Fact]
@@ -24,14 +23,14 @@ public class TrainingTests
             ToTheCrossStep(s);
 
             s.Run("call PanelTutorial.OnButtonOkStep5Clicked", "call CharacterManager.SetPlayerDirection 1", "frames 90",
-                "call CharacterManager.ResetPlayerDirection", "hit " + mPlayer + " PanelTutorial.MarkedGoal1", "frames 90");
+                "call CharacterManager.ResetPlayerDirection", "hit " + HostSession.Player + " PanelTutorial.MarkedGoal1", "frames 90");
             Assert.Equal("CrossBall", s.Get("CardManager.mCurrentCardType"));
             s.Run("click CardManager.CardProperties.0", "frames 200");
             AssertStep(s, 6);
             Assert.Equal("Shot", s.Get("PanelTutorial.TutorialStep"));
             Assert.Equal(0, PlayerPrefs.GetInt("FIRST_LOGIN "));
 
-            s.Run("call PanelTutorial.OnButtonOkStep6Clicked", "frames 60", "hit " + mPlayer + " PanelTutorial.MarkedGoal1", "frames 120");
+            s.Run("call PanelTutorial.OnButtonOkStep6Clicked", "frames 60", "hit " + HostSession.Player + " PanelTutorial.MarkedGoal1", "frames 120");
             Assert.Equal("Shot", s.Get("CardManager.mCurrentCardType"));
             s.Run("click CardManager.CardProperties.0", "frames 200");
             AssertStep(s, 7);
@@ -76,12 +75,12 @@ public class TrainingTests
         AssertStep(s, 1);
         s.Run("call PanelTutorial.OnButtonOkStep1Clicked", "frames 40");
         AssertStep(s, 0);
-        s.Run("call PanelTutorial.OnArrowControllerClicked", "frames 30", "hit " + mPlayer + " KoniEntry");
-        Assert.Equal("Touch", s.Get(mPlayer + ".InputTypes"));
+        s.Run("call PanelTutorial.OnArrowControllerClicked", "frames 30", "hit " + HostSession.Player + " KoniEntry");
+        Assert.Equal("Touch", s.Get(HostSession.Player + ".InputTypes"));
         AssertStep(s, 2);
-        s.Run("call PanelTutorial.OnButtonOkStep2Clicked", "frames 60", "hit " + mPlayer + " KoniExit");
+        s.Run("call PanelTutorial.OnButtonOkStep2Clicked", "frames 60", "hit " + HostSession.Player + " KoniExit");
         AssertStep(s, 3);
-        s.Run("call PanelTutorial.OnButtonOkStep3Clicked", "frames 20", "hit " + mPlayer + " PanelTutorial.TrainingCup", "frames 140");
+        s.Run("call PanelTutorial.OnButtonOkStep3Clicked", "frames 20", "hit " + HostSession.Player + " PanelTutorial.TrainingCup", "frames 140");
         AssertStep(s, 4);
         s.Run("call PanelTutorial.OnButtonOkStep4Clicked", "frames 60");
         Assert.Equal("True", s.Get("IngameUIManager.Panels.1.activeSelf"));
