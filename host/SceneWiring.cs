@@ -121,9 +121,7 @@ public static class SceneWiring
     /// <summary>A blank asset of the given type (art, sound, material...).</summary>
     public static UnityEngine.Object Placeholder(Type type, string name)
     {
-        UnityEngine.Object asset = typeof(ScriptableObject).IsAssignableFrom(type)
-            ? ScriptableObject.CreateInstance(type)
-            : (UnityEngine.Object)Activator.CreateInstance(type, true);
+        var asset = (UnityEngine.Object)Activator.CreateInstance(type, true);
         asset.name = name;
         return asset;
     }

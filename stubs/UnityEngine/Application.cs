@@ -61,13 +61,8 @@ namespace UnityEngine
         /// <summary>Adds the scene (builds it without destroying anything) on a later frame; the operation is then done.</summary>
         public static AsyncOperation LoadLevelAdditiveAsync(string levelName)
         {
-            SceneRegistry.Entry scene = SceneRegistry.Find(levelName);
-            if (scene == null)
-            {
-                Debug.LogError("Scene '" + levelName + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
-                return null;
-            }
-            return SceneRegistry.Enqueue(scene, true);
+            SceneRegistry.Entry scene = SceneRegistry.FindToLoad(levelName);
+            return scene == null ? null : SceneRegistry.Enqueue(scene, true);
         }
     }
 }

@@ -88,19 +88,10 @@ namespace UnityEngine
                     (corner & 1) == 0 ? -half.x : half.x,
                     (corner & 2) == 0 ? -half.y : half.y,
                     (corner & 4) == 0 ? -half.z : half.z);
-                Vector3 world = ToWorld(local);
+                Vector3 world = transform.TransformPoint(local);
                 min = new Vector3(Math.Min(min.x, world.x), Math.Min(min.y, world.y), Math.Min(min.z, world.z));
                 max = new Vector3(Math.Max(max.x, world.x), Math.Max(max.y, world.y), Math.Max(max.z, world.z));
             }
-        }
-
-        private Vector3 ToWorld(Vector3 point)
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                point = t.localPosition + t.localRotation * Vector3.Scale(t.localScale, point);
-            }
-            return point;
         }
     }
 }

@@ -47,6 +47,17 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>As Find; a name that is not registered logs Unity's load error and gives null.</summary>
+        internal static Entry FindToLoad(string name)
+        {
+            Entry scene = Find(name);
+            if (scene == null)
+            {
+                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+            }
+            return scene;
+        }
+
         internal static Entry Find(int buildIndex)
         {
             foreach (Entry entry in mRegistered)

@@ -3,9 +3,5 @@ namespace UnityEngine
 {
     public abstract class ScriptableObject : Object
     {
-        public static ScriptableObject CreateInstance(System.Type type)
-        {
-            return (ScriptableObject)System.Activator.CreateInstance(type, true);
-        }
     }
 }

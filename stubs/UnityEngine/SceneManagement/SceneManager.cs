@@ -7,13 +7,11 @@ namespace UnityEngine.SceneManagement
     {
         public static void LoadScene(string sceneName)
         {
-            SceneRegistry.Entry scene = SceneRegistry.Find(sceneName);
-            if (scene == null)
+            SceneRegistry.Entry scene = SceneRegistry.FindToLoad(sceneName);
+            if (scene != null)
             {
-                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
-                return;
+                SceneRegistry.Enqueue(scene, false);
             }
-            SceneRegistry.Enqueue(scene, false);
         }
 
         public static void LoadScene(int sceneBuildIndex)
