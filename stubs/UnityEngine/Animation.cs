@@ -3,12 +3,11 @@
 // the state's speed, and then stops (wrap mode Once). A clip's events are sent to the object as its
 // time passes them. While the component is disabled or its object inactive, time does not pass.
 // Nothing is animated.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public sealed class Animation : Behaviour, IEnumerable
+    public sealed class Animation : Behaviour
     {
         private readonly List<AnimationState> mStates = new List<AnimationState>();
         private bool mListening;
@@ -25,12 +24,6 @@ namespace UnityEngine
         public AnimationState this[string name]
         {
             get { return mStates.Find(s => s.name == name); }
-        }
-
-        public bool IsPlaying(string name)
-        {
-            AnimationState state = this[name];
-            return state != null && state.enabled;
         }
 
         public void AddClip(AnimationClip clip, string newName)
@@ -79,11 +72,6 @@ namespace UnityEngine
             {
                 StopState(state);
             }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return mStates.ToArray().GetEnumerator();
         }
 
         /// <summary>A clone made by Instantiate gets the same clips (not playing), with their speeds.</summary>

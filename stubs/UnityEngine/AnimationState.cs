@@ -27,10 +27,5 @@ namespace UnityEngine
         {
             get { return clip != null ? clip.length : 0f; }
         }
-
-        public float normalizedTime
-        {
-            get { return length > 0f ? time / length : 0f; }
-        }
     }
 }

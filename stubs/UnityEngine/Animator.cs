@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Animator: keeps its parameters and triggers, and plays the states a
 // scene registers with AddState (the part of an animator controller the game's flow relies on):
-// SetTrigger or Play of a registered state's name enters it on the next frame tick, calling
+// SetTrigger of a registered state's name enters it on the next frame tick, calling
 // OnStateEnter of its behaviours, OnStateUpdate on each later frame, and OnStateExit once the state's
 // length has passed in scaled time (animator speed is not applied). Then the animator is in no state.
 // Entering a state while another plays exits the old one first. While the animator is disabled or its
@@ -21,12 +21,10 @@ namespace UnityEngine
 
         private readonly Dictionary<string, bool> mBools = new Dictionary<string, bool>();
         private readonly Dictionary<string, float> mFloats = new Dictionary<string, float>();
-        private readonly Dictionary<string, int> mInts = new Dictionary<string, int>();
         private readonly Dictionary<string, State> mStates = new Dictionary<string, State>();
         private State mCurrent;
         private float mTimeInState;
         private State mPending;
-        private bool mPendingFromTrigger;
         private bool mListening;
 
         public Animator()
@@ -41,7 +39,7 @@ namespace UnityEngine
         #region States (host API)
 
         /// <summary>
-        /// Registers a state (host/scene API, not Unity's): SetTrigger(name) or Play(name) enters it, its
+        /// Registers a state (host/scene API, not Unity's): SetTrigger(name) enters it, its
         /// behaviours get OnStateEnter/OnStateUpdate/OnStateExit, and it exits after length seconds.
         /// Registering a name again replaces the earlier state.
         /// </summary>
@@ -89,14 +87,14 @@ namespace UnityEngine
             State state;
             if (mStates.TryGetValue(name, out state))
             {
-                Enter(state, true);
+                Enter(state);
             }
         }
 
         public void ResetTrigger(string name)
         {
             mBools[name] = false;
-            if (mPending != null && mPendingFromTrigger && mPending.Name == name)
+            if (mPending != null && mPending.Name == name)
             {
                 mPending = null;
             }
@@ -119,61 +117,18 @@ namespace UnityEngine
             mFloats[name] = value;
         }
 
-        public float GetFloat(string name)
-        {
-            float value;
-            return mFloats.TryGetValue(name, out value) ? value : 0f;
-        }
-
-        public void SetInteger(string name, int value)
-        {
-            mInts[name] = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            int value;
-            return mInts.TryGetValue(name, out value) ? value : 0;
-        }
-
         #endregion
 
         #region Playing
 
-        /// <summary>Enters the registered state stateName (nothing happens for an unknown name).</summary>
-        public void Play(string stateName)
-        {
-            Play(stateName, -1, 0f);
-        }
-
-        public void Play(string stateName, int layer)
-        {
-            Play(stateName, layer, 0f);
-        }
-
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            State state;
-            if (mStates.TryGetValue(stateName, out state))
-            {
-                Enter(state, false);
-            }
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            return Info(mCurrent);
-        }
-
         private AnimatorStateInfo Info(State state)
         {
-            return state == null ? new AnimatorStateInfo() : new AnimatorStateInfo(state.Name, state.Length, state == mCurrent ? mTimeInState : 0f);
+            return new AnimatorStateInfo(state.Length);
         }
 
-        private void Enter(State state, bool fromTrigger)
+        private void Enter(State state)
         {
             mPending = state;
-            mPendingFromTrigger = fromTrigger;
             Listen(true);
         }
 
@@ -197,10 +152,7 @@ namespace UnityEngine
             if (mPending != null)
             {
                 State next = mPending;
-                if (mPendingFromTrigger)
-                {
-                    mBools[next.Name] = false;
-                }
+                mBools[next.Name] = false;
                 mPending = null;
                 if (mCurrent != null)
                 {

@@ -72,7 +72,6 @@ namespace UnityEngine
             hitInfo.point = ray.GetPoint(enter);
             hitInfo.normal = normal;
             hitInfo.distance = enter;
-            hitInfo.collider = this;
             return true;
         }
 

@@ -6,22 +6,14 @@ namespace UnityEngine
     {
         public ControllerColliderHit(CharacterController controller, Collider collider)
         {
-            this.controller = controller;
             this.collider = collider;
         }
-
-        public CharacterController controller { get; private set; }
 
         public Collider collider { get; private set; }
 
         public GameObject gameObject
         {
             get { return collider != null ? collider.gameObject : null; }
-        }
-
-        public Transform transform
-        {
-            get { return collider != null ? collider.transform : null; }
         }
     }
 }

@@ -52,16 +52,6 @@ namespace UnityEngine
         }
 
         /// <summary>Loads the scene now (not at the next frame): destroys all objects not kept by DontDestroyOnLoad, then builds it.</summary>
-        public static void LoadScene(string name)
-        {
-            SceneRegistry.Entry scene = SceneRegistry.Find(name);
-            if (scene == null)
-            {
-                throw new ArgumentException("No scene registered as '" + name + "'.");
-            }
-            SceneRegistry.LoadNow(scene, false);
-        }
-
         public static void LoadScene(int buildIndex)
         {
             SceneRegistry.Entry scene = SceneRegistry.Find(buildIndex);

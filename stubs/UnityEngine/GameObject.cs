@@ -16,10 +16,6 @@ namespace UnityEngine
 
         private string mTag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, Type.EmptyTypes)
         {
         }

@@ -1,9 +1,7 @@
 // Stand-in for Unity's UnityEngine.Input: input state that the host sets before a frame. Host setters
 // (not Unity's):
-//   SetKeyDown(KeyCode)          the key goes down for the next frame (GetKeyDown and GetKey true), then is cleared
-//   SetKey(KeyCode, bool)        the key is held (GetKey) until set false
+//   SetKeyDown(KeyCode)          the key goes down for the next frame (GetKeyDown true), then is cleared
 //   SetButtonDown(string)        the button goes down for the next frame (GetButtonDown and GetButton)
-//   SetButton(string, bool)      the button is held (GetButton) until set false
 //   SetAxis(string, float)       GetAxis / GetAxisRaw return the value until changed (default 0)
 //   SetMouse(Vector3, bool)      mousePosition, and whether button 0 is held (GetMouseButton(0)); a press
 //                                (not held before) is GetMouseButtonDown(0) for the next frame
@@ -17,9 +15,7 @@ namespace UnityEngine
     public static class Input
     {
         private static readonly HashSet<KeyCode> mKeysDown = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> mKeysHeld = new HashSet<KeyCode>();
         private static readonly HashSet<string> mButtonsDown = new HashSet<string>();
-        private static readonly HashSet<string> mButtonsHeld = new HashSet<string>();
         private static readonly Dictionary<string, float> mAxes = new Dictionary<string, float>();
         private static Vector3 mMousePosition;
         private static bool mMouseHeld;
@@ -34,33 +30,9 @@ namespace UnityEngine
             mKeysDown.Add(key);
         }
 
-        public static void SetKey(KeyCode key, bool held)
-        {
-            if (held)
-            {
-                mKeysHeld.Add(key);
-            }
-            else
-            {
-                mKeysHeld.Remove(key);
-            }
-        }
-
         public static void SetButtonDown(string buttonName)
         {
             mButtonsDown.Add(buttonName);
-        }
-
-        public static void SetButton(string buttonName, bool held)
-        {
-            if (held)
-            {
-                mButtonsHeld.Add(buttonName);
-            }
-            else
-            {
-                mButtonsHeld.Remove(buttonName);
-            }
         }
 
         public static void SetAxis(string axisName, float value)
@@ -97,11 +69,6 @@ namespace UnityEngine
             return mKeysDown.Contains(key);
         }
 
-        public static bool GetKey(KeyCode key)
-        {
-            return mKeysHeld.Contains(key) || mKeysDown.Contains(key);
-        }
-
         public static bool GetButtonDown(string buttonName)
         {
             return mButtonsDown.Contains(buttonName);
@@ -109,7 +76,7 @@ namespace UnityEngine
 
         public static bool GetButton(string buttonName)
         {
-            return mButtonsHeld.Contains(buttonName) || mButtonsDown.Contains(buttonName);
+            return mButtonsDown.Contains(buttonName);
         }
 
         public static float GetAxis(string axisName)
@@ -173,8 +140,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             EndFrame();
-            mKeysHeld.Clear();
-            mButtonsHeld.Clear();
             mAxes.Clear();
             mMousePosition = Vector3.zero;
             mMouseHeld = false;

@@ -29,11 +29,6 @@ namespace UnityEngine
             return (float)Math.Tan(f);
         }
 
-        public static float Sqrt(float f)
-        {
-            return (float)Math.Sqrt(f);
-        }
-
         public static float Max(float a, float b)
         {
             return a > b ? a : b;

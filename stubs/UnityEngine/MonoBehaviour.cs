@@ -68,24 +68,9 @@ namespace UnityEngine
             Scheduler.Invoke(this, methodName, time, repeatRate);
         }
 
-        public void CancelInvoke()
-        {
-            Scheduler.CancelInvoke(this, null);
-        }
-
         public void CancelInvoke(string methodName)
         {
             Scheduler.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Scheduler.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Scheduler.IsInvoking(this, methodName);
         }
 
         #endregion

@@ -137,17 +137,6 @@ namespace UnityEngine
         /// <summary>The first live object of the type (in creation order) on an active GameObject, or null.</summary>
         public static Object FindObjectOfType(Type type)
         {
-            if (type == typeof(GameObject))
-            {
-                foreach (GameObject gameObject in Registry.GameObjects)
-                {
-                    if (!gameObject.mDestroyed && gameObject.activeInHierarchy)
-                    {
-                        return gameObject;
-                    }
-                }
-                return null;
-            }
             foreach (Component component in Registry.Components)
             {
                 if (!component.mDestroyed && type.IsInstanceOfType(component) && component.gameObject.activeInHierarchy)

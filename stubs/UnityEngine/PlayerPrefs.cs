@@ -158,15 +158,6 @@ namespace UnityEngine
             Write();
         }
 
-        public static void DeleteAll()
-        {
-            Store store = Current;
-            store.Ints.Clear();
-            store.Floats.Clear();
-            store.Strings.Clear();
-            Write();
-        }
-
         /// <summary>Writes the file (every change already does).</summary>
         public static void Save()
         {

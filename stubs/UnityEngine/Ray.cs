@@ -15,13 +15,11 @@ namespace UnityEngine
         public Vector3 origin
         {
             get { return mOrigin; }
-            set { mOrigin = value; }
         }
 
         public Vector3 direction
         {
             get { return mDirection; }
-            set { mDirection = value.normalized; }
         }
 
         public Vector3 GetPoint(float distance)

@@ -142,10 +142,6 @@ namespace UnityEngine
             {
                 return operation.isDone;
             }
-            if (current is Coroutine other)
-            {
-                return other.mFinished;
-            }
             return true;
         }
 
@@ -210,18 +206,6 @@ namespace UnityEngine
                     call.Cancelled = true;
                 }
             }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            foreach (InvokeCall call in mInvokes)
-            {
-                if (!call.Cancelled && ReferenceEquals(call.Owner, owner) && (methodName == null || call.Name == methodName))
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         /// <summary>Calls the invokes that are due (each at most once per frame; a repeating one is rescheduled).</summary>

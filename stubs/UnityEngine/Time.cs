@@ -23,11 +23,6 @@ namespace UnityEngine
             get { return mDeltaTime; }
         }
 
-        public static float unscaledTime
-        {
-            get { return (float)mUnscaledTime; }
-        }
-
         public static float unscaledDeltaTime
         {
             get { return mUnscaledDeltaTime; }
@@ -49,11 +44,6 @@ namespace UnityEngine
         public static float fixedDeltaTime
         {
             get { return EngineHost.FixedStep; }
-        }
-
-        public static int frameCount
-        {
-            get { return mFrameCount; }
         }
 
         internal static void Advance(float step)

@@ -1,13 +1,11 @@
 // Stand-in for Unity's UnityEngine.Transform: position, rotation and scale in a parent/child
 // hierarchy, with real vector and quaternion maths (world values go through the parent chain:
 // world point = parent.TransformPoint(localPosition + localRotation * (localScale * point))).
-// Enumerating a Transform gives its children.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         private Transform mParent;
         internal readonly List<Transform> mChildren = new List<Transform>();
@@ -39,12 +37,6 @@ namespace UnityEngine
             set { mLocalScale = value; }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return mLocalRotation.eulerAngles; }
-            set { mLocalRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 position
         {
             get { return mParent is null ? mLocalPosition : mParent.TransformPoint(mLocalPosition); }
@@ -72,17 +64,6 @@ namespace UnityEngine
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.LookRotation(value); }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
         }
 
         #endregion
@@ -92,7 +73,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return mParent; }
-            set { SetParent(value); }
         }
 
         public Transform root
@@ -193,11 +173,6 @@ namespace UnityEngine
             mLocalScale = other.mLocalScale;
         }
 
-        public int GetSiblingIndex()
-        {
-            return mParent is null ? 0 : mParent.mChildren.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (mParent is null)
@@ -207,36 +182,6 @@ namespace UnityEngine
             List<Transform> siblings = mParent.mChildren;
             siblings.Remove(this);
             siblings.Insert(System.Math.Max(0, System.Math.Min(index, siblings.Count)), this);
-        }
-
-        /// <summary>The child of that name (inactive ones included); "a/b" goes down a path.</summary>
-        public Transform Find(string n)
-        {
-            Transform current = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform child in current.mChildren)
-                {
-                    if (child.name == part)
-                    {
-                        next = child;
-                        break;
-                    }
-                }
-                if (next is null)
-                {
-                    return null;
-                }
-                current = next;
-            }
-            return current;
-        }
-
-        /// <summary>Enumerates a snapshot of the children.</summary>
-        public IEnumerator GetEnumerator()
-        {
-            return mChildren.ToArray().GetEnumerator();
         }
 
         #endregion
@@ -258,23 +203,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
-        /// <summary>Moves by translation in the transform's own axes.</summary>
-        public void Translate(Vector3 translation)
-        {
-            position += TransformDirection(translation);
-        }
-
-        /// <summary>Rotates by the Euler angles around the transform's own axes.</summary>
-        public void Rotate(Vector3 eulers)
-        {
-            mLocalRotation = mLocalRotation * Quaternion.Euler(eulers);
         }
 
         /// <summary>Rotates by angle degrees around axis, given in the transform's own axes.</summary>

@@ -28,16 +28,6 @@ namespace UnityEngine
             Task.Run(Fetch);
         }
 
-        public string url
-        {
-            get { return mUrl; }
-        }
-
-        public bool isDone
-        {
-            get { return mDone; }
-        }
-
         public override bool keepWaiting
         {
             get { return !mDone; }

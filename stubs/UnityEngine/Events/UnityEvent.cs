@@ -8,11 +8,6 @@ namespace UnityEngine.Events
             AddDelegate(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            RemoveDelegate(call);
-        }
-
         /// <summary>Calls every listener in the order they were added.</summary>
         public void Invoke()
         {

@@ -8,11 +8,6 @@ namespace UnityEngine.Events
             AddDelegate(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            RemoveDelegate(call);
-        }
-
         /// <summary>Calls every listener with arg0 in the order they were added.</summary>
         public void Invoke(T0 arg0)
         {

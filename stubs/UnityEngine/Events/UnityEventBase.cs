@@ -18,11 +18,6 @@ namespace UnityEngine.Events
             mListeners.Add(listener);
         }
 
-        internal void RemoveDelegate(Delegate listener)
-        {
-            mListeners.Remove(listener);
-        }
-
         /// <summary>A copy, so listeners may add or remove listeners while the event is invoked.</summary>
         internal Delegate[] Snapshot()
         {

@@ -40,12 +40,6 @@ namespace UnityEngine.SocialPlatforms
             get { return mLocalUser; }
         }
 
-        /// <summary>Best score reported per leaderboard id (for the host and tests).</summary>
-        public IReadOnlyDictionary<string, long> Scores
-        {
-            get { return mScores; }
-        }
-
         /// <summary>Keeps the score when it beats the one kept for board; fails while no one is signed in.</summary>
         public void ReportScore(long score, string board, Action<bool> callback)
         {

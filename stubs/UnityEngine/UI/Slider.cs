@@ -1,21 +1,10 @@
-// Stand-in for Unity's UnityEngine.UI.Slider: keeps a value clamped between minValue and maxValue.
+// Stand-in for Unity's UnityEngine.UI.Slider: keeps a value clamped between 0 and maxValue.
 namespace UnityEngine.UI
 {
     public class Slider : Selectable
     {
-        private float mMinValue;
         private float mMaxValue = 1f;
         private float mValue;
-
-        public float minValue
-        {
-            get { return mMinValue; }
-            set
-            {
-                mMinValue = value;
-                mValue = Mathf.Clamp(mValue, mMinValue, mMaxValue);
-            }
-        }
 
         public float maxValue
         {
@@ -23,15 +12,15 @@ namespace UnityEngine.UI
             set
             {
                 mMaxValue = value;
-                mValue = Mathf.Clamp(mValue, mMinValue, mMaxValue);
+                mValue = Mathf.Clamp(mValue, 0f, mMaxValue);
             }
         }
 
-        /// <summary>Clamped to [minValue, maxValue], as in Unity.</summary>
+        /// <summary>Clamped to [0, maxValue], as in Unity.</summary>
         public float value
         {
             get { return mValue; }
-            set { mValue = Mathf.Clamp(value, mMinValue, mMaxValue); }
+            set { mValue = Mathf.Clamp(value, 0f, mMaxValue); }
         }
     }
 }
